@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Numbered 0 to 9 in order; an unset value reads as RESULT_LICENSED.
+/// </summary>
+public enum AN_LicenseRequestResult
+{
+	RESULT_LICENSED,
+	RESULT_RETRY,
+	RESULT_NOT_LICENSED,
+	ERROR_CHECK_IN_PROGRESS,
+	ERROR_INVALID_PACKAGE_NAME,
+	ERROR_INVALID_PUBLIC_KEY,
+	ERROR_MISSING_PERMISSION,
+	ERROR_NON_MATCHING_UID,
+	ERROR_NOT_MARKET_MANAGED,
+	ERROR_UNKNOWN
+}

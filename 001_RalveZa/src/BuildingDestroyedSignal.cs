@@ -1,0 +1,9 @@
+using strange.extensions.signal.impl;
+
+namespace RalveZa
+{
+	/// <summary>
+	/// Carries the destroyed building model.
+	/// </summary>
+	public class BuildingDestroyedSignal : Signal<BuildingModel>{}
+}

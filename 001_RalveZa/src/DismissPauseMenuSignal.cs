@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+namespace RalveZa
+{
+	/// <summary>
+	/// No payload; listeners bind with a parameterless callback.
+	/// </summary>
+	public class DismissPauseMenuSignal : Signal
+    {
+
+	}
+}

@@ -1,0 +1,12 @@
+namespace RalveZa
+{
+	public enum EAcceleratorType
+	{
+		/// <summary>
+		/// Which gain an accelerator boosts.
+		/// </summary>
+		SoftCurrency,
+		HardCurrency,
+		XP
+	}
+}

@@ -1,0 +1,12 @@
+namespace RalveZa
+{
+	public enum EAnalysticNetworkService
+	{
+		/// <summary>
+		/// One entry for each analytics network that records are sent to.
+		/// </summary>
+		Turbo,
+		Adjust,
+		Chartboost
+	}
+}

@@ -1,0 +1,12 @@
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+
+using strange.extensions.signal.impl;
+
+namespace RalveZa
+{
+	/// <summary>
+	/// Signal with no payload after selection is disabled.
+	/// </summary>
+	public class EntitySelectionDisabled : Signal {}
+}

@@ -1,0 +1,10 @@
+using strange.extensions.signal.impl;
+namespace RalveZa
+{
+    /// <summary>
+    /// No payload; listeners bind with a parameterless callback.
+    /// </summary>
+    public class HideUnitActionsSignal: Signal
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace RalveZa
+{
+    public interface IRemoteNotificationService
+    {
+        /// <summary>
+        /// Records that the device has signed up for remote notifications.
+        /// </summary>
+        void SetRegisteredForNotification();
+    }
+}

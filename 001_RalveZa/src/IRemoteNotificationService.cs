@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace RalveZa
+{
+	public interface IRemoteNotificationService 
+	{
+		void SetRegisteredForNotification();
+		void PostConstruct();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using strange.extensions.signal.impl;
+
+namespace RalveZa
+{
+    /// <summary>
+    /// Carries the selected InputDetectable.
+    /// </summary>
+    public class InputSelectSignal : Signal<InputDetectable>{}
+}

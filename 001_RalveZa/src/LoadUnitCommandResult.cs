@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RalveZa
+{
+    public class LoadUnitCommandResult : MoveOrActCommandResult
+    {
+        public UnitModel loaderUnit;
+    }
+}

@@ -1,0 +1,7 @@
+namespace RalveZa
+{
+    /// <summary>
+    /// Receives the match produced by a successful operation.
+    /// </summary>
+    public delegate void MatchOperationSuccessHandler(MatchVO createdMatch);
+}

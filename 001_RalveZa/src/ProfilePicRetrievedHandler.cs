@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RalveZa
+{
+    /// <summary>
+    /// Receives the retrieved profile texture.
+    /// </summary>
+    public delegate void ProfilePicRetrievedHandler(Texture2D texture);
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace RalveZa {
+	/// <summary>
+	/// Inventory and currency after a quest action.
+	/// </summary>
+	public class QuestResponseVO : NetworkResponseVO {
+		public List<ItemVO> inventory_items;
+		public List<ItemVO> currency_balance;
+		public List<ItemVO> updated_inventory_items;
+
+		public QuestResponseVO() {
+		}
+	}
+}

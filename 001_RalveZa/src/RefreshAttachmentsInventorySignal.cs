@@ -1,0 +1,10 @@
+using strange.extensions.signal.impl;
+namespace RalveZa
+{
+    /// <summary>
+    /// Bool payload passed straight to the inventory listeners.
+    /// </summary>
+    public class RefreshAttachmentsInventorySignal : Signal<bool>
+    {
+    }
+}

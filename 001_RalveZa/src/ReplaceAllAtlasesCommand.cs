@@ -1,0 +1,19 @@
+using UnityEngine;
+using strange.extensions.command.impl;
+using strange.extensions.context.impl;
+
+using AssetBundles;
+
+namespace RalveZa
+{
+	public class ReplaceAllAtlasesCommand : Command
+	{
+		[Inject]
+		public IAtlasReplacementService atlasReplacementService {get;set;}
+
+		public override void Execute()
+		{
+			atlasReplacementService.ReplaceAllAtlases();
+		}
+	}
+}

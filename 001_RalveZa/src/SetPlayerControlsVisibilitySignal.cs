@@ -1,0 +1,10 @@
+using strange.extensions.signal.impl;
+namespace RalveZa
+{
+    /// <summary>
+    /// Bool payload; each dispatch hands listeners the visibility to apply.
+    /// </summary>
+    public class SetPlayerControlsVisibilitySignal : Signal<bool>
+    {
+    }
+}

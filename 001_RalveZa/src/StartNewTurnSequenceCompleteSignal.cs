@@ -1,0 +1,11 @@
+using System.Runtime.Serialization.Formatters.Binary;
+
+using strange.extensions.signal.impl;
+
+namespace RalveZa
+{
+    /// <summary>
+    /// Signal with no payload when a new turn sequence completes.
+    /// </summary>
+    public class StartNewTurnSequenceCompleteSignal : Signal { }
+}

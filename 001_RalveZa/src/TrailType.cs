@@ -1,0 +1,12 @@
+namespace RalveZa
+{
+    public enum TrailType
+    {
+        Generic,
+        SoftCurrency,
+        HardCurrency,
+        Points,
+        Funds,
+        XP
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+namespace RalveZa
+{
+    /// <summary>
+    /// Exposes the last instance to wake as a static, for code without a reference to it.
+    /// </summary>
+    public class UIScenePrefabRefs : MonoBehaviour
+    {
+        public static UIScenePrefabRefs instance
+        {
+            get;
+            private set;
+        }
+        public GarageSceneView garageSceneView
+        {
+            get;
+            private set;
+        }
+
+		public GachaSceneView gachaSceneView
+		{
+			get;
+			private set;
+		}
+
+        void Awake()
+        {
+            instance = this;
+
+            // Only the garage view is looked up, and only among direct children; nested objects
+            // are not searched. gachaSceneView is never assigned here and stays null.
+            garageSceneView = this.FindComponentInDirectChildren<GarageSceneView>();
+        }
+
+        T FindComponentInDirectChildren<T>() where T: MonoBehaviour
+        {
+            foreach (Transform child in this.transform)
+            {
+                T component = child.GetComponent<T>();
+                if (component != null)
+                {
+                    return component;
+                }
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using strange.extensions.signal.impl;
+
+namespace RalveZa
+{
+	/// <summary>
+	/// Carries the destroyed unit model.
+	/// </summary>
+	public class UnitDestroyedSignal : Signal<UnitModel>{}
+}

@@ -1,0 +1,10 @@
+using strange.extensions.signal.impl;
+using UnityEngine;
+
+namespace RalveZa
+{
+	/// <summary>
+	/// Signal with no payload to update accelerators.
+	/// </summary>
+	public class UpdateAcceleratorSignal : Signal {}
+}

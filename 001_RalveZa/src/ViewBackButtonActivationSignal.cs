@@ -1,0 +1,12 @@
+using strange.extensions.signal.impl;
+
+namespace RalveZa
+{
+    /// <summary>
+    /// No payload; listeners bind with a parameterless callback.
+    /// </summary>
+    public class ViewBackButtonActivationSignal : Signal
+    {
+        
+    }
+}

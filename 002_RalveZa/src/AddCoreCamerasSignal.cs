@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace  RalveZa{
+	/// <summary>
+	/// Carries no payload.
+	/// </summary>
+	public class AddCoreCamerasSignal : Signal{}
+}

@@ -1,0 +1,9 @@
+using strange.extensions.signal.impl;
+using UnityEngine;
+
+namespace RalveZa {
+	/// <summary>
+	/// Same payload as the drag signal.
+	/// </summary>
+	public class GestureDragEndedSignal : Signal<GestureDetectable, Gesture> { }
+}

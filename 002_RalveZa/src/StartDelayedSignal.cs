@@ -1,0 +1,10 @@
+using UnityEngine;
+using strange.extensions.signal.impl;
+
+namespace RalveZa
+{
+	/// <summary>
+	/// Carries no payload.
+	/// </summary>
+	public class StartDelayedSignal : Signal{}
+}
