@@ -1,4 +1,3 @@
-using Turbo.Lib;
 using System.Collections.Generic;
 
 namespace RalveZa

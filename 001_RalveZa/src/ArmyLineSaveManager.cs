@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TurboTrigger;
-using TurboTrigger.Net.Request;
-using TurboTrigger.Net.Response;
 
 namespace RalveZa
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Turbo.Lib;
 using System;
 
 

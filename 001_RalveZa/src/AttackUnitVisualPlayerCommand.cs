@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Turbo.Shared;
 using UnityEngine;
-using Logger = Turbo.Shared.Logger;
 
 namespace RalveZa
 {

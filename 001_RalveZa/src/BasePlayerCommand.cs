@@ -1,4 +1,3 @@
-using Logger = Turbo.Shared.Logger;
 
 namespace RalveZa
 {

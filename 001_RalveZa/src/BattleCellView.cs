@@ -2,9 +2,7 @@ using System;
 using UnityEngine;
 
 using strange.extensions.mediation.impl;
-using NorraRix.MPOA;
 
-using RalveZa.IFacebook;
 
 namespace RalveZa
 {

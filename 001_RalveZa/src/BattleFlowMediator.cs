@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using strange.extensions.mediation.impl;
-using FullSerializer;
 using strange.extensions.context.api;
 
 namespace RalveZa

@@ -1,4 +1,3 @@
-using Turbo.Logger;
 
 namespace RalveZa
 {

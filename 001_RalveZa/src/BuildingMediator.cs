@@ -8,8 +8,6 @@ using strange.extensions.signal.examples.basic;
 using System.Collections;
 using System.Collections.Generic;
 using strange.extensions.signal.api;
-using TurboInput;
-using Client.Service.Localization;
 using UnityEngine;
 
 namespace RalveZa

@@ -1,6 +1,5 @@
 using UnityEngine;
 using strange.extensions.context.api;
-using Navigation;
 using System.Collections;
 
 namespace RalveZa {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using NorraRix.Common;
 using strange.extensions.mediation.impl;
 
 namespace RalveZa

@@ -24,6 +24,11 @@ namespace RalveZa
 		CurrencySoftInsufficient,
 		CurrencyHard,
 		CurrencyHardInsufficient,
-		CurrencyReal
+		CurrencyReal,
+		CurrencyDefault = CurrencySoft,
+		CurrencyHardDefault = CurrencyHard,
+		CurrencyInsufficientFunds = CurrencySoftInsufficient,
+		CurrencyHardInsufficientFunds = CurrencyHardInsufficient,
+		ButtonInsufficientFundsOverlay = CurrencyReal + 1
 	}
 }

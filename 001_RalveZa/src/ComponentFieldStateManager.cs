@@ -1,5 +1,4 @@
 using System;
-using Turbo.Lib;
 using System.Collections.Generic;
 
 namespace RalveZa {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Turbo.Lib;
 
 namespace RalveZa {
 	/// <summary>

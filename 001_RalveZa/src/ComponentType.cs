@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Turbo.Lib;
 
 /// <summary>
 /// List of component types that exist, this is a container class for these constants to aid compile error checking and such

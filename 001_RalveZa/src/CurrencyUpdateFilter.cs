@@ -8,6 +8,7 @@ namespace RalveZa
 		UpdateAll,
 		SoftOnly,
 		HardOnly,
-		None
+		None,
+		All = UpdateAll
 	}
 }

@@ -9,6 +9,8 @@ namespace RalveZa
 		QuestStateNew,
 		QuestStateStarted,
 		QuestStateCompleted,
-		QuestStateRedeemed
+		QuestStateRedeemed,
+		QuestStateInProgressUnread = QuestStateNew,
+		QuestStateInProgressAlreadyViewed = QuestStateStarted
 	}
 }

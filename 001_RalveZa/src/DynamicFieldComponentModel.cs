@@ -1,4 +1,3 @@
-using Turbo.Lib;
 
 namespace RalveZa {
 	public class DynamicFieldComponentModel : ComponentModel {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UI.Match;
-using Navigation;
 using System.Linq;
 
 namespace RalveZa {

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Navigation;
 using strange.extensions.injector.api;
-using UI.Match;
 using UnityEngine;
 namespace RalveZa {
     /// <summary>

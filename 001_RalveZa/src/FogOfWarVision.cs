@@ -2,8 +2,6 @@ namespace RalveZa
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Assets.RalveZa.Scripts.Model;
-    using Assets.RalveZa.Scripts.Service;
 
     /// <summary>
     /// Per-player tile visibility, kept as four independent boolean layers keyed by VisionGroup

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using RalveZa.IFacebook;
 
 namespace RalveZa
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logger = TurboLib.Logger;
 
 namespace RalveZa
 {

@@ -2,11 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using TurboTrigger;
 using strange.extensions.mediation.impl;
-using Hive;
-using JetBrains.Annotations;
-using EventType = TurboTrigger.EventType;
 
 namespace RalveZa
 {

@@ -1,7 +1,6 @@
 using System;
 using Object = UnityEngine.Object;
 using strange.extensions.mediation.impl;
-using TurboTags;
 using UnityEngine;
 
 namespace RalveZa

@@ -1,8 +1,6 @@
 using System;
-using TurboTags;
 using UnityEngine;
 using strange.extensions.mediation.impl;
-using Hive;
 
 namespace RalveZa
 {

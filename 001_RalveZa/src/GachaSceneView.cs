@@ -1,12 +1,6 @@
 using strange.extensions.mediation.impl;
 
-using Smooth;
-using Smooth.Slinq;
-using TurboTags;
-using Hive;
 
-using Animation = TurboTags.Animation;
-using EventType = TurboTags.EventType;
 
 namespace RalveZa
 {

@@ -7,6 +7,7 @@ namespace RalveZa
 		/// </summary>
 		WWW,
 		FILE,
-		BUNDLE
+		BUNDLE,
+		URL = WWW
 	}
 }

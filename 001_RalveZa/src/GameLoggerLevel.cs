@@ -1,4 +1,3 @@
-using Turbo.Core.Logger;
 
 namespace RalveZa
 {

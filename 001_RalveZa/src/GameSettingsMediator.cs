@@ -1,8 +1,6 @@
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using Facebook.Unity;
-using TurboTrigger;
-using EventType = TurboTrigger.EventType;
 
 namespace RalveZa
 {

@@ -1,12 +1,6 @@
 using UnityEngine;
 
-using Smooth;
-using Smooth.Slinq;
-using TurboTags;
-using Hive;
 
-using Animation = TurboTags.Animation;
-using EventType = TurboTags.EventType;
 
 namespace RalveZa
 {

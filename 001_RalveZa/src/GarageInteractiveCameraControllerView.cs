@@ -2,7 +2,6 @@ using System;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using strange.extensions.signal.impl;
-using Hive;
 
 namespace RalveZa
 {

@@ -1,7 +1,5 @@
 namespace RalveZa
 {
-    using Assets.RalveZa.Scripts.Model;
-    using Assets.RalveZa.Scripts.Service;
     using strange.extensions.command.impl;
 
     public class InitializePlayerStateVisionCommand : Command

@@ -1,4 +1,3 @@
-using NorraRix.TurboTrigger;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 

@@ -20,5 +20,16 @@ namespace RalveZa{
 		CEOBAY
 	}
 
+	/// <summary>
+	/// One reward cell of the level-up and profile screens. rewardItemKey is the feature tag or the
+	/// product id behind the reward; the rewardType picks the cell prefab and its image.
+	/// </summary>
+	public class LevelUpRewardViewData
+	{
+		public string title;
+		public string rewardItemKey;
+		public LevelUpRewardType rewardType;
+		public LevelUpRewardLevelTier rewardLevelTier;
+	}
     
 }

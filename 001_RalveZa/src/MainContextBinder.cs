@@ -7,12 +7,8 @@ using strange.extensions.signal.impl;
 using strange.extensions.injector.api;
 using strange.extensions.implicitBind.api;
 using RalveZa;
-using UmaTest;
 using RalveZa.BundlePipeline;
 using RalveZa.TriggerSystem;
-using RalveZa.TriggerSystem.Behavior;
-using UnityFx.Async.Promises;
-using IO.Swagger.Model;
 
 namespace RalveZa
 {
@@ -87,7 +83,7 @@ namespace RalveZa
 			// instance.
 			context.injectionBinder.Bind<ICrossContextInjectionBinder> ().ToValue (context.injectionBinder).ToName (GameSceneInjection.MAIN_INJECTION_BINDER).ToSingleton().CrossContext();
 			context.injectionBinder.Bind<ICrossContextInjectionBinder> ().ToValue (context.injectionBinder).ToName (GameSceneInjection.INJECTION_BINDER).ToSingleton().CrossContext();
-			context.injectionBinder.Bind<ICrossContextInjectionBinder> ().ToValue (context.injectionBinder).ToName (StateMachineInjection.StateMachineInjectionBinder).ToSingleton().CrossContext();
+			context.injectionBinder.Bind<ICrossContextInjectionBinder> ().ToValue (context.injectionBinder).ToName (StateMachineInjection.INJECTION_BINDER).ToSingleton().CrossContext();
 			// Other contexts can inject the main context view by name without holding a reference
 			// to this context.
 			context.injectionBinder.Bind<GameObject> ().ToValue (contextView).ToName (GameSceneInjection.MAIN_CONTEXT_VIEW).ToSingleton().CrossContext();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
-using NorraRix.MPOA;
 using System;
 
 namespace RalveZa

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using RalveZa;
 
 /// <summary>
 /// Shared tile costs and neighbours for the A* search and the range search; subclasses decide which

@@ -109,7 +109,7 @@ namespace RalveZa
             // these names shares one binder.
             injectionBinder.Bind<ICrossContextInjectionBinder>().ToValue(injectionBinder).ToName(GameSceneInjection.MATCH_INJECTION_BINDER).ToSingleton();
             injectionBinder.Bind<ICrossContextInjectionBinder>().ToValue(injectionBinder).ToName(GameSceneInjection.INJECTION_BINDER).ToSingleton();
-            injectionBinder.Bind<ICrossContextInjectionBinder>().ToValue(injectionBinder).ToName(StateMachineInjection.APP_STATE_MACHINE).ToSingleton();
+            injectionBinder.Bind<ICrossContextInjectionBinder>().ToValue(injectionBinder).ToName(StateMachineInjection.INJECTION_BINDER).ToSingleton();
 
             injectionBinder.Bind<GameObject>().ToValue(GameObjectContextView).ToName(GameSceneInjection.CONTEXT_VIEW).ToSingleton();
             injectionBinder.Bind<GameObject>().ToValue(GameObjectContextView).ToName(GameSceneInjection.MATCH_CONTEXT_VIEW).ToSingleton();

@@ -1,7 +1,6 @@
 using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using UnityEngine;
-using TurboLib;
 
 namespace RalveZa
 {

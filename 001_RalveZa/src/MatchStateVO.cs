@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using NorraRix.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using UnityEngine;
-using Logger = NorraRix.TBFramework.Logger;
 
 namespace RalveZa
 {

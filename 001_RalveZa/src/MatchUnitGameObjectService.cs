@@ -1,7 +1,6 @@
 namespace RalveZa
 {
     using System.Collections;
-    using TurboBase.Scripts.Util;
     using UnityEngine;
     using System;
     using System.Linq;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using strange.extensions.mediation.impl;
 using strange.extensions.promise.api;
 using strange.extensions.promise.impl;
-using Turbo.Logging;
 using UnityEngine;
 
 namespace RalveZa

@@ -4,7 +4,6 @@ using System;
 using BestHTTP;
 using BestHTTP.Forms;
 using BestHTTP.Statistics;
-using turbo_logger;
 
 namespace RalveZa
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RalveZa.AStarEngine;
+using RalveZa;
 
 /// <summary>
 /// A* search space for the path to one goal tile, which UpdateInfo sets before each search.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using strange.extensions.signal.impl;
+using RalveZa;
 
 
 public delegate void PauseAction(IPauseable pauseable);

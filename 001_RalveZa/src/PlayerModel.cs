@@ -1,6 +1,5 @@
 using System;
 
-using Logger = NorraRix.TBFramework.Logger;
 
 namespace RalveZa
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using RalveZa;
 
 
 public delegate void PlayerProfileResponseHandler(GetPlayerProfileResponseVO responseVO, bool requestSucceeded);

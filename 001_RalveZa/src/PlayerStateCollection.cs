@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using UnityEngine;
-using Logger = NorraRix.TBFramework.Logger;
 
 namespace RalveZa {
     /// <summary>

@@ -1,6 +1,7 @@
 using strange.extensions.signal.impl;
 using System.Collections.Generic;
 using UnityEngine;
+using RalveZa;
 
 
 // tags

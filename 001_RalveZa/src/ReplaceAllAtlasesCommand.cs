@@ -2,7 +2,6 @@ using UnityEngine;
 using strange.extensions.command.impl;
 using strange.extensions.context.impl;
 
-using AssetBundles;
 
 namespace RalveZa
 {

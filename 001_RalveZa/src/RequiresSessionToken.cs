@@ -8,6 +8,7 @@ namespace RalveZa
         Always,
         Never,
         WhenAvailable,
-        EmptySession
+        EmptySession,
+        BlockAndRetryIfNotAvailable = Always
     }
 }

@@ -1,9 +1,3 @@
-using Battle;
-using Battle.GridActions;
-using Battle.ViewModel;
-using TileMap;
-using TurboLog;
-using View;
 
 namespace RalveZa
 {

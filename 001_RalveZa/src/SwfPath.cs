@@ -1,4 +1,5 @@
 using System.Linq;
+using RalveZa;
 
 /// <summary>
 /// A found path with its total move cost; valid only when the cost fits within the unit's move

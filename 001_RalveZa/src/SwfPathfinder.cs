@@ -3,6 +3,7 @@ using UnityEngine;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 using RalveZa.Pathfinder;
+using RalveZa;
 
 /// <summary>
 /// Unity view that finds paths with A*; Init must run before any search.

@@ -1,4 +1,5 @@
 using RalveZa.UnitRangeSystem;
+using RalveZa;
 
 /// <summary>
 /// Works out which tiles a unit can reach and attack; Init must run before GetRangePaths.

@@ -1,4 +1,3 @@
-using Turbo.Logger;
 using strange.extensions.mediation.impl;
 using System.Linq;
 using System;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NorraRix.MultiplayerForce;
 using System;
 using System.Collections.Generic;
 using System.Collections;

@@ -3,7 +3,6 @@ using System.Collections;
 
 using UnityEngine;
 
-using Turbo.Time;
 
 namespace RalveZa
 {

@@ -1,11 +1,9 @@
-using Turbo.Logger;
 
 using System.Collections;
 using strange.extensions.mediation.impl;
 using System;
 
 using UnityEngine;
-using RalveZa.DAL;
 using Context = strange.extensions.context.api.IContext;
 
 namespace RalveZa

@@ -7,7 +7,6 @@ using strange.extensions.injector.api;
 using strange.extensions.signal.impl;
 using strange.framework.api;
 
-using Logger = TurboLib.Logger;
 
 namespace RalveZa
 {
@@ -142,7 +141,7 @@ namespace RalveZa
                      .ToName(GameSceneInjection.INJECTION_BINDER).ToSingleton();
 
       injectionBinder.Bind<ICrossContextInjectionBinder>().ToValue(injectionBinder)
-                     .ToName(StateMachineInjection.State).ToSingleton();
+                     .ToName(StateMachineInjection.INJECTION_BINDER).ToSingleton();
 
       injectionBinder.Bind<GameObject>().ToValue(contextObjectRef).ToName(GameSceneInjection.UI_CONTEXT_VIEW).ToSingleton();
       injectionBinder.Bind<IStateMachine<PveMapNodeBlackboard>>().To<GameStateMachine<PveMapNodeBlackboard>>();

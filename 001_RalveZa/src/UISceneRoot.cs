@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using strange.extensions.context.impl;
-using TMPro;
 
 namespace RalveZa
 {

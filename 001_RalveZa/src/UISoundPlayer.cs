@@ -4,7 +4,6 @@ using strange.extensions.signal.impl;
 using strange.extensions.mediation.api;
 using strange.extensions.mediation.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using hg.Utils;
 
 namespace RalveZa
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using io.turbo.backgroundscreen;
 
 namespace RalveZa
 {

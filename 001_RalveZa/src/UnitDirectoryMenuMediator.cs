@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using hg.Utils;
 using strange.extensions.injector.api;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;

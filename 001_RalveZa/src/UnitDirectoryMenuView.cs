@@ -1,10 +1,8 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
 using System.Collections;
-using hg.Utils;
 using System;
 using System.Collections.Generic;
-using hg.Pooling;
 
 namespace RalveZa
 {

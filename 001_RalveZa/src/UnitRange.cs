@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
+using RalveZa;
 
 /// <summary>
 /// Holds the tiles a unit can walk to and attack, plus a merged list marking each tile with both

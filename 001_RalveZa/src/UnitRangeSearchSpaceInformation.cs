@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using RalveZa.UnitRangeSystem;
+using RalveZa;
 
 /// <summary>
 /// Range search space that turns stored path costs into walkable and attackable tiles for the

@@ -6,7 +6,6 @@ using UnityEngine;
 
 using strange.extensions.injector.api;
 
-using Helios;
 
 namespace RalveZa
 {

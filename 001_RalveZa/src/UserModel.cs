@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Beldarix;
-using IFacebook;
 using UnityEngine;
 
 namespace RalveZa

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using strange.extensions.mediation.impl;
 using UnityEngine;
-using RalveZa.Helpers;
 
 namespace RalveZa
 {

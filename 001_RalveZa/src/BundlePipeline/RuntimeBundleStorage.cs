@@ -2,7 +2,6 @@ namespace RalveZa.BundlePipeline {
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using RalveZa.Bundle;
     using UnityEngine;
 
     public interface IRuntimeBundleStorage : IService

@@ -1,5 +1,4 @@
 using strange.extensions.signal.impl;
-using RalveZa.StateMachine;
 using UnityEngine;
 
 namespace RalveZa.EntitySelectionSystem

@@ -1,4 +1,3 @@
-using RalveZa.StateMachine;
 using UnityEngine;
 
 namespace RalveZa.EntitySelectionSystem

@@ -1,4 +1,3 @@
-using YMIT.Utils;
 using strange.extensions.command.api;
 using strange.extensions.injector.api;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using RalveZa;
-using RalveZa.Commands;
 using RalveZa.TriggerSystem.Bridge;
 
 namespace RalveZa.TriggerSystem.Impl.Actions

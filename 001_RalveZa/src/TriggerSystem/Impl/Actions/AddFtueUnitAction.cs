@@ -1,6 +1,5 @@
 using System.Collections;
 using RalveZa;
-using RalveZa.Commands;
 using RalveZa.TriggerSystem.Bridge;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using RalveZa;
-using RalveZa.Commands;
 using RalveZa.TriggerSystem.Bridge;
 using strange.extensions.signal.impl;
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using RalveZa.TriggerSystem.Bridge;
 
 namespace RalveZa.TriggerSystem.Impl.Actions
 {

@@ -2,7 +2,6 @@ using strange.extensions.signal.impl;
 using System.Collections;
 using System.Collections.Generic;
 using RalveZa;
-using RalveZa.Commands;
 using RalveZa.TriggerSystem.Bridge;
 using UnityEngine;
 

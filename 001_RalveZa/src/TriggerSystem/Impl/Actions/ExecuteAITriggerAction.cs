@@ -1,9 +1,7 @@
 using System.Collections;
-using turbo.core;
 using RalveZa.TriggerSystem.Bridge;
 using UnityEngine;
 using RalveZa.Spark;
-using RalveZa.Common;
 
 namespace RalveZa.TriggerSystem.Impl.Actions
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using turbo.core;
 using RalveZa.TriggerSystem.Bridge;
 
 namespace RalveZa.TriggerSystem.Impl.Actions

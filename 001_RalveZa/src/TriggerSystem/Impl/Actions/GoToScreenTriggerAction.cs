@@ -1,8 +1,6 @@
 using System.Collections;
-using turbo.core;
 using RalveZa.TriggerSystem.Bridge;
 using UnityEngine;
-using RalveZa.Common;
 
 namespace RalveZa.TriggerSystem.Impl.Actions
 {

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using turbo.core;
 using RalveZa.TriggerSystem.Bridge;
 
 namespace RalveZa.TriggerSystem.Impl.Actions

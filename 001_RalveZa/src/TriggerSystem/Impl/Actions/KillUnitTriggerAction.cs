@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using turbo.core;
-using RalveZa.Common;
 using RalveZa.TriggerSystem.Bridge;
 using UnityEngine;
  

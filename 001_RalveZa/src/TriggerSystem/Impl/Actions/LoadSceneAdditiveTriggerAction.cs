@@ -1,6 +1,4 @@
 using System.Collections;
-using turbo.core;
-using RalveZa.Common;
 using RalveZa.TriggerSystem.Bridge;
 
 namespace RalveZa.TriggerSystem.Impl.Actions

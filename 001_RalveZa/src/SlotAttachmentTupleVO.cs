@@ -1,0 +1,10 @@
+namespace RalveZa
+{
+	/// <summary>
+	/// One default attachment of a unit, by attachment id.
+	/// </summary>
+	public class SlotAttachmentTupleVO
+	{
+		public string id;
+	}
+}

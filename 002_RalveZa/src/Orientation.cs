@@ -1,0 +1,8 @@
+namespace RalveZa
+{
+	public enum Orientation
+	{
+		HORIZONTAL,
+		VERTICAL
+	}
+}
