@@ -85,7 +85,7 @@ namespace RalveZa
 		/// Recomputes the anchors of every widget and panel under the object, inactive ones
 		/// included, after their anchor targets were changed by code.
 		/// </summary>
-		public static void UpdateAnchorsInAllChildren(GameObject gameObject)
+		public static void UpdateAnchorsInAllChildren(this GameObject gameObject)
 		{
 			foreach (UIRect rect in gameObject.GetComponentsInChildren<UIRect>(true))
 			{

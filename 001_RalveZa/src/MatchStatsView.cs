@@ -1,4 +1,5 @@
 using UnityEngine;
+using strange.extensions.mediation.impl;
 
 namespace RalveZa
 {

@@ -4,6 +4,7 @@ using System;
 using BestHTTP;
 using BestHTTP.Forms;
 using BestHTTP.Statistics;
+using strange.extensions.injector.api;
 
 namespace RalveZa
 {

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using strange.extensions.mediation.impl;
 
 namespace RalveZa
 {

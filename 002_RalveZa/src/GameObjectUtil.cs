@@ -7,7 +7,7 @@ namespace RalveZa
 	/// </summary>
 	public static class GameObjectUtil
 	{
-		public static void DestroyAllChildren(GameObject parent)
+		public static void DestroyAllChildren(this GameObject parent)
 		{
 			DestroyAllChildren(parent.transform);
 		}
@@ -15,7 +15,7 @@ namespace RalveZa
 		/// <summary>
 		/// Destroys every child; Destroy takes effect at the end of the frame.
 		/// </summary>
-		public static void DestroyAllChildren(Transform parent)
+		public static void DestroyAllChildren(this Transform parent)
 		{
 			for (int i = parent.childCount - 1; i >= 0; i--)
 			{
@@ -69,7 +69,7 @@ namespace RalveZa
 			child.layer = parent.layer;
 		}
 
-		public static T GetAndAddIfMissingComponent<T>(GameObject target) where T : Component
+		public static T GetAndAddIfMissingComponent<T>(this GameObject target) where T : Component
 		{
 			T component = target.GetComponent<T>();
 			return component != null ? component : target.AddComponent<T>();

@@ -56,6 +56,20 @@ namespace UnityEngine
 			pixels = colors == null ? null : (Color[])colors.Clone();
 		}
 
+		/// <summary>Writes a block of blockWidth by blockHeight pixels, row by row, with its lower left corner at x, y.</summary>
+		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+		{
+			Color[] all = GetPixels();
+			for (int row = 0; row < blockHeight; row++)
+			{
+				for (int column = 0; column < blockWidth; column++)
+				{
+					all[(y + row) * width + x + column] = colors[row * blockWidth + column];
+				}
+			}
+			pixels = all;
+		}
+
 		public void Apply()
 		{
 		}

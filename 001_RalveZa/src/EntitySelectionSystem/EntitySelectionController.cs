@@ -1,5 +1,6 @@
 using System.Collections;
 using strange.extensions.injector.api;
+using strange.extensions.mediation.impl;
 
 namespace RalveZa.EntitySelectionSystem
 {

@@ -12,7 +12,7 @@ public static class NGUITools
 	}
 
 	/// <summary>A copy of the prefab as a child of the parent, on the parent's layer, at its origin, named as the prefab.</summary>
-	public static GameObject AddChild(GameObject parent, GameObject prefab)
+	public static GameObject AddChild(this GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab);
 		if (go != null && prefab != null)
