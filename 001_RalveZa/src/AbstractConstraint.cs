@@ -1,16 +1,6 @@
 using UnityEngine;
 
 namespace RalveZa {
-	public enum ConstraintUpdateRule {
-		OnAwake = 0x1,
-		OnEnable = 0x2,
-		OnStart = 0x4,
-		OnFixedUpdate = 0x8,
-		OnUpdate = 0x10,
-		OnLateUpdate = 0x20,
-		ManagedUpdate = 0x40
-	}
-	
 	/// <summary>
 	/// Base for constraints. updateRule is a flag set, so one constraint can run at several points
 	/// in a frame, e.g. OnStart plus OnLateUpdate.

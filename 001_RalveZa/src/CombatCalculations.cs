@@ -58,7 +58,7 @@ namespace RalveZa
 		/// Returns the strongest non-counter attack; ties keep the first one found, and null comes
 		/// back when every attack deals 0 or all are AoE and not allowed.
 		/// </summary>
-		public AttackComponentModel GetBestAttack(UnitModel attackingUnit, UnitModel targetUnit, bool allowAoe)
+		public AttackComponentModel GetBestAttack(UnitModel attackingUnit, UnitModel targetUnit, bool allowAoe = true)
 		{
 			int highestDealableDmg = 0;
 			AttackComponentModel bestAttack = null;

@@ -263,7 +263,7 @@ namespace RalveZa {
         /// <summary>
         /// Unloads the current match
         /// </summary>
-		public void UnloadCurrentMatch(bool returnToPreviousUIView, MatchVO matchToLoadAfter = null)
+		public void UnloadCurrentMatch(bool returnToPreviousUIView = true, MatchVO matchToLoadAfter = null)
 		{
 			graphicsOptionsService.ResetAllSettings();
 			StartCoroutine(UnloadCurrentMatchCoroutine(returnToPreviousUIView, matchToLoadAfter));

@@ -71,7 +71,7 @@ namespace RalveZa
                     }
                     else if (rewardData.rewardType == LevelUpRewardType.CURRENCY_HARD)
                     {
-                        cellInfo.rewardCurrencyType = CurrencyType.CURRENCY_SOFT;
+                        cellInfo.rewardCurrencyType = CurrencyType.CURRENCY_HARD;
                     }
                     else
                     {

@@ -82,7 +82,7 @@ namespace RalveZa
 				// balance, plays the trail and marks the cell redeemed.
 				questService.RedeemQuest (info.questVO.item_id, (List<ItemVO> balance, QuestVO redeemedQuest, bool success) => {
 					trailsService.SetUpdateBalance(balance);
-					trailsService.PlayProfileTrail(cellView.rewardTexture.gameObject, (info.rewardCurrencyType == CurrencyType.CURRENCY_SOFT) ? TrailType.SOFT_CURRENCY : TrailType.HARD_CURRENCY);
+					trailsService.PlayProfileTrail(cellView.rewardTexture.gameObject, (info.rewardCurrencyType == CurrencyType.CURRENCY_SOFT) ? TrailType.SoftCurrency : TrailType.HardCurrency);
 					info.questState = DailyQuestState.QuestStateRedeemed;
 					cellView.SetVisualState(info.questState);
 				});

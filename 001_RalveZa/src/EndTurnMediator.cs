@@ -251,8 +251,8 @@ namespace RalveZa {
                 TrailType.SoftCurrency,
                 UpdateReward,
                 null,
-                movingToProfile: true,
-                sendingRoot: root);
+                dupSource: true,
+                customRoot: root);
 
             didSendReward = true;
         }

@@ -63,7 +63,8 @@ namespace RalveZa
         UNIT_MORE_INFO,
         UNIT_SKIN_INFO,
         MESSAGE_PORTAL,
-        UNIT_DIRECTORY
+        UNIT_DIRECTORY,
+        NONE = INVALID
     }
 
     /// <summary>

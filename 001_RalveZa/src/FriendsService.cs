@@ -80,7 +80,7 @@ namespace RalveZa
 
 
 
-        public void UpdateProfilePicture(ProfilePicRetrievedHandler picHandler, string url, string turboId, bool forceUpdate)
+        public void UpdateProfilePicture(ProfilePicRetrievedHandler picHandler, string url, string turboId, bool forceUpdate = false)
         {
             // Without an executor or a handler nothing is loaded and the handler is never called.
             if (executor != null && picHandler != null)

@@ -479,7 +479,7 @@ namespace RalveZa {
 			string val = properties[key];
 			System.Text.StringBuilder builder = new System.Text.StringBuilder(val);
 			
-			MatchCollection matches = Regex.Matches(builder.ToString(), @"\{([^}]*)\}");
+			System.Text.RegularExpressions.MatchCollection matches = Regex.Matches(builder.ToString(), @"\{([^}]*)\}");
 			foreach (Match match in matches)
 			{
 				// Replace swaps every occurrence at once, so a placeholder that appears twice is

@@ -19,7 +19,7 @@ namespace RalveZa
         /// Builds the record and hands it straight to the shared analytics service, applying the
         /// given filter.
         /// </summary>
-        public static void CreateAndSend(EGenericAnalyticsRecordType type, EAnalyticsRecordFilter filter, bool forceSend)
+        public static void CreateAndSend(EGenericAnalyticsRecordType type, EAnalyticsRecordFilter filter, bool forceSend = false)
         {
             var record = new GenericAnalyticsRecord (type);
             AnalyticsService.Instance.SendRecord(record, filter, forceSend);

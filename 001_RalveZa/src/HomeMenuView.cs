@@ -82,7 +82,7 @@ namespace RalveZa {
             // Later presentations keep whatever unit the garage scene currently holds, so
             // returning to the menu does not reset it.
             if (!initialDravavikSet) { // ignores updates after initial assignment
-                garageSceneView.SetCurrentDravavik( dravavikUnit, animate: false );
+                garageSceneView.SetCurrentDravavik( dravavikUnit, forceUpdate: false );
                 initialDravavikSet = true;
             }
 

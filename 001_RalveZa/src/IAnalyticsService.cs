@@ -11,6 +11,6 @@ namespace RalveZa
 		 * <param name="filter">the network service to target.</param>
 		 * <param name="forceSend">bypasses queueing behavior of the network services when true.</param>
 		 */
-		void SendRecord(AnalyticsRecord analyticsRecord, EAnalyticsRecordFilter filter, bool forceSend);
+		void SendRecord(AnalyticsRecord analyticsRecord, EAnalyticsRecordFilter filter, bool forceSend = false);
 	}
 }

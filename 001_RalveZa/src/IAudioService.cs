@@ -10,7 +10,7 @@ namespace RalveZa
 		/**
 		 * <summary>Plays a sound effect by name or asset path from the provided audio bundle (or resource set as backup).</summary>
 		 */
-		AudioSource PlayFX(string clipPath, Transform emitter, float volume = 1, bool loop = false, bool forceMusic = false);
+		AudioSource PlayFX(string clipPath, Transform emitter = null, float volume = 1, bool loop = false, bool forceMusic = false);
 		/// <summary>
 		/// Plays the clip at a fixed world point rather than following a transform.
 		/// </summary>

@@ -22,7 +22,7 @@ namespace RalveZa
 		 * <param name="allowIndirect">If indirect attacks are allowed.</param>
 		 * <returns>The selected attack component.</returns>
 		 */
-		AttackComponentModel GetBestAttack(UnitModel attackingUnit, UnitModel targetUnit, bool allowIndirect);
+		AttackComponentModel GetBestAttack(UnitModel attackingUnit, UnitModel targetUnit, bool allowIndirect = true);
 
 
 		/**

@@ -16,7 +16,7 @@ namespace RalveZa
 		void LoadCurrentMatch(MatchVO matchVO);
 		
 		/** Closes the current match data and returns to single player mode. */
-		void UnloadCurrentMatch(bool returnToPreviousUIView, MatchVO matchToLoadAfter = null);
+		void UnloadCurrentMatch(bool returnToPreviousUIView = true, MatchVO matchToLoadAfter = null);
 
 		/**
 		 * Acknowledges we have seen the result of a recently completed match.

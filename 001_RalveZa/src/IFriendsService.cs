@@ -7,9 +7,9 @@ namespace RalveZa
 	public interface IFriendsService
 	{
 		/** <summary>Request friends and invokes onFriendsRetrieved when a result is found.</summary> */
-		void RequestFriends(FriendsRetrievedHandler onFriendsRetrieved, bool includeSelf);
+		void RequestFriends(FriendsRetrievedHandler onFriendsRetrieved, bool includeSelf = false);
 		
 		/** <summary>Updates the url for a particular profile pic.</summary> */
-		void UpdateProfilePicture(ProfilePicRetrievedHandler picHandler, string url, string turboId, bool forceUpdate);
+		void UpdateProfilePicture(ProfilePicRetrievedHandler picHandler, string url, string turboId, bool forceUpdate = false);
 	}
 }

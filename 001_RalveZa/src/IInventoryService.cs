@@ -11,7 +11,7 @@ namespace RalveZa
 		/// <summary>
 		/// When forceRefresh is true, the cached inventory is bypassed and fetched again.
 		/// </summary>
-		void RequestInventory(InventoryCategoryBase requestType, InventoryService.InventoryRetrievedHandler onItemsRetrievedHandler, bool forceRefresh);
+		void RequestInventory(InventoryCategoryBase requestType, InventoryService.InventoryRetrievedHandler onItemsRetrievedHandler, bool forceRefresh = false);
 		void RemoveInventoryItemsById(List<string> itemIds);
 		List<string> GetOwnedUnitIds();
 		

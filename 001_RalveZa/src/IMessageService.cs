@@ -22,8 +22,8 @@ namespace RalveZa
         /// <summary>
         /// secs sets how long the message stays up; isModal blocks input underneath it.
         /// </summary>
-        void ShowMessage(String msg, float secs, bool isModal);
-        void ShowMessageLarge(String msg, float secs, bool isModal);
+        void ShowMessage(String msg, float secs = -1f, bool isModal = true);
+        void ShowMessageLarge(String msg, float secs, bool isModal = true);
         /// <summary>
         /// Coroutine forms let a caller yield until the message is closed.
         /// </summary>

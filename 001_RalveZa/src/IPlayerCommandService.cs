@@ -16,7 +16,7 @@ namespace RalveZa {
         /// and sync.
         /// </summary>
         void Execute(IPlayerCommand command, PlayerCommandServiceCallback callback);
-        void ExecuteAndStore(IPlayerCommand command, PlayerCommandServiceCallback callback);
+        void ExecuteAndStore(IPlayerCommand command, PlayerCommandServiceCallback callback = null);
         void SetVisualConfiguration(IPlayerCommandConfiguration configuration);
         /// <summary>
         /// Picks which set of visuals plays for commands.

@@ -26,7 +26,7 @@ namespace RalveZa
         void SetAttackIndicatorOnUnit(UnitModel unit, bool active, int damage);
         void RemoveAttackIndicatorOnUnit(UnitModel unit);
         void ShowEffectiveAttackAwesome(UnitModel unit);
-        void ShowAttackPreviewIcons(UnitModel unit, bool isKillShot, bool isEffectiveShot);
+        void ShowAttackPreviewIcons(UnitModel unit, bool isKillShot, bool isEffectiveShot = false);
         void HideAttackPreviewIcons(UnitModel unit);
         void TogglePointsPreview(UnitModel unit, bool visible);
         void ToggleSpeechIndicatorAll(bool visible);

@@ -2,10 +2,6 @@ namespace RalveZa
 {
     public interface IUnitModelFactory : IGamePieceModelFactory<UnitModel>
     {
-        /// <summary>
-        /// Turns a unit location into a full unit state, ready for CreateUnitModel.
-        /// </summary>
-        UnitStateVO CreateUnitState(UnitLocationVO unitLocation);
         UnitModel CreateUnitModel(UnitStateVO unitState);
         UnitModel CreateUnitModel(string unitId, string skin, int x, int y, PlayerStateModel owner);
         /// <summary>

@@ -75,7 +75,7 @@ namespace RalveZa
                 Logger.Error("InventoryService : Purchase failed");
         }
 
-        public void RequestInventory(InventoryCategoryBase requestType, InventoryRetrievedHandler onItemsRetrievedHandler, bool forceRefresh)
+        public void RequestInventory(InventoryCategoryBase requestType, InventoryRetrievedHandler onItemsRetrievedHandler, bool forceRefresh = false)
         {
             // A category served from cache never reaches the network and never dispatches
             // receivedInventorySignal; forceRefresh bypasses this.

@@ -14,7 +14,7 @@ namespace RalveZa
             record_data["level"] = inLevel.ToString();
         }
 
-        public static void CreateAndSend(long level, EAnalyticsRecordFilter filter, bool forceSend)
+        public static void CreateAndSend(long level, EAnalyticsRecordFilter filter, bool forceSend = false)
         {
             var record = new LevelUpAnalyticsRecord (level);
             AnalyticsService.Instance.SendRecord(record, filter, forceSend);

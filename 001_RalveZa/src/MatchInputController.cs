@@ -22,7 +22,7 @@ namespace RalveZa
 			base.Start ();
 
 			inputService.AddInputGroup(MATCH_INPUT_GROUP, inputComponents);
-			inputService.AddInputGroup(MATCH_PANNING_GROUP, matchCameraInputMasker);
+			inputService.AddInputGroup(MATCH_PANNING_GROUP, new MonoBehaviour[] { matchCameraInputMasker });
 		}
 
 		/// <summary>

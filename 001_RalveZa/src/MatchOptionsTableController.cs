@@ -104,7 +104,7 @@ namespace RalveZa
 		public OptionCellType cellType;
 		public string description;
 
-		public MatchOptionSpecification (string name, string section, OptionCellType cellType)
+		public MatchOptionSpecification (string name, string section, OptionCellType cellType = OptionCellType.Basic)
 		{
 			this.name = name;	
 			this.section = section;

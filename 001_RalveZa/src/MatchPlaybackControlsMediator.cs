@@ -43,13 +43,13 @@ namespace RalveZa
 
 			// Listeners run only between register and unregister, so the controls stay inert while
 			// the mediator is removed.
-			RegisterListener(showPlaybackControlsSignal, OnShowControls, ListenerMediationEvent.UNREGISTER, ListenerMediationEvent.REGISTER);
+			RegisterListener(showPlaybackControlsSignal, OnShowControls, ListenerMediationEvent.REGISTER, ListenerMediationEvent.UNREGISTER);
 
-			RegisterListener(view.onPlayButtonClicked, OnPlayClicked, ListenerMediationEvent.UNREGISTER, ListenerMediationEvent.REGISTER);
-			RegisterListener(view.onPauseButtonClicked, OnPauseButtonClicked, ListenerMediationEvent.UNREGISTER, ListenerMediationEvent.REGISTER);
-			RegisterListener(view.onNextActionButtonClicked, OnNextTurnActionButtonClicked, ListenerMediationEvent.UNREGISTER, ListenerMediationEvent.REGISTER);
-			RegisterListener(view.onNextTurnButtonClicked, OnNextTurnButtonClicked, ListenerMediationEvent.UNREGISTER, ListenerMediationEvent.REGISTER);
-			RegisterListener(view.onExitButtonClicked, OnExitButtonClicked, ListenerMediationEvent.UNREGISTER, ListenerMediationEvent.REGISTER);
+			RegisterListener(view.onPlayButtonClicked, OnPlayClicked, ListenerMediationEvent.REGISTER, ListenerMediationEvent.UNREGISTER);
+			RegisterListener(view.onPauseButtonClicked, OnPauseButtonClicked, ListenerMediationEvent.REGISTER, ListenerMediationEvent.UNREGISTER);
+			RegisterListener(view.onNextActionButtonClicked, OnNextTurnActionButtonClicked, ListenerMediationEvent.REGISTER, ListenerMediationEvent.UNREGISTER);
+			RegisterListener(view.onNextTurnButtonClicked, OnNextTurnButtonClicked, ListenerMediationEvent.REGISTER, ListenerMediationEvent.UNREGISTER);
+			RegisterListener(view.onExitButtonClicked, OnExitButtonClicked, ListenerMediationEvent.REGISTER, ListenerMediationEvent.UNREGISTER);
 		}
 
 		private void OnShowControls()

@@ -1111,13 +1111,13 @@ namespace RalveZa
 		{
 			PlayerMatchSettingsVO playerMatchSettings = new PlayerMatchSettingsVO();
 
-			Dictionary<UnitClassId, UnitDataId> unitClassIdToUnitDataRefs = new Dictionary<UnitClassId, UnitDataId>();
+			Dictionary<string, UnitDataId> unitClassIdToUnitDataRefs = new Dictionary<string, UnitDataId>();
 
 			List<UnitDataId> unitIdList = entityUpgradeService.GetAllCurrentUpgradeLevelUnitData();
 
 			foreach (UnitDataId unitDataId in unitIdList)
 			{
-				UnitClassId unitClassId = unitData[unitDataId].unit_class;
+				string unitClassId = unitData[unitDataId].unit_class;
 
 				if (unitClassId == "dravavik")
 				{

@@ -14,7 +14,7 @@ namespace RalveZa {
         /// <summary>
         /// If path is null, the unit acts where it stands and does not move.
         /// </summary>
-        public void InitMovement(int unit, List<int> path, bool isCeoDeploy = false) {
+        public void InitMovement(int unit, List<int> path = null, bool isCeoDeploy = false) {
             selectedUnitUid = unit;
             pathUids = path;
             this.isCeoDeploy = isCeoDeploy;

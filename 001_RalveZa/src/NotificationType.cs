@@ -8,6 +8,7 @@ namespace RalveZa
         MATCHES,
         BATTLEFRONTS,
         QUESTS,
-        NEWS
+        NEWS,
+        TURN = MATCHES
     }
 }

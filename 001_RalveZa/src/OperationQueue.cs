@@ -6,21 +6,6 @@ using UnityEngine;
 namespace RalveZa
 {
 	/// <summary>
-	/// An enumerator that can report progress and completion and be started or stopped.
-	/// </summary>
-	public interface IOperation : IEnumerator
-	{
-		event Action onComplete;
-		float progress { get; }
-		
-		bool isDone { get; }
-		bool repeat { get; set; }
-
-		void Start();
-		void Stop();
-	}
-
-	/// <summary>
 	/// Holds queued enumerators and runs itself through the injected executor; subclasses decide
 	/// serial or parallel order.
 	/// </summary>

@@ -65,11 +65,11 @@ namespace RalveZa
                 if (influence == 0) return;
 
                 // Add to Attack Heat
-                PlayboardHeatMapProperty property = isEnemy ? PlayboardHeatMapProperty.ENEMY_ATTACK : PlayboardHeatMapProperty.ATTACK;
+                PlayboardHeatMapProperty property = isEnemy ? PlayboardHeatMapProperty.EnemyUnits : PlayboardHeatMapProperty.AllyUnits;
                 AddValue(tileHeatData, property, influence);
 
                 // Add to Total Heat
-                property = isEnemy ? PlayboardHeatMapProperty.ALL_ENEMY : PlayboardHeatMapProperty.ALL_FRIENDLY;
+                property = isEnemy ? PlayboardHeatMapProperty.EnemyPresence : PlayboardHeatMapProperty.AllyPresence;
                 AddValue(tileHeatData, property, influence);
             });
         }
@@ -85,11 +85,11 @@ namespace RalveZa
                 influence *= multiplier;
                 
                 // Add to Tower Heat
-                PlayboardHeatMapProperty property = isEnemy ? PlayboardHeatMapProperty.ENEMY_TOWER : PlayboardHeatMapProperty.TOWER;
+                PlayboardHeatMapProperty property = isEnemy ? PlayboardHeatMapProperty.EnemyBuildings : PlayboardHeatMapProperty.AllyBuildings;
                 AddValue(tileHeatData, property, influence);
 
                 // Add to Total Heat
-                property = isEnemy ? PlayboardHeatMapProperty.ALL_ENEMY : PlayboardHeatMapProperty.ALL_FRIENDLY;
+                property = isEnemy ? PlayboardHeatMapProperty.EnemyPresence : PlayboardHeatMapProperty.AllyPresence;
                 AddValue(tileHeatData, property, influence);
             });
         }

@@ -144,7 +144,7 @@ namespace RalveZa
 		/// </summary>
 		public void ExecuteAndStore (
 			IPlayerCommand command, 
-			PlayerCommandServiceCallback callback
+			PlayerCommandServiceCallback callback = null
 		){
 			commandContainer.AddCommand (command);
 			Execute (command, callback);

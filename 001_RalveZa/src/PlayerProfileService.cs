@@ -2,7 +2,6 @@ using UnityEngine;
 using RalveZa;
 
 
-public delegate void PlayerProfileResponseHandler(GetPlayerProfileResponseVO responseVO, bool requestSucceeded);
 
 /// <summary>
 /// Asks the server for a player's profile and sends it out through a signal as well as the caller's

@@ -11,6 +11,7 @@ namespace RalveZa
         Presented,
         Hiding,
         Hidden,
-        Destroying
+        Destroying,
+        Null = Uninitialized
     }
 }

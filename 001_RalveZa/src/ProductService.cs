@@ -24,7 +24,6 @@ public class ProductEntryTagId
     public const string STORE_GOOGLE = "store_google";
 }
 
-public delegate void ProductEntryResponseHandler(GetProductEntryResponseVO responseVO, bool requestSucceeded);
 
 /// <summary>
 /// Asks the server for shop product entries by entry id or by tag.

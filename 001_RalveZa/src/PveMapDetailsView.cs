@@ -354,7 +354,7 @@ namespace RalveZa
                     (string errorMessage) => 
                     {
                         // The details container stays hidden after a failed create.
-                        messageService.ShowError(errorMessage, showOkButton: true);
+                        messageService.ShowError(errorMessage, confirm: true);
                     }
                 );
             }

@@ -46,7 +46,7 @@ namespace RalveZa
 		/// Defaults leave matchToLoadAfter null and returnToPreviousUI true. Lists are stored as
 		/// given, not copied, so later edits show through.
 		/// </summary>
-		public ResultsScreenSignalParams(MatchModel match, List<ItemVO> balanceUpdate, List<ItemVO> inventoryItems, MatchVO matchToLoadAfter = null, bool returnToPreviousUI = true)
+		public ResultsScreenSignalParams(MatchModel match, List<ItemVO> balanceUpdate = null, List<ItemVO> inventoryItems = null, MatchVO matchToLoadAfter = null, bool returnToPreviousUI = true)
 		{
 			this.match = match;
 			this.balanceUpdate = balanceUpdate;

@@ -358,7 +358,7 @@ namespace RalveZa
             var existingWindow = UINavigationController.ViewByViewId (ViewId.REWARDS);
             if (existingWindow.view == null || !existingWindow.view.active)
             {
-                navigationService.PerformNavigationOperation <MultipleRewardsView>(new UINavigationInfo( UINavigationOperationType.PUSH , ViewId.REWARDS , animate : true , modalContainerViewId: ViewId.INVALID ) );
+                navigationService.PerformNavigationOperation <MultipleRewardsView>(new UINavigationInfo( UINavigationOperationType.PUSH , ViewId.REWARDS , animated : true , parentViewId: ViewId.INVALID ) );
                 yield return null;
             }
             

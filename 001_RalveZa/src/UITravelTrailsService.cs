@@ -90,7 +90,7 @@ namespace RalveZa
         {
             // Targets are labels on the user profile view, so that view must be on the navigation
             // stack.
-            NavigationController.ViewStackEntry userView = UINavigationController.ViewByViewId(ViewId.USER_PROFILE);
+            UIViewControllerMetaData userView = UINavigationController.ViewByViewId(ViewId.USER_PROFILE);
             UserProfileView userProfileView = userView.view.GetComponent<UserProfileView>();
             if (type == TrailType.SoftCurrency)
             {
@@ -259,7 +259,7 @@ namespace RalveZa
 
         private IEnumerator PlayImpactAnim(global::UIRoot uiRoot, GameObject target, Color color)
         {
-            GameObject impactParticlesGO = NGUITools.AddChild(uiRoot.gameObject, impactParticles.gameObject);
+            GameObject impactParticlesGO = NGUITools.AddChild(uiRoot.gameObject, this.impactParticles.gameObject);
             impactParticlesGO.transform.position = target.transform.position;
             foreach (var ps in impactParticlesGO.GetComponentsInChildren<ParticleSystem>())
             {

@@ -44,7 +44,7 @@ namespace RalveZa
                         // Range is rebuilt from the unit's current tile, and the result is cached
                         // on the model for other states to use.
                         unit.activeRange = unitRangeGenerator.GetRangePaths(unit, unit.currentTile, 0);
-                        unitRangeView.ShowRange(unit.activeRange, mine: true);
+                        unitRangeView.ShowRange(unit.activeRange, null, true, true);
                     }
                 }
             }

@@ -161,7 +161,7 @@ namespace RalveZa
             animator.gameObject.SetActive(false);
         }
 
-        public void ShowAttackPreviewIcons(UnitModel unit, bool isKillShot, bool isEffectiveShot)
+        public void ShowAttackPreviewIcons(UnitModel unit, bool isKillShot, bool isEffectiveShot = false)
         {
             UnitIndicator unitIndicator;
             if (!indicators.TryGetValue(unit, out unitIndicator))

@@ -38,7 +38,7 @@ namespace RalveZa
                         // Rebuilt on every selection and stored on the model;
                         // UnitShowAttackRangeState reuses it when it is set.
                         unit.activeRange = unitRangeGenerator.GetRangePaths(unit, unit.currentTile, 0);
-                        unitRangeView.ShowRange(unit.activeRange, mine: true);
+                        unitRangeView.ShowRange(unit.activeRange, null, true, true);
                     }
                 }
             }

@@ -114,7 +114,7 @@ namespace RalveZa
             foreach (var cont in unitUpgradesViewContainers)
             {
                 if (cont == unitInfoContainer || !cont.inUpgradePreviewMode) continue;
-                cont.ExitUpgradeMode();
+                cont.ExitUpgradeMode(false);
             }
         }
 

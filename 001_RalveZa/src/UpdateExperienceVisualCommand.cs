@@ -69,7 +69,7 @@ namespace RalveZa {
 				yield return null;
 			}
 
-			navigationService.PerformNavigationOperation(new UINavigationInfo(UINavigationOperationType.PUSH, ViewId.LEVEL_UP));
+			navigationService.PerformNavigationOperation<Component>(new UINavigationInfo(UINavigationOperationType.PUSH, ViewId.LEVEL_UP));
 			yield return null;
 			// Uses visualLevel + 1, so each run reports only one level step.
 			updateLevelProgressSignal.Dispatch(userProfile.visualLevel + 1);

@@ -30,7 +30,7 @@ namespace RalveZa {
 		/// Turn submission. Match settings are serialized only when given, so a null leaves the
 		/// field unset.
 		/// </summary>
-		public UpdateMatchRequestVO(string matchId, string previousSnapshot, string turnActions, string finalSnapshot, string nextPlayerId, MatchSettingsVO matchSettings) {
+		public UpdateMatchRequestVO(string matchId, string previousSnapshot, string turnActions, string finalSnapshot, string nextPlayerId, MatchSettingsVO matchSettings = null) {
 			this.match_id = matchId;
 			this.previous_snapshot = previousSnapshot;
 			this.turn_actions = turnActions;

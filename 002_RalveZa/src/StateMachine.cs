@@ -9,7 +9,7 @@ namespace RalveZa
 	/// <summary>
 	/// Adds a data slot to the machine itself and AddState overloads that set each state's data.
 	/// </summary>
-	public class StateMachine<TStateDataType> : StateMachine, IStateMachine<TStateDataType> {
+	public class StateMachine<TStateDataType> : StateMachine, IStateMachine<TStateDataType>, IState<TStateDataType> {
 
 		protected TStateDataType _data;
 

@@ -6,7 +6,7 @@ namespace RalveZa.TriggerSystem
 	public interface ITriggerDataBankProvider
 	{
 		void	AddValue(string name, object value, bool isPersistent);
-		void	SetValue(string name, object value, bool isPersistent);
+		void	SetValue(string name, object value, bool isPersistent = true);
 		T		GetValue<T>(string name);
 
 		/// <summary>

@@ -11,6 +11,7 @@ namespace UnityEngine
 		private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		private readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		private string stateName = "";
+		private readonly Dictionary<int, string> stateNames = new Dictionary<int, string>();
 		private float stateStartTime;
 
 		public float speed { get; set; } = 1f;
@@ -65,7 +66,15 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			this.stateName = stateName ?? "";
+			stateNames[Animator.StringToHash(this.stateName)] = this.stateName;
 			stateStartTime = Time.time - (float.IsInfinity(normalizedTime) ? 0f : normalizedTime);
+		}
+
+		/// <summary>By the hash of a state name (AnimatorStateInfo.nameHash); a hash never played by name plays an unnamed state.</summary>
+		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
+		{
+			string name;
+			Play(stateNames.TryGetValue(stateNameHash, out name) ? name : "", layer, normalizedTime);
 		}
 
 		public void CrossFade(string stateName, float transitionDuration)

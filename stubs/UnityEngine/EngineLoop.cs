@@ -365,10 +365,14 @@ namespace UnityEngine
 
 		// ---- scenes ----
 
-		public static GameObject CreateSceneRoot(string name, Type rootComponent)
+		public static GameObject CreateSceneRoot(string name, Type rootComponent, string tag = null)
 		{
 			GameObject go = new GameObject(name);
 			go.suspended = true;
+			if (tag != null)
+			{
+				go.tag = tag;
+			}
 			if (rootComponent != null)
 			{
 				go.AddComponent(rootComponent);

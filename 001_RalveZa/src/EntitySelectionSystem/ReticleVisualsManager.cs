@@ -182,7 +182,7 @@ namespace RalveZa.EntitySelectionSystem
                 
                 unitIndicatorsService.SetDamagePreviewOnUnit(targetUnit, damageToDeal);
                 unitIndicatorsService.ShowAttackPreviewIcons(targetUnit, targetDestroyed);
-                unitIndicatorsService.SetAttackIndicatorOnUnit(targetUnit, true);
+                unitIndicatorsService.SetAttackIndicatorOnUnit(targetUnit, true, damageToDeal);
                 
                 // Stored so ClearAdditionalTargets can remove these previews later.
                 additionalAttackTargets.Add(targetUnit);

@@ -28,7 +28,7 @@ namespace RalveZa.Spark
         /// <summary>
         /// Stores data under a typed key for the given scope and hands the data back.
         /// </summary>
-        T StoreData<T>(SparkBlackboardKey<T> key, T data, SparkBlackboardStorageScope scope);
+        T StoreData<T>(SparkBlackboardKey<T> key, T data, SparkBlackboardStorageScope scope = SparkBlackboardStorageScope.Match);
 
         /// <summary>
         /// Result comes through the callback; parameters go with the request.

@@ -11,13 +11,13 @@ namespace RalveZa.TriggerSystem.Bridge
         /// <summary>
         /// Takes the id, display name, category, documentation and template text in that order.
         /// </summary>
-        public TriggerActionAttribute(string id, string name, string category, string documentation, string template)
+        public TriggerActionAttribute(string _uid, string _name, string _category, string _description, string _summaryFormat)
         {
-            this.id = id;
-            this.name = name;
-            this.category = category;
-            this.documentation = documentation;
-            this.template = template;
+            this.id = _uid;
+            this.name = _name;
+            this.category = _category;
+            this.documentation = _description;
+            this.template = _summaryFormat;
         }
 
         public string id { get; private set; }

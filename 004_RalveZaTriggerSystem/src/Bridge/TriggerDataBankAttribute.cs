@@ -8,7 +8,7 @@ namespace RalveZa.TriggerSystem.Bridge
     /// </summary>
     public class TriggerDataBankAttribute : Attribute
     {
-        public TriggerDataBankAttribute(string documentation, string databankValueName, bool persistent)
+        public TriggerDataBankAttribute(string documentation, string databankValueName, bool persistent = false)
         {
             this.documentation = documentation;
             this.databankValueName = databankValueName;

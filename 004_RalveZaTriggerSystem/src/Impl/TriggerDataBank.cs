@@ -35,7 +35,7 @@ namespace RalveZa.TriggerSystem.Impl
         /// Overwrites freely. Once a name is marked temporary, setting it again as persistent does
         /// not make it persistent.
         /// </summary>
-        public void SetValue(string name, object value, bool isPersistent)
+        public void SetValue(string name, object value, bool isPersistent = true)
         {
             triggerGroupData[name] = value;
 

@@ -162,6 +162,12 @@ public abstract class UIRect : MonoBehaviour
 	/// <summary>Called when the parent changed: the anchors' rectangles are looked up again.</summary>
 	public virtual void ParentHasChanged()
 	{
+		ResetAnchors();
+	}
+
+	/// <summary>Looks up the anchors' target rectangles again.</summary>
+	public void ResetAnchors()
+	{
 		foreach (AnchorPoint point in new AnchorPoint[] { leftAnchor, rightAnchor, bottomAnchor, topAnchor })
 		{
 			point.rect = point.target != null ? point.target.GetComponent<UIRect>() : null;
@@ -408,6 +414,18 @@ public class UIWidget : UIRect
 		{
 			return GetPivotOffset(mPivot);
 		}
+	}
+
+	bool visibleByAlpha = true;
+	bool visibleByPanel = true;
+
+	/// <summary>Keeps whether the widget shows by its alpha and by its panel's clipping; true when that changed.</summary>
+	public bool UpdateVisibility(bool visibleByAlpha, bool visibleByPanel)
+	{
+		bool changed = this.visibleByAlpha != visibleByAlpha || this.visibleByPanel != visibleByPanel;
+		this.visibleByAlpha = visibleByAlpha;
+		this.visibleByPanel = visibleByPanel;
+		return changed;
 	}
 
 	public bool isVisible

@@ -106,7 +106,7 @@ namespace RalveZa.Spark.Impl {
             // a clear.
             foreach (var action in weightedActionCollection) {
                 actionParamPool.ReturnInstance(action.associatedActionParams);
-                actionPool.ReturnInstance(action);
+                actionPool.ReturnInstance((WeightedActionNode) action);
             }
         }
     }

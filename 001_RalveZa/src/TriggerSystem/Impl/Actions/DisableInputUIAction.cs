@@ -19,7 +19,7 @@ namespace RalveZa.TriggerSystem.Impl.Actions
         public IInputService inputService { get; set; }
 
         [Inject]
-        public UITriggerIDService uiTriggerIDService { get; set; }
+        public ITriggerIDService uiTriggerIDService { get; set; }
 
         [TriggerParam(0, "UI tag")]
         private string uiTag

@@ -59,7 +59,7 @@ namespace RalveZa.TriggerSystem.Impl.Actions
             // Success is the only path that clears the wait flag.
             createItemRequest.onSuccess = delegate(ItemResponseVO response)
             {
-                purchaseCompleteSignal.Dispatch( response.items );
+                purchaseCompleteSignal.Dispatch( response.items, true );
                 waitingForServerResponse = false;
             };
 
