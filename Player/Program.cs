@@ -7,7 +7,7 @@ using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	// Scene name → the root's component type and tag, as in GameScene.cs.
 	static readonly Dictionary<string, (string type, string tag)> roots = new Dictionary<string, (string, string)>
@@ -27,8 +27,7 @@ static class Program
 			else if (args[i] == "--seconds") seconds = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
 		}
 
-		EngineLoop.sceneLoaded += (level, additive) => CreateRoot(level);
-		CreateRoot("main");
+		Boot();
 
 		// Frames are paced to real time, as on a device: the game's waits and the server's answers share one clock.
 		Stopwatch clock = Stopwatch.StartNew();
@@ -40,6 +39,16 @@ static class Program
 		}
 		Application.Quit();
 		return 0;
+	}
+
+	/// <summary>
+	/// What Unity does when the game starts: from now on each loaded scene gets its root, and the boot scene's root is
+	/// created.
+	/// </summary>
+	public static void Boot()
+	{
+		EngineLoop.sceneLoaded += (level, additive) => CreateRoot(level);
+		CreateRoot("main");
 	}
 
 	static void CreateRoot(string level)

@@ -175,7 +175,7 @@ namespace RalveZa
 			navigationService.PerformNavigationOperation<Component> (new UINavigationInfo (UINavigationOperationType.POPMODAL, ViewId.INVALID, true, ViewId.INVALID));
 
 			var shopView = UINavigationController.ViewByViewId (ViewId.SHOP_GACHA);
-			var gachaShopMediator = shopView.view.gameObject.GetComponentInChildren<ShopGachaMediator> ();
+			var gachaShopMediator = shopView.view.gameObject.GetComponentInChildren<ShopGachaMediator> (true);
 			gachaShopMediator.HandleGacha (itemVOs);
 		}
         

@@ -489,7 +489,7 @@ namespace RalveZa
             // The balance update is applied before leaving so the reward shows once back at HQ.
             this.UpdateBalance();
             this.HideResultsScreen();
-            this.exitMatchSignal.Dispatch(new ResultsScreenSignalParams(this.match, this.balanceUpdate, this.balanceUpdate, null, true));
+            this.exitMatchSignal.Dispatch(new ResultsScreenSignalParams(this.match, this.balanceUpdate, this.rewards, null, true));
         }
 
         public void OnReplayButtonClicked(InputDetectable input)

@@ -19,7 +19,7 @@ namespace RalveZa.Tests
 		/// Builds a node with its input slots as the editor would, each slot holding the given
 		/// default value (nothing wired).
 		/// </summary>
-		static T Node<T>(params object[] values) where T : SparkNode
+		internal static T Node<T>(params object[] values) where T : SparkNode
 		{
 			T node = ScriptableObject.CreateInstance<T>();
 			node.Init(typeof(T).Name);
@@ -37,7 +37,7 @@ namespace RalveZa.Tests
 			return node;
 		}
 
-		static JustFloatSparkNode Constant(float value)
+		internal static JustFloatSparkNode Constant(float value)
 		{
 			JustFloatSparkNode node = Node<JustFloatSparkNode>();
 			node.value = value;

@@ -39,7 +39,7 @@ namespace RalveZa.Spark.Impl {
                 }
             
             EnemyUnitsSensorData data = new EnemyUnitsSensorData(enemyUnits);
-            Complete(data);
+            Complete(data, SparkBlackboardStorageScope.Action);
         }
     }
 

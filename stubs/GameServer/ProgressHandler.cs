@@ -1,0 +1,197 @@
+// A plain stand-in of the game's server: the progress methods (grantxp, trackevent, quest,
+// claimachievement).
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+
+namespace RalveZa.StandIn
+{
+	/// <summary>
+	/// Experience and levels by the "experience" data; tracked events kept in the player's
+	/// "events" item (data: the list of EventVO that LoadUserDataCommand reads); quests as items
+	/// whose data is a QuestVO; achievements by the "achievement" data.
+	/// </summary>
+	public class ProgressHandler
+	{
+		public const string EVENTS_TAG = "events";
+
+		private readonly ServerStore store;
+		private readonly DesignData designData;
+
+		public ProgressHandler(ServerStore store, DesignData designData)
+		{
+			this.store = store;
+			this.designData = designData;
+		}
+
+		/// <summary>
+		/// Adds the experience; each level passed grants its reward entries.
+		/// </summary>
+		public NetworkResponseVO GrantXP(ServerRequest request, ServerPlayer player)
+		{
+			long amount = request.Long("amount");
+			if (amount < 0)
+			{
+				return ServerRequest.Fail(new GrantXPResponseVO(), "invalid_amount", "Negative experience");
+			}
+
+			long before = player.level;
+			player.xp += amount;
+			player.level = System.Math.Max(player.level, designData.LevelForXP(player.xp));
+
+			GrantXPResponseVO response = new GrantXPResponseVO();
+			response.xp = player.xp;
+			response.level = player.level;
+			response.inventory_items = designData.LevelRewards(before, player.level).Select(id => store.Grant(player, id, 1)).ToList();
+			response.updated_inventory_items = new List<ItemVO>();
+			response.currency_balance = store.CurrencyBalance(player);
+			return response;
+		}
+
+		/// <summary>
+		/// Adds each event's total to the player's tracked totals (delete: removes those events)
+		/// and answers the totals of the events sent.
+		/// </summary>
+		public NetworkResponseVO TrackEvent(ServerRequest request, ServerPlayer player)
+		{
+			List<EventVO> sent = request.Object<List<EventVO>>("events") ?? new List<EventVO>();
+			ItemVO eventsItem = player.items.FirstOrDefault(item => item.tag_ids.Contains(EVENTS_TAG));
+			if (eventsItem == null)
+			{
+				eventsItem = store.CreateItem(player, EVENTS_TAG, new List<string>() { EVENTS_TAG }, 1, "[]");
+			}
+			List<EventVO> tracked = JsonConvert.DeserializeObject<List<EventVO>>(eventsItem.data ?? "[]") ?? new List<EventVO>();
+
+			EventResponseVO response = new EventResponseVO();
+			response.events = new List<EventVO>();
+			foreach (EventVO vo in sent.Where(e => !string.IsNullOrEmpty(e.event_id)))
+			{
+				EventVO total = tracked.FirstOrDefault(e => e.event_id == vo.event_id);
+				if (request.Bool("delete"))
+				{
+					tracked.Remove(total);
+					total = new EventVO() { event_id = vo.event_id, total = 0 };
+				}
+				else
+				{
+					if (total == null)
+					{
+						total = new EventVO() { event_id = vo.event_id };
+						tracked.Add(total);
+					}
+					total.total += vo.total;
+				}
+				response.events.Add(total);
+			}
+			eventsItem.data = JsonConvert.SerializeObject(tracked);
+			eventsItem.date_updated = ServerStore.Now();
+			return response;
+		}
+
+		/// <summary>
+		/// actions names one of redeem (a fulfilled, ready quest grants its first reward records
+		/// and completes), purchase (pays the quest's price and completes it) or progress (adds
+		/// the count to each tracked goal).
+		/// </summary>
+		public NetworkResponseVO Quest(ServerRequest request, ServerPlayer player)
+		{
+			ItemVO questItem = store.FindItem(player, request.String("item_id"));
+			QuestVO quest = questItem == null || string.IsNullOrEmpty(questItem.data) ? null : JsonConvert.DeserializeObject<QuestVO>(questItem.data);
+			if (quest == null)
+			{
+				return ServerRequest.Fail(new QuestResponseVO(), "quest_not_found", "No quest " + request.String("item_id"));
+			}
+			quest.progress_goals = quest.progress_goals ?? new Dictionary<string, int>();
+			quest.progress_tracked = quest.progress_tracked ?? new Dictionary<string, int>();
+			foreach (string goal in quest.progress_goals.Keys.Where(goal => !quest.progress_tracked.ContainsKey(goal)).ToList())
+			{
+				quest.progress_tracked[goal] = 0;
+			}
+
+			Dictionary<string, string> actions = request.Dictionary("actions");
+			QuestResponseVO response = new QuestResponseVO();
+			response.inventory_items = new List<ItemVO>();
+			if (quest.state == QuestConstants.QUEST_STATE_COMPLETED)
+			{
+				return ServerRequest.Fail(new QuestResponseVO(), "quest_completed", "Quest " + questItem.item_id + " is already completed");
+			}
+			if (actions.ContainsKey(QuestService.ACTION_REDEEM))
+			{
+				if (quest.state != QuestConstants.QUEST_STATE_READY || !quest.isQuestProgressFulfilled)
+				{
+					return ServerRequest.Fail(new QuestResponseVO(), "quest_not_ready", "Quest " + questItem.item_id + " is not fulfilled");
+				}
+				List<ProductRecordVO> rewards = quest.reward_records != null && quest.reward_records.Count > 0 ? quest.reward_records[0] : new List<ProductRecordVO>();
+				response.inventory_items.AddRange(rewards.Select(record => store.Grant(player, record.id, record.quantity)));
+				quest.state = QuestConstants.QUEST_STATE_COMPLETED;
+			}
+			else if (actions.ContainsKey(QuestService.ACTION_PURCHASE))
+			{
+				Dictionary<string, long> price = (quest.price ?? new Dictionary<string, int>()).ToDictionary(pair => pair.Key, pair => (long)pair.Value);
+				string unpaid = store.Pay(player, price);
+				if (unpaid != null)
+				{
+					return ServerRequest.Fail(new QuestResponseVO(), unpaid, "Quest " + questItem.item_id + " not paid");
+				}
+				quest.payment = quest.price;
+				quest.state = QuestConstants.QUEST_STATE_COMPLETED;
+			}
+			else if (actions.ContainsKey(QuestService.ACTION_PROGRESS))
+			{
+				int count;
+				int.TryParse(actions[QuestService.ACTION_PROGRESS], out count);
+				foreach (string goal in quest.progress_goals.Keys)
+				{
+					quest.progress_tracked[goal] = System.Math.Min(quest.progress_goals[goal], quest.progress_tracked[goal] + count);
+				}
+			}
+			else
+			{
+				return ServerRequest.Fail(new QuestResponseVO(), "invalid_action", "No quest action in " + string.Join(",", actions.Keys));
+			}
+
+			questItem.data = JsonConvert.SerializeObject(quest, VoContractResolver.Settings);
+			questItem.date_updated = ServerStore.Now();
+			response.updated_inventory_items = new List<ItemVO>() { questItem };
+			response.currency_balance = store.CurrencyBalance(player);
+			return response;
+		}
+
+		/// <summary>
+		/// An achievement of the "achievement" data whose prerequisite events the player's tracked
+		/// totals reach, claimed once; grants its reward entries.
+		/// </summary>
+		public NetworkResponseVO ClaimAchievement(ServerRequest request, ServerPlayer player)
+		{
+			string achievementId = request.String("achievement_id");
+			AchievementVO achievement = designData.Achievement(achievementId);
+			if (achievement == null)
+			{
+				return ServerRequest.Fail(new ClaimAchievementResponseVO(), "achievement_not_found", "No achievement " + achievementId);
+			}
+			if (player.claimedAchievements.Contains(achievementId))
+			{
+				return ServerRequest.Fail(new ClaimAchievementResponseVO(), "achievement_claimed", "Achievement " + achievementId + " is already claimed");
+			}
+
+			ItemVO eventsItem = player.items.FirstOrDefault(item => item.tag_ids.Contains(EVENTS_TAG));
+			List<EventVO> tracked = eventsItem == null ? new List<EventVO>() : JsonConvert.DeserializeObject<List<EventVO>>(eventsItem.data ?? "[]") ?? new List<EventVO>();
+			foreach (AchievementPrerequisiteEventVO prerequisite in achievement.prerequisite_events ?? new List<AchievementPrerequisiteEventVO>())
+			{
+				EventVO total = tracked.FirstOrDefault(e => e.event_id == prerequisite.event_id);
+				if (total == null || total.total < prerequisite.total)
+				{
+					return ServerRequest.Fail(new ClaimAchievementResponseVO(), "achievement_not_reached", achievementId + " needs " + prerequisite.total + " " + prerequisite.event_id);
+				}
+			}
+			player.claimedAchievements.Add(achievementId);
+
+			ClaimAchievementResponseVO response = new ClaimAchievementResponseVO();
+			response.achievements = new List<AchievementResponseVO>() { new AchievementResponseVO() { achievement_id = achievementId, total = 1 } };
+			response.reward_items = (achievement.reward_entry_ids ?? new List<string>()).Select(id => store.Grant(player, id, 1)).ToList();
+			response.updated_inventory_items = new List<ItemVO>();
+			response.currency_balance = store.CurrencyBalance(player);
+			return response;
+		}
+	}
+}

@@ -1,0 +1,222 @@
+// A plain stand-in of the game's server: its in-memory store of players, items, matches and shop
+// entries.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+
+namespace RalveZa.StandIn
+{
+	/// <summary>
+	/// Players by id, by session token and by login identity; matches by id; the shop's product
+	/// entries. Currencies are balances, shown to the client as items tagged with the currency id.
+	/// Callers hold the store's lock.
+	/// </summary>
+	public class ServerStore
+	{
+		public readonly List<ServerPlayer> players = new List<ServerPlayer>();
+		public readonly Dictionary<string, MatchVO> matches = new Dictionary<string, MatchVO>();
+		public readonly Dictionary<string, FusionTransactionVO> fusions = new Dictionary<string, FusionTransactionVO>();
+
+		/// <summary>
+		/// Device id to the logins made from it, newest first.
+		/// </summary>
+		public readonly Dictionary<string, List<LoginRecordVO>> deviceLoginHistory = new Dictionary<string, List<LoginRecordVO>>();
+
+		/// <summary>
+		/// Match queue to the player waiting in it for an opponent.
+		/// </summary>
+		public readonly Dictionary<string, ServerPlayer> matchmakerQueues = new Dictionary<string, ServerPlayer>();
+
+		public readonly List<ProductEntryVO> productEntries;
+
+		private readonly DesignData designData;
+
+		public ServerStore(DesignData designData)
+		{
+			this.designData = designData;
+			using (Stream stream = typeof(ServerStore).Assembly.GetManifestResourceStream("product-entries.json"))
+			using (StreamReader reader = new StreamReader(stream))
+			{
+				productEntries = JsonConvert.DeserializeObject<ProductEntryListVO>(reader.ReadToEnd()).items;
+			}
+		}
+
+		public static long Now()
+		{
+			return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		}
+
+		public static string NewId()
+		{
+			return Guid.NewGuid().ToString("N");
+		}
+
+		public ServerPlayer PlayerById(string id)
+		{
+			return players.FirstOrDefault(player => player.id == id);
+		}
+
+		public ServerPlayer PlayerByToken(string token)
+		{
+			return players.FirstOrDefault(player => player.sessionToken == token);
+		}
+
+		public ServerPlayer PlayerByIdentity(string identity)
+		{
+			return players.FirstOrDefault(player => player.identities.Contains(identity));
+		}
+
+		public ServerPlayer CreatePlayer(string name)
+		{
+			ServerPlayer player = new ServerPlayer();
+			player.id = NewId();
+			player.name = string.IsNullOrEmpty(name) ? "Player " + (players.Count + 1) : name;
+			player.level = designData.LevelForXP(0);
+			players.Add(player);
+			return player;
+		}
+
+		#region Currencies
+		/// <summary>
+		/// The currency a tag or product id stands for ("currency_soft", "soft_currency_small" ...),
+		/// or null.
+		/// </summary>
+		public static string CurrencyOf(string tagOrProductId)
+		{
+			if (tagOrProductId == null)
+			{
+				return null;
+			}
+			if (tagOrProductId == InventoryCategory.CURRENCY_SOFT.id || tagOrProductId.StartsWith(CurrencyType.PRODUCT_PREFIX_CURRENCY_SOFT))
+			{
+				return InventoryCategory.CURRENCY_SOFT.id;
+			}
+			if (tagOrProductId == InventoryCategory.CURRENCY_HARD.id || tagOrProductId.StartsWith(CurrencyType.PRODUCT_PREFIX_CURRENCY_HARD))
+			{
+				return InventoryCategory.CURRENCY_HARD.id;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Both balances, as UpdateBalanceCommand reads them: the first tag names the currency and
+		/// the quantity is the amount held.
+		/// </summary>
+		public List<ItemVO> CurrencyBalance(ServerPlayer player)
+		{
+			return new List<ItemVO>()
+			{
+				CurrencyItem(player, InventoryCategory.CURRENCY_SOFT.id, player.Balance(InventoryCategory.CURRENCY_SOFT.id)),
+				CurrencyItem(player, InventoryCategory.CURRENCY_HARD.id, player.Balance(InventoryCategory.CURRENCY_HARD.id))
+			};
+		}
+
+		public ItemVO CurrencyItem(ServerPlayer player, string currency, long quantity)
+		{
+			ItemVO item = new ItemVO();
+			item.item_id = player.id + "-" + currency;
+			item.template_id = currency;
+			item.tag_ids = new List<string>() { currency };
+			item.quantity = quantity;
+			item.date_created = Now();
+			item.date_updated = item.date_created;
+			return item;
+		}
+
+		/// <summary>
+		/// Checks a payment against what the player holds and takes it. Only soft and hard currency
+		/// can be paid here: a store receipt, a dev receipt or real money is not, and answers
+		/// "payment_unpaid". Returns null when paid, else the return code.
+		/// </summary>
+		public string Pay(ServerPlayer player, Dictionary<string, long> payment)
+		{
+			foreach (KeyValuePair<string, long> pair in payment)
+			{
+				string currency = CurrencyOf(pair.Key);
+				if (currency == null || currency != pair.Key)
+				{
+					return "payment_unpaid";
+				}
+				if (pair.Value < 0)
+				{
+					return "invalid_payment";
+				}
+				if (player.Balance(currency) < pair.Value)
+				{
+					return "insufficient_funds";
+				}
+			}
+			foreach (KeyValuePair<string, long> pair in payment)
+			{
+				player.balances[pair.Key] = player.Balance(pair.Key) - pair.Value;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// A payment as sent (amounts as text) read as amounts.
+		/// </summary>
+		public static Dictionary<string, long> Amounts(Dictionary<string, string> payment)
+		{
+			Dictionary<string, long> amounts = new Dictionary<string, long>();
+			foreach (KeyValuePair<string, string> pair in payment)
+			{
+				long amount;
+				// A receipt is no number: it stays in the payment with 0, and Pay answers it unpaid.
+				amounts[pair.Key] = long.TryParse(pair.Value, out amount) ? amount : 0;
+			}
+			return amounts;
+		}
+		#endregion
+
+		#region Items
+		public ItemVO FindItem(ServerPlayer player, string itemId)
+		{
+			return player.items.FirstOrDefault(item => item.item_id == itemId);
+		}
+
+		/// <summary>
+		/// A template from the product catalog brings the catalog's tags along with the given ones.
+		/// Without a template the first tag stands as the template, since every item has one.
+		/// </summary>
+		public ItemVO CreateItem(ServerPlayer player, string templateId, List<string> tagIds, long quantity, string data)
+		{
+			ItemVO item = new ItemVO();
+			item.item_id = NewId();
+			item.template_id = !string.IsNullOrEmpty(templateId) ? templateId : (tagIds.Count > 0 ? tagIds[0] : "item");
+			item.tag_ids = new List<string>(tagIds);
+			foreach (string tag in designData.ProductTags(item.template_id))
+			{
+				if (!item.tag_ids.Contains(tag))
+				{
+					item.tag_ids.Add(tag);
+				}
+			}
+			item.quantity = quantity;
+			item.data = data;
+			item.date_created = Now();
+			item.date_updated = item.date_created;
+			player.items.Add(item);
+			return item;
+		}
+
+		/// <summary>
+		/// Grants a product: a currency product adds to the balance and gives back the currency item
+		/// with the amount added; any other product becomes an inventory item of that template.
+		/// </summary>
+		public ItemVO Grant(ServerPlayer player, string productId, long quantity)
+		{
+			string currency = CurrencyOf(productId);
+			if (currency != null)
+			{
+				player.balances[currency] = player.Balance(currency) + quantity;
+				return CurrencyItem(player, currency, quantity);
+			}
+			return CreateItem(player, productId, new List<string>(), quantity, null);
+		}
+		#endregion
+	}
+}
