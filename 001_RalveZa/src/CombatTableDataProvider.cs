@@ -1,3 +1,5 @@
+using System.Linq;
+using Newtonsoft.Json;
 using System.Collections.Generic;
 using strange.extensions.tasks.impl;
 using strange.extensions.injector.api;
@@ -19,6 +21,15 @@ namespace RalveZa
         protected override DataLoadMethod GetDataLoadMethod()
         {
             return DataLoadMethod.SingleManifest;
+        }
+
+        /// <summary>
+        /// The data is one JSON object of rows keyed by attacking weapon type; its rows have no id of their own.
+        /// </summary>
+        protected override void OnDataLoaded(string data)
+        {
+            keyedData = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, UnitCombatRelationshipVO>>>(data);
+            parsedData = keyedData.Values.ToList();
         }
 
         /// <summary>

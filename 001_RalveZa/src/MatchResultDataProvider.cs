@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+
 namespace RalveZa
 {
 	/// <summary>
@@ -13,6 +17,15 @@ namespace RalveZa
 		protected override DataLoadMethod GetDataLoadMethod()
 		{
 			return DataLoadMethod.SingleManifest;
+		}
+
+		/// <summary>
+		/// The data is one JSON object of values keyed by name; its rows have no id of their own.
+		/// </summary>
+		protected override void OnDataLoaded(string data)
+		{
+			keyedData = JsonConvert.DeserializeObject<Dictionary<string, string>>(data);
+			parsedData = keyedData.Values.ToList();
 		}
 	}
 }

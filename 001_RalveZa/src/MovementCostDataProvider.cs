@@ -1,3 +1,5 @@
+using System.Linq;
+using Newtonsoft.Json;
 using System.Collections.Generic;
 
 namespace RalveZa
@@ -16,6 +18,15 @@ namespace RalveZa
 		protected override DataLoadMethod GetDataLoadMethod()
 		{
 			return DataLoadMethod.SingleManifest;
+		}
+
+		/// <summary>
+		/// The data is one JSON object of tables keyed by terrain id; its rows have no id of their own.
+		/// </summary>
+		protected override void OnDataLoaded(string data)
+		{
+			keyedData = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, UnitGroupMovementCostVO>>>(data);
+			parsedData = keyedData.Values.ToList();
 		}
 
 		/// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for Unity's object cloning and deserialization: Instantiate copies a GameObject tree with its components and serialized field values; scene roots and prefab copies get blank stand-ins for their null serialized references.
+// Stand-in for Unity's object cloning and deserialization: Instantiate copies a GameObject tree with its components and serialized field values; scene roots and prefab copies get blank stand-ins (a child object, with the component where one is asked for) for their null serialized references.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -288,7 +288,7 @@ namespace UnityEngine
 		private static object BlankValue(Component owner, FieldInfo field)
 		{
 			Type type = field.FieldType;
-			if (typeof(Component).IsAssignableFrom(type))
+			if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
 			{
 				if (type.IsAbstract || type.IsInterface)
 				{
@@ -297,6 +297,10 @@ namespace UnityEngine
 				GameObject child = new GameObject(field.Name);
 				child.transform.SetParent(owner.transform, false);
 				child.layer = owner.gameObject.layer;
+				if (type == typeof(GameObject))
+				{
+					return child;
+				}
 				if (type == typeof(Transform))
 				{
 					return child.transform;
