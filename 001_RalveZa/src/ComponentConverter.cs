@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace RalveZa
 {
@@ -11,7 +9,7 @@ namespace RalveZa
 	/// own gives a plain ComponentVO, which ComponentFactory turns into an unclassified
 	/// ComponentModel.
 	/// </summary>
-	public class ComponentConverter : JsonConverter
+	public class ComponentConverter : TypeNamedConverter<ComponentVO>
 	{
 		/// <summary>
 		/// Type ids are the ComponentType ids. "capture" is an action with no fields of its own
@@ -37,49 +35,8 @@ namespace RalveZa
 			{ "capture", typeof(ActionComponentVO) }
 		};
 
-		/// <summary>
-		/// Only the base type is converted, so the subclass this converter creates is filled by
-		/// the serializer's normal rules.
-		/// </summary>
-		public override bool CanConvert(Type objectType)
+		public ComponentConverter() : base(voTypes)
 		{
-			return objectType == typeof(ComponentVO);
-		}
-
-		public override bool CanWrite
-		{
-			get { return false; }
-		}
-
-		public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
-		{
-			if (reader.TokenType == JsonToken.Null)
-			{
-				return null;
-			}
-
-			JObject json = JObject.Load(reader);
-			ComponentVO componentVO = CreateComponentVO((string)json["type"]);
-			using (JsonReader objectReader = json.CreateReader())
-			{
-				serializer.Populate(objectReader, componentVO);
-			}
-			return componentVO;
-		}
-
-		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-		{
-			throw new NotSupportedException("ComponentConverter only reads component data");
-		}
-
-		private static ComponentVO CreateComponentVO(string type)
-		{
-			Type voType;
-			if (type != null && voTypes.TryGetValue(type, out voType))
-			{
-				return (ComponentVO)Activator.CreateInstance(voType);
-			}
-			return new ComponentVO();
 		}
 	}
 }

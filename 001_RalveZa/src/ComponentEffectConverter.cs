@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace RalveZa
 {
@@ -10,7 +8,7 @@ namespace RalveZa
 	/// its "type" value, then fills that object from the same JSON. Types whose model reads only the
 	/// base fields ("block") and unknown types give a plain ComponentEffectVO.
 	/// </summary>
-	public class ComponentEffectConverter : JsonConverter
+	public class ComponentEffectConverter : TypeNamedConverter<ComponentEffectVO>
 	{
 		/// <summary>
 		/// Type ids are those given in [ComponentEffect] on the effect models; each subclass is the
@@ -28,49 +26,8 @@ namespace RalveZa
 			{ "stun", typeof(StunComponentEffectVO) }
 		};
 
-		/// <summary>
-		/// Only the base type is converted, so the subclass this converter creates is filled by
-		/// the serializer's normal rules.
-		/// </summary>
-		public override bool CanConvert(Type objectType)
+		public ComponentEffectConverter() : base(voTypes)
 		{
-			return objectType == typeof(ComponentEffectVO);
-		}
-
-		public override bool CanWrite
-		{
-			get { return false; }
-		}
-
-		public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
-		{
-			if (reader.TokenType == JsonToken.Null)
-			{
-				return null;
-			}
-
-			JObject json = JObject.Load(reader);
-			ComponentEffectVO effectVO = CreateEffectVO((string)json["type"]);
-			using (JsonReader objectReader = json.CreateReader())
-			{
-				serializer.Populate(objectReader, effectVO);
-			}
-			return effectVO;
-		}
-
-		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-		{
-			throw new NotSupportedException("ComponentEffectConverter only reads effect data");
-		}
-
-		private static ComponentEffectVO CreateEffectVO(string type)
-		{
-			Type voType;
-			if (type != null && voTypes.TryGetValue(type, out voType))
-			{
-				return (ComponentEffectVO)Activator.CreateInstance(voType);
-			}
-			return new ComponentEffectVO();
 		}
 	}
 }
