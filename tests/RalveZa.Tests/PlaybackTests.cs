@@ -22,29 +22,6 @@ namespace RalveZa.Tests
 			}
 		}
 
-		class NoVisuals : IPlayerCommandConfiguration
-		{
-			public VisualPlayerCommand GetVisualCommand(IPlayerCommand command) { return null; }
-			public void Setup(GameObject commandContainer) { }
-		}
-
-		class NoInput : IInputService
-		{
-			public bool IsEnabled { get { return true; } }
-			public void Init() { }
-			public void AddInputGroup(string groupName, MonoBehaviour[] inputComponents) { }
-			public void RemoveInputGroup(string groupName) { }
-			public void SetInputState(bool newState, String inputGroup = null) { }
-			public bool GetInputState(String inputGroup) { return true; }
-			public void SetInputFilter(Predicate<GameObject> filter) { }
-			public void ClearCurrentFilter() { }
-			public void RegisterEasyTouchEvents() { }
-			public void DeregisterEasyTouchEvents() { }
-			public void RegisterForGestures(GestureDetectable gestureDetectable) { }
-			public void DeregisterForGestures(GestureDetectable gestureDetectable) { }
-			public void ReleaseInputData(InputMessageData data) { }
-		}
-
 		[Fact]
 		public void PlaybackReplaysARecordedTurnsCommandsInOrderOneAfterAnother()
 		{

@@ -40,29 +40,6 @@ namespace RalveZa.Tests
 			public void PlayWithoutAnim(DestroyUnitPlayerHelperCommandResult result) { throw new NotSupportedException(); }
 		}
 
-		class NoVisuals : IPlayerCommandConfiguration
-		{
-			public VisualPlayerCommand GetVisualCommand(IPlayerCommand command) { return null; }
-			public void Setup(GameObject commandContainer) { }
-		}
-
-		class NoInput : IInputService
-		{
-			public bool IsEnabled { get { return true; } }
-			public void Init() { }
-			public void AddInputGroup(string groupName, MonoBehaviour[] inputComponents) { }
-			public void RemoveInputGroup(string groupName) { }
-			public void SetInputState(bool newState, String inputGroup = null) { }
-			public bool GetInputState(String inputGroup) { return true; }
-			public void SetInputFilter(Predicate<GameObject> filter) { }
-			public void ClearCurrentFilter() { }
-			public void RegisterEasyTouchEvents() { }
-			public void DeregisterEasyTouchEvents() { }
-			public void RegisterForGestures(GestureDetectable gestureDetectable) { }
-			public void DeregisterForGestures(GestureDetectable gestureDetectable) { }
-			public void ReleaseInputData(InputMessageData data) { }
-		}
-
 		/// <summary>A data provider holding the given items, as if its manifest had loaded.</summary>
 		static AbstractKeyedGameDataProvider<TItem> Loaded<TItem>(AbstractKeyedGameDataProvider<TItem> provider, params TItem[] items) where TItem : IIdentifiable
 		{
