@@ -75,6 +75,9 @@ namespace RalveZa.StandIn
 			player.id = NewId();
 			player.name = string.IsNullOrEmpty(name) ? "Player " + (players.Count + 1) : name;
 			player.level = designData.LevelForXP(0);
+			// A new account starts with its army line, without data: the client fills in its default
+			// line (ArmyLineSaveManager) before the garage and the skins read it.
+			CreateItem(player, "army_line_basic", new List<string>() { "army_line" }, 1, null);
 			players.Add(player);
 			return player;
 		}
