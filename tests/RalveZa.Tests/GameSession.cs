@@ -1,0 +1,116 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using RalveZa.StandIn;
+using strange.extensions.context.impl;
+using UnityEngine;
+using Xunit;
+
+namespace RalveZa.Tests
+{
+	/// <summary>
+	/// The game as the Player runs it, against the server's stand-in in this process on a free port. Start boots it
+	/// to the landing screen; OpenHQ taps Start and runs frames until HQ is the current view. The device's account is
+	/// made on the server first and has done the FTUE.
+	/// </summary>
+	public sealed class GameSession : IDisposable
+	{
+		public readonly GameServer server = new GameServer();
+		public readonly string userId;
+		public readonly string sessionToken;
+		public LoginLandingView landing;
+
+		public GameSession()
+		{
+			EngineLoop.Reset();
+			UINavigationController.viewMappingsDictionary.Clear();
+			EngineLoop.persistentDataPath = Path.Combine(Path.GetTempPath(), "ralveza-test-" + Guid.NewGuid().ToString("N"));
+			server.Start(0);
+			PlayerPrefs.SetString("server.host", "127.0.0.1:" + server.Port);
+			GameProperties.Load();
+			JObject login = Request("login", "\"provider\":\"device\",\"access_token\":\"" + SkuInfoUtil.GetDeviceId() + "\",\"cmds\":[\"allow-account-autocreate\"]");
+			userId = login["turbo_user_id"].ToString();
+			sessionToken = login["session_token"].ToString();
+			Request("createitem", "\"session_token\":\"" + sessionToken + "\",\"tag_ids\":[\"ftue\"],\"quantity\":1");
+		}
+
+		/// <summary>Boots MainRoot and runs frames until the landing screen waits for the player.</summary>
+		public void Start()
+		{
+			Program.Boot();
+			EngineLoop.sceneLoaded += AddUISceneContent;
+			RunUntil(() => (landing = UnityEngine.Object.FindObjectOfType<LoginLandingView>()) != null && landing.GetComponent<LoginLandingMediator>() != null);
+		}
+
+		/// <summary>The player taps Start on the landing screen; frames run until HQ is the current view.</summary>
+		public UINavigationController OpenHQ()
+		{
+			landing.startInputDetectable.inputClickSignal.Dispatch(landing.startInputDetectable);
+			UINavigationController navigation = null;
+			RunUntil(() => (navigation = UnityEngine.Object.FindObjectOfType<UINavigationController>()) != null && navigation.TopViewMeta() != null && navigation.TopViewMeta().name == "headquarters");
+			return navigation;
+		}
+
+		/// <summary>What the main context binds under T (its cross-context bindings included).</summary>
+		public T Get<T>()
+		{
+			return ((MVCSContext)UnityEngine.Object.FindObjectOfType<MainRoot>().context).injectionBinder.GetInstance<T>();
+		}
+
+		/// <summary>Sends a request to the server directly, as another client would, and returns its answer.</summary>
+		public JObject Request(string method, string fields)
+		{
+			return JObject.Parse(server.HandleRequest(method, "data=" + Uri.EscapeDataString("{" + fields + "}")));
+		}
+
+		/// <summary>Runs frames, paced a little so that the server's answers arrive, until the condition holds (a minute at most).</summary>
+		public static void RunUntil(Func<bool> condition)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			while (!condition())
+			{
+				Assert.True(clock.Elapsed.TotalSeconds < 60, "timed out");
+				EngineLoop.RunFrame();
+				Thread.Sleep(2);
+			}
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.sceneLoaded -= AddUISceneContent;
+			server.Stop();
+			EngineLoop.Reset();
+		}
+
+		/// <summary>
+		/// The ui scene's content, which Unity loads from the scene file (scenes are not written here, and the host
+		/// creates only the root): the scene view with its navigation controller, back button and tap collider, the
+		/// parallax parent and the view mappings of the HQ path, and the garage under the prefab refs.
+		/// </summary>
+		static void AddUISceneContent(string level, bool additive)
+		{
+			if (level != GameScene.UI.id)
+				return;
+			GameObject scene = Child(UnityEngine.Object.FindObjectOfType<UISceneRoot>().gameObject, "UIScene");
+			UISceneView view = scene.AddComponent<UISceneView>();
+			view.navigationController = scene.AddComponent<UINavigationController>();
+			view.backButton = Child(scene, "BackButton");
+			view.tapGiantCollider = Child(scene, "TapCollider").AddComponent<InputDetectable>();
+			view.navigationController.viewMappings.Add(new UIViewControllerMetaData { name = "parallax", view = Child(scene, "parallax").transform });
+			foreach (string name in new[] { "mainview", "headquarters" })
+				view.navigationController.viewMappings.Add(new UIViewControllerMetaData { name = name, route = "app://" + name, viewPrefab = Resources.Load<GameObject>("Prefabs/UI/Views/" + name).transform });
+			GameObject refs = Child(scene, "PrefabRefs");
+			Child(refs, "GarageScene").AddComponent<GarageSceneView>();
+			refs.AddComponent<UIScenePrefabRefs>();
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(parent.transform, false);
+			return child;
+		}
+	}
+}
