@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using RalveZa.StandIn;
@@ -25,6 +26,8 @@ namespace RalveZa.Tests
 		public GameSession()
 		{
 			EngineLoop.Reset();
+			// A new process, as far as the game's once-per-process statics go.
+			typeof(MainContextBinder).GetField("mainContextBound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			UINavigationController.viewMappingsDictionary.Clear();
 			EngineLoop.persistentDataPath = Path.Combine(Path.GetTempPath(), "ralveza-test-" + Guid.NewGuid().ToString("N"));
 			server.Start(0);
