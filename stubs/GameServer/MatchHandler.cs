@@ -139,7 +139,9 @@ namespace RalveZa.StandIn
 				{
 					match.match_settings = request.String("match_settings");
 				}
-				if (!string.IsNullOrEmpty(request.String("next_player_id")))
+				// A turn is counted when it passes to another player: the creation's metadata update and the
+				// first turn's settings name the player whose turn it already is (IsUsersFirstTurn wants 0 then).
+				if (!string.IsNullOrEmpty(request.String("next_player_id")) && request.String("next_player_id") != match.current_turn_id)
 				{
 					match.current_turn_id = request.String("next_player_id");
 					match.turns++;

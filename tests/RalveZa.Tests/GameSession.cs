@@ -20,7 +20,7 @@ namespace RalveZa.Tests
 	{
 		public readonly GameServer server = new GameServer();
 		public readonly string userId;
-		public readonly string sessionToken;
+		readonly string firstToken;
 		public LoginLandingView landing;
 
 		public GameSession()
@@ -35,8 +35,17 @@ namespace RalveZa.Tests
 			GameProperties.Load();
 			JObject login = Request("login", "\"provider\":\"device\",\"access_token\":\"" + SkuInfoUtil.GetDeviceId() + "\",\"cmds\":[\"allow-account-autocreate\"]");
 			userId = login["turbo_user_id"].ToString();
-			sessionToken = login["session_token"].ToString();
-			Request("createitem", "\"session_token\":\"" + sessionToken + "\",\"tag_ids\":[\"ftue\"],\"quantity\":1");
+			firstToken = login["session_token"].ToString();
+			Request("createitem", "\"session_token\":\"" + firstToken + "\",\"tag_ids\":[\"ftue\"],\"quantity\":1");
+		}
+
+		/// <summary>The account's session token: the game's own once its login has replaced the first.</summary>
+		public string sessionToken
+		{
+			get
+			{
+				return UnityEngine.Object.FindObjectOfType<MainRoot>() != null && Get<IUserModel>().loggedIn ? Get<IUserModel>().turboSessionToken : firstToken;
+			}
 		}
 
 		/// <summary>Boots MainRoot and runs frames until the landing screen waits for the player.</summary>

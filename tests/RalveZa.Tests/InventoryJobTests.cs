@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace RalveZa.Tests
+{
+	public class InventoryJobTests
+	{
+		/// <summary>
+		/// A player who owns the level 1 HQ and the level 0 grunt upgrades the grunt, as the unit upgrades screen does.
+		/// With 100 soft currency the 150 it costs cannot be paid: the server refuses, UnitUpgradedSignal reports the
+		/// grunt as not upgraded and the balance and level stay. With 900 more the server takes the cost and grants
+		/// the level 1 grunt, the balance shown drops to 850 and the grunt's current level is 1.
+		/// </summary>
+		[Fact]
+		public void AnUpgradeIsRefusedUntilTheBalancePaysItsCostAndThenRaisesTheLevel()
+		{
+			using (GameSession game = new GameSession())
+			{
+				Seed(game, "building_hq_1", 1);
+				Seed(game, "unit_grunt_0", 1);
+				Seed(game, "currency_soft", 100);
+				game.Start();
+				game.OpenHQ();
+				IEntityUpgradeService upgrades = game.Get<IEntityUpgradeService>();
+				GameSession.RunUntil(() => upgrades.GetCurrentUpgradeLevelUnitVOForClass("HQ") != null && upgrades.GetCurrentUpgradeLevelUnitVOForClass("GRUNT") != null);
+				List<string> upgraded = new List<string>();
+				game.Get<UnitUpgradedSignal>().AddListener((unit, success) => upgraded.Add(unit.id + ":" + success));
+
+				Assert.False(Upgrade(upgrades, "unit_grunt_1"));
+				Assert.Equal(new[] { "unit_grunt_1:False" }, upgraded);
+				Assert.Equal(100, game.Get<IUserModel>().softBalance);
+				Assert.Equal(0, upgrades.GetCurrentUpgradeLevelUnitVOForClass("GRUNT").upgrade_level);
+
+				Seed(game, "currency_soft", 900);
+				Assert.True(Upgrade(upgrades, "unit_grunt_1"));
+				Assert.Equal(new[] { "unit_grunt_1:False", "unit_grunt_1:True" }, upgraded);
+				Assert.Equal(850, game.Get<IUserModel>().softBalance);
+				Assert.Equal(1, upgrades.GetCurrentUpgradeLevelUnitVOForClass("GRUNT").upgrade_level);
+				Assert.Contains("unit_grunt_1", Items(game, "unit_data").Select(item => (string)item["template_id"]));
+			}
+		}
+
+		/// <summary>Requests the upgrade and runs frames until the server's answer: whether it was made.</summary>
+		static bool Upgrade(IEntityUpgradeService upgrades, string upgradeId)
+		{
+			bool? answered = null;
+			upgrades.RequestUpgrade(new UpgradeEntryData { upgrade_id = upgradeId }, (response, success) => answered = success);
+			GameSession.RunUntil(() => answered != null);
+			return answered.Value;
+		}
+
+		/// <summary>
+		/// A new account's army line item has no data: the game fills it on the server with the default line.
+		/// Choosing another grunt skin loads the line, changes it and saves it, and the server's item then holds
+		/// the new choice with the rest of the line unchanged.
+		/// </summary>
+		[Fact]
+		public void TheArmyLineIsFilledWithTheDefaultAndASavedChoiceReachesTheServer()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				IArmyLineSaveManager manager = game.Get<IArmyLineSaveManager>();
+				GameSession.RunUntil(() => ServerArmyLine(game) != null);
+				Assert.Contains("GRUNT:grunt_military,", ServerArmyLine(game));
+				Assert.Contains("TANK:tank_military,", ServerArmyLine(game));
+
+				ArmyLine line = manager.LoadArmyLine();
+				line.AddUnitSkinId("GRUNT", "grunt_desert");
+				manager.SaveArmyLine(line);
+				GameSession.RunUntil(() => ServerArmyLine(game).Contains("GRUNT:grunt_desert,"));
+
+				Assert.Contains("TANK:tank_military,", ServerArmyLine(game));
+				Assert.Equal("grunt_desert", manager.LoadArmyLine().UnitForClass("GRUNT"));
+			}
+		}
+
+		/// <summary>
+		/// An owned soft currency accelerator (25 % for an hour) is activated as the boost shop does: the server
+		/// turns it into a booster ending an hour from now, and the game's boosts then hold a 25 % soft currency
+		/// modifier with about an hour left.
+		/// </summary>
+		[Fact]
+		public void ActivatingAnAcceleratorStartsASoftCurrencyBoost()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				JObject created = game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"template_id\":\"currency_accelerator_credits\",\"quantity\":3600,\"data\":\"25\"");
+				string itemId = (string)created["items"][0]["item_id"];
+				IAcceleratorService boosts = game.Get<IAcceleratorService>();
+				Assert.False(boosts.IsActive(EAcceleratorType.SoftCurrency));
+				bool? answered = null;
+
+				game.Get<IActivateService>().RequestActivateItem(itemId, (response, success) => answered = success);
+				GameSession.RunUntil(() => answered != null);
+
+				Assert.True(answered);
+				Assert.Equal(0.25f, boosts.GetModifier(EAcceleratorType.SoftCurrency), 3);
+				Assert.InRange(boosts.GetLongestTimeLeft(EAcceleratorType.SoftCurrency), 3590000, 3610000);
+				JToken booster = Items(game, "currency_booster_item").Single();
+				Assert.Equal(itemId, (string)booster["item_id"]);
+			}
+		}
+
+		/// <summary>Gives the account an item on the server.</summary>
+		static void Seed(GameSession game, string templateId, int quantity)
+		{
+			game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"template_id\":\"" + templateId + "\",\"quantity\":" + quantity);
+		}
+
+		static JArray Items(GameSession game, string tag)
+		{
+			return (JArray)game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"" + tag + "\"]")["items"];
+		}
+
+		static string ServerArmyLine(GameSession game)
+		{
+			return (string)Items(game, "army_line").Single()["data"];
+		}
+	}
+}

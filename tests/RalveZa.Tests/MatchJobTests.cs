@@ -1,0 +1,149 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace RalveZa.Tests
+{
+	public class MatchJobTests
+	{
+		/// <summary>
+		/// Accepting a campaign mission (PveMapDetailsView.OnAccept) creates a PVE match on the server with the
+		/// mission as its template and the mission's match settings; it becomes the campaign match, on the player's
+		/// turn. Surrendering it (OnSurrenderButton) archives it and completes it on the server as a
+		/// surrender won by the CPU.
+		/// </summary>
+		[Fact]
+		public void AMissionMatchIsCreatedFromTheMissionAndItsSurrenderCompletesIt()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				IMatchService matches = game.Get<IMatchService>();
+				IUserModel user = game.Get<IUserModel>();
+				MissionVO mission = game.Get<IVersionedKeyedGameDataProvider<MissionVO>>()["mission_outpost"];
+				MatchVO created = null;
+				string error = null;
+
+				matches.CreateMissionMatch(mission, match => created = match, message => error = message);
+				GameSession.RunUntil(() => created != null || error != null);
+				Ftue.isFtueFlow = false;
+
+				Assert.Null(error);
+				Assert.Same(created, user.currentCampaignMatch);
+				Assert.Equal(new[] { created }, matches.MatchesOfTypeWithYourTurn(MatchType.PVE.id));
+				JObject onServer = (JObject)GetMatch(game, created.match_id)["matches"][0];
+				Assert.Equal("pve", (string)onServer["match_type"]);
+				Assert.Equal("mission_outpost", (string)onServer["match_template_id"]);
+				Assert.Equal("outpost", (string)onServer["map_id"]);
+				Assert.Equal(game.userId, (string)onServer["current_turn_id"]);
+				Assert.Equal("mission_outpost", (string)JObject.Parse((string)onServer["match_settings"])["id"]);
+
+				matches.SurrenderMatch(user.currentCampaignMatch);
+				Assert.Empty(matches.MatchesOfTypeWithYourTurn(MatchType.PVE.id));
+				GameSession.RunUntil(() => (string)GetMatch(game, created.match_id)["matches"][0]["state"] == MatchServerState.COMPLETED_SURRENDER.id);
+				Assert.Equal("CPU", (string)GetMatch(game, created.match_id)["matches"][0]["winner_id"]);
+			}
+		}
+
+		/// <summary>
+		/// Quick match (LoadQuickMatchCommand): entering the matchmaker of a map where another player waits pairs the
+		/// two in a PVP match; the client reads the match id from its matchmaker item, deletes the item, gets the
+		/// match with the map's default settings and keeps it among the active matches, on the waiting player's turn.
+		/// </summary>
+		[Fact]
+		public void AQuickMatchPairsWithTheWaitingPlayerAndFetchesTheMatch()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				IMatchService matches = game.Get<IMatchService>();
+				string opponentToken = LogInOtherPlayer(game, out string opponentId);
+				game.Request("entermatchmaker", "\"session_token\":\"" + opponentToken + "\",\"match_queue\":\"outpost\"");
+				bool found = false;
+				MatchVO match = null;
+				string error = null;
+
+				matches.EnterMatchmaking("outpost", () => found = true, created => match = created, message => error = message);
+				GameSession.RunUntil(() => match != null || error != null);
+
+				Assert.Null(error);
+				Assert.True(found);
+				Assert.Equal("pvp", match.match_type);
+				Assert.Equal(new[] { opponentId, game.userId }, match.players.Select(player => player.id));
+				Assert.Equal("pvp_default", (string)JObject.Parse(match.match_settings)["id"]);
+				Assert.Equal(new[] { match }, matches.PVPMatchesWithOpponentTurn());
+				Assert.Equal(opponentId, (string)GetMatch(game, match.match_id)["matches"][0]["current_turn_id"]);
+				GameSession.RunUntil(() => !game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"matchmaker\"]")["items"].Any());
+			}
+		}
+
+		/// <summary>
+		/// With nobody waiting in the map's queue the matchmaker's answer leads to no match item: the quick match
+		/// fails with the client's "Could not find match from matchmaker" (which LoadQuickMatchCommand shows as an
+		/// error) and keeps no match.
+		/// </summary>
+		[Fact]
+		public void AQuickMatchWithNobodyWaitingFailsWithoutAMatch()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				IMatchService matches = game.Get<IMatchService>();
+				MatchVO match = null;
+				string error = null;
+
+				matches.EnterMatchmaking("outpost", null, created => match = created, message => error = message);
+				GameSession.RunUntil(() => match != null || error != null);
+
+				Assert.Equal("Could not find match from matchmaker", error);
+				Assert.Null(match);
+				Assert.Empty(matches.PVPMatchesWithOpponentTurn());
+				Assert.Empty(matches.PVPMatchesWithYourTurn());
+			}
+		}
+
+		/// <summary>
+		/// Pass and play (DebugPnpButtonView / MissionDebugButtonView): CreatePassAndPlayMatch creates a PNP match on
+		/// the server against "Player 2" with the map's default settings, on the player's turn, and
+		/// keeps it among the active matches.
+		/// </summary>
+		[Fact]
+		public void APassAndPlayMatchIsCreatedAgainstPlayerTwo()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				IMatchService matches = game.Get<IMatchService>();
+				MatchVO created = null;
+				string error = null;
+
+				matches.CreatePassAndPlayMatch("outpost", null, match => created = match, message => error = message);
+				GameSession.RunUntil(() => created != null || error != null);
+
+				Assert.Null(error);
+				Assert.Equal(new[] { created }, matches.MatchesOfTypeWithYourTurn(MatchType.PNP.id));
+				JObject onServer = (JObject)GetMatch(game, created.match_id)["matches"][0];
+				Assert.Equal("pnp", (string)onServer["match_type"]);
+				Assert.Equal(new[] { game.userId, "Player 2" }, onServer["players"].Select(player => (string)player["id"]));
+				Assert.Equal(game.userId, (string)onServer["current_turn_id"]);
+				Assert.Equal("pvp_default", (string)JObject.Parse((string)onServer["match_settings"])["id"]);
+			}
+		}
+
+		static JObject GetMatch(GameSession game, string matchId)
+		{
+			return game.Request("getmatch", "\"session_token\":\"" + game.sessionToken + "\",\"match_id\":[\"" + matchId + "\"]");
+		}
+
+		static string LogInOtherPlayer(GameSession game, out string id)
+		{
+			JObject login = game.Request("login", "\"provider\":\"device\",\"access_token\":\"other-device\",\"cmds\":[\"allow-account-autocreate\"]");
+			id = (string)login["turbo_user_id"];
+			return (string)login["session_token"];
+		}
+	}
+}

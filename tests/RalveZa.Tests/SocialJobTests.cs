@@ -1,0 +1,171 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+using RalveZa.StandIn;
+using strange.extensions.context.impl;
+using UnityEngine;
+using Xunit;
+
+namespace RalveZa.Tests
+{
+	public class SocialJobTests
+	{
+		/// <summary>
+		/// Leaderboard and friends: after login the game fetches the global and the friends leaderboards, each ranked
+		/// by experience with the player marked in it, and the friends list asked for by BattleCreation holds the
+		/// player's friends only.
+		/// </summary>
+		[Fact]
+		public void TheLeaderboardsRankByExperienceAndTheFriendsListHoldsTheFriends()
+		{
+			using (GameSession game = new GameSession())
+			{
+				string rival = Player(game, "rival-device", "Rival", 500);
+				string stranger = Player(game, "stranger-device", "Stranger", 300);
+				game.Request("grantxp", "\"session_token\":\"" + game.sessionToken + "\",\"amount\":100");
+				Store(game).PlayerById(game.userId).friendIds.Add(rival);
+				game.Start();
+				game.OpenHQ();
+
+				LeaderboardService leaderboards = (LeaderboardService)game.Get<ILeaderboardService>();
+				GameSession.RunUntil(() => leaderboards.ContainsPlayer(LeaderboardType.LEADERBOARD_GLOBAL) && leaderboards.ContainsPlayer(LeaderboardType.LEADERBOARD_FRIENDS));
+				Assert.Equal(new[] { rival, stranger, game.userId }, Ranked(leaderboards.GetCachedLeaderboard(LeaderboardType.LEADERBOARD_GLOBAL)));
+				Assert.Equal(new[] { rival, game.userId }, Ranked(leaderboards.GetCachedLeaderboard(LeaderboardType.LEADERBOARD_FRIENDS)));
+
+				List<FriendVO> friends = null;
+				game.Get<IFriendsService>().RequestFriends((list, success) => friends = success ? list : new List<FriendVO>());
+				GameSession.RunUntil(() => friends != null);
+				Assert.Equal(new[] { "Rival" }, friends.Select(friend => friend.name));
+			}
+		}
+
+		/// <summary>
+		/// Corp name entry: the name item the player holds is kept by the login, the name typed on the name screen is
+		/// checked by saving it on that item, Done is enabled once the server took it, and Done greets the player by
+		/// that name.
+		/// </summary>
+		[Fact]
+		public void TheCorpNameIsSavedOnTheNameItemAndDoneGreetsThePlayer()
+		{
+			using (GameSession game = new GameSession())
+			{
+				string itemId = game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"name_turbo_username\"],\"quantity\":1")["items"][0]["item_id"].ToString();
+				game.Start();
+				game.OpenHQ();
+				Assert.Equal(itemId, game.Get<IUserModel>().turboUserNameItem.item_id);
+
+				CreateUserNameView view = NameScreen();
+				GameSession.RunUntil(() => view.nameInput.onSubmit.Count > 0);
+				view.nameInput.value = " Ralve Corp ";
+				EventDelegate.Execute(view.nameInput.onSubmit);
+				GameSession.RunUntil(() => view.doneInputDetectable.GetComponent<BoxCollider>().enabled);
+				Assert.Equal("Ralve Corp", game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"item_id\":[\"" + itemId + "\"]")["items"][0]["data"].ToString());
+
+				view.doneInputDetectable.inputClickSignal.Dispatch(view.doneInputDetectable);
+				GenericConfirmationDialogView greeting = null;
+				GameSession.RunUntil(() => (greeting = Object.FindObjectOfType<GenericConfirmationDialogView>()) != null);
+				Assert.Equal("Welcome, Ralve Corp!", greeting.titleLabel.label.text);
+			}
+		}
+
+		/// <summary>
+		/// Notifications: a quest_updated notification item put on the server is picked up by the poll, dispatched
+		/// to the game as a quest update and then deleted on the server.
+		/// </summary>
+		[Fact]
+		public void APolledNotificationIsDispatchedAndDeletedOnTheServer()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				List<string> quests = null;
+				game.Get<NotificationServiceSignal>().AddListener((type, ids) =>
+				{
+					if (type == NotificationType.QUESTS)
+						quests = ids;
+				});
+				game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"notification\",\"quest_updated\"],\"data\":\"quest-1\"");
+
+				GameSession.RunUntil(() => quests != null && Notifications(game).Count == 0);
+				Assert.Equal(new[] { "quest-1" }, quests);
+			}
+		}
+
+		/// <summary>
+		/// Feature-unlock acknowledgement: after login the player holds one feature_acknowledgement item on the
+		/// server, created by the login when it had none.
+		/// </summary>
+		[Fact]
+		public void LoginGrantsOneFeatureAcknowledgementItem()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				GameSession.RunUntil(() => Acknowledgements(game).Count == 1);
+				Assert.Single(game.Get<IInventoryService>().GetItemsByTagId(new[] { "feature_acknowledgement" }));
+			}
+		}
+
+		#region Helpers
+		static string Player(GameSession game, string device, string name, int xp)
+		{
+			JObject login = game.Request("login", "\"provider\":\"device\",\"access_token\":\"" + device + "\",\"name\":\"" + name + "\",\"cmds\":[\"allow-account-autocreate\"]");
+			game.Request("grantxp", "\"session_token\":\"" + login["session_token"] + "\",\"amount\":" + xp);
+			return login["turbo_user_id"].ToString();
+		}
+
+		/// <summary>The server's store, to seed friends, which no request method sets.</summary>
+		static ServerStore Store(GameSession game)
+		{
+			return (ServerStore)typeof(GameServer).GetField("store", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.server);
+		}
+
+		/// <summary>The players' ids by rank, the player being marked as on the board.</summary>
+		static string[] Ranked(LeaderboardModel model)
+		{
+			Assert.True(model.containsUser);
+			return model.scores.Select(pair => pair.Value.turbo_user_id).ToArray();
+		}
+
+		static JArray Notifications(GameSession game)
+		{
+			return (JArray)game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"notification\"]")["items"];
+		}
+
+		static JArray Acknowledgements(GameSession game)
+		{
+			return (JArray)game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"feature_acknowledgement\"]")["items"];
+		}
+
+		/// <summary>
+		/// The name screen as its prefab holds it (the prefab is not in the repository): the name input, the status
+		/// label and the Done button, put in the UI scene so that the UI context mediates it.
+		/// </summary>
+		static CreateUserNameView NameScreen()
+		{
+			GameObject screen = new GameObject("createusername");
+			screen.SetActive(false);
+			screen.transform.SetParent(Object.FindObjectOfType<UISceneRoot>().transform, false);
+			CreateUserNameView view = screen.AddComponent<CreateUserNameView>();
+			view.nameInput = Child(screen, "Input").AddComponent<UIInput>();
+			view.statusLabel = Child(screen, "Status").AddComponent<LocalizedLabel>();
+			GameObject done = Child(screen, "Done");
+			view.doneInputDetectable = done.AddComponent<InputDetectable>();
+			done.AddComponent<BoxCollider>();
+			done.AddComponent<DefaultButtonView>().inputDetectable = view.doneInputDetectable;
+			screen.SetActive(true);
+			return view;
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(parent.transform, false);
+			return child;
+		}
+		#endregion
+	}
+}
