@@ -488,9 +488,10 @@ namespace UnityEngine
 
 		// ---- reset ----
 
-		/// <summary>Destroys every object and clears time, frames, pending work and the loaded level.</summary>
+		/// <summary>Destroys every object and clears time, frames, pending work, the loaded level and the scene-load listeners (a host boots anew).</summary>
 		public static void Reset()
 		{
+			sceneLoaded = null;
 			foreach (GameObject go in LiveGameObjects())
 			{
 				if (!go.destroyed && go.transform.parent == null)

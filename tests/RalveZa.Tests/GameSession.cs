@@ -25,10 +25,7 @@ namespace RalveZa.Tests
 
 		public GameSession()
 		{
-			EngineLoop.Reset();
-			// A new process, as far as the game's once-per-process statics go.
-			typeof(MainContextBinder).GetField("mainContextBound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-			UINavigationController.viewMappingsDictionary.Clear();
+			NewProcess();
 			EngineLoop.persistentDataPath = Path.Combine(Path.GetTempPath(), "ralveza-test-" + Guid.NewGuid().ToString("N"));
 			server.Start(0);
 			PlayerPrefs.SetString("server.host", "127.0.0.1:" + server.Port);
@@ -65,6 +62,14 @@ namespace RalveZa.Tests
 			return navigation;
 		}
 
+		/// <summary>The app is closed and started again on this device: its PlayerPrefs and the server's store stay.</summary>
+		public void Restart()
+		{
+			NewProcess();
+			Program.Boot();
+			EngineLoop.sceneLoaded += AddUISceneContent;
+		}
+
 		/// <summary>What the main context binds under T (its cross-context bindings included).</summary>
 		public T Get<T>()
 		{
@@ -91,9 +96,16 @@ namespace RalveZa.Tests
 
 		public void Dispose()
 		{
-			EngineLoop.sceneLoaded -= AddUISceneContent;
 			server.Stop();
 			EngineLoop.Reset();
+		}
+
+		/// <summary>A fresh engine, and a new process as far as the game's once-per-process statics go.</summary>
+		static void NewProcess()
+		{
+			EngineLoop.Reset();
+			typeof(MainContextBinder).GetField("mainContextBound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+			UINavigationController.viewMappingsDictionary.Clear();
 		}
 
 		/// <summary>

@@ -28,5 +28,32 @@ namespace RalveZa.Tests
 				Assert.False(game.landing.gameObject.activeSelf);
 			}
 		}
+
+		/// <summary>
+		/// The next start on the same device: the session saved at the first login logs in by itself (LoginCommand's
+		/// SESSION path), so the game opens HQ without the landing screen, for the same account.
+		/// </summary>
+		[Fact]
+		public void TheNextStartLogsInWithTheSavedSessionAndOpensHQ()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				string session = game.sessionToken;
+
+				game.Restart();
+				UINavigationController navigation = null;
+				GameSession.RunUntil(() =>
+				{
+					Assert.Null(UnityEngine.Object.FindObjectOfType<LoginLandingView>());
+					return (navigation = UnityEngine.Object.FindObjectOfType<UINavigationController>()) != null && navigation.TopViewMeta() != null && navigation.TopViewMeta().name == "headquarters";
+				});
+
+				IUserModel user = game.Get<IUserModel>();
+				Assert.Equal(game.userId, user.id);
+				Assert.Equal(session, user.turboSessionToken);
+			}
+		}
 	}
 }
