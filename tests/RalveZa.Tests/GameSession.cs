@@ -130,7 +130,8 @@ namespace RalveZa.Tests
 			refs.AddComponent<UIScenePrefabRefs>();
 		}
 
-		static GameObject Child(GameObject parent, string name)
+		/// <summary>A new GameObject under the parent.</summary>
+		public static GameObject Child(GameObject parent, string name)
 		{
 			GameObject child = new GameObject(name);
 			child.transform.SetParent(parent.transform, false);

@@ -165,24 +165,17 @@ namespace RalveZa.Tests
 			shop.SetActive(false);
 			shop.transform.SetParent(scene.transform, false);
 			ShopMenuView view = shop.AddComponent<ShopMenuView>();
-			view.featuredPage = Child(shop, "featured");
-			view.currencyPage = Child(shop, "currency");
-			view.boostPage = Child(shop, "boost");
-			view.gachaPage = Child(shop, "gacha");
-			view.featuredTab = Child(shop, "featuredTab").AddComponent<InputDetectable>();
-			view.currencyTab = Child(shop, "currencyTab").AddComponent<InputDetectable>();
-			view.boostTab = Child(shop, "boostTab").AddComponent<InputDetectable>();
-			view.gachaTab = Child(shop, "gachaTab").AddComponent<InputDetectable>();
-			view.closeButton = Child(shop, "close").AddComponent<InputDetectable>();
+			view.featuredPage = GameSession.Child(shop, "featured");
+			view.currencyPage = GameSession.Child(shop, "currency");
+			view.boostPage = GameSession.Child(shop, "boost");
+			view.gachaPage = GameSession.Child(shop, "gacha");
+			view.featuredTab = GameSession.Child(shop, "featuredTab").AddComponent<InputDetectable>();
+			view.currencyTab = GameSession.Child(shop, "currencyTab").AddComponent<InputDetectable>();
+			view.boostTab = GameSession.Child(shop, "boostTab").AddComponent<InputDetectable>();
+			view.gachaTab = GameSession.Child(shop, "gachaTab").AddComponent<InputDetectable>();
+			view.closeButton = GameSession.Child(shop, "close").AddComponent<InputDetectable>();
 			UINavigationController.viewMappingsDictionary.Add("shop", new UIViewControllerMetaData { name = "shop", route = "app://shop", view = shop.transform });
 			return view;
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent.transform, false);
-			return child;
 		}
 
 		static PurchaseEntryData SoftCurrencyOffer(IRewardsHandler rewards)

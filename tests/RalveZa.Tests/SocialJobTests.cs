@@ -150,21 +150,14 @@ namespace RalveZa.Tests
 			screen.SetActive(false);
 			screen.transform.SetParent(Object.FindObjectOfType<UISceneRoot>().transform, false);
 			CreateUserNameView view = screen.AddComponent<CreateUserNameView>();
-			view.nameInput = Child(screen, "Input").AddComponent<UIInput>();
-			view.statusLabel = Child(screen, "Status").AddComponent<LocalizedLabel>();
-			GameObject done = Child(screen, "Done");
+			view.nameInput = GameSession.Child(screen, "Input").AddComponent<UIInput>();
+			view.statusLabel = GameSession.Child(screen, "Status").AddComponent<LocalizedLabel>();
+			GameObject done = GameSession.Child(screen, "Done");
 			view.doneInputDetectable = done.AddComponent<InputDetectable>();
 			done.AddComponent<BoxCollider>();
 			done.AddComponent<DefaultButtonView>().inputDetectable = view.doneInputDetectable;
 			screen.SetActive(true);
 			return view;
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent.transform, false);
-			return child;
 		}
 		#endregion
 	}
