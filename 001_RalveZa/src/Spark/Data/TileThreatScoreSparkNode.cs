@@ -35,12 +35,20 @@ namespace RalveZa.Spark.Data
 			float threat = 0f;
 			foreach (UnitModel enemy in sensorData.GetData(SparkSensorDataKeys.EnemyUnits).enemyUnits)
 			{
-				if (enemy.activeRange != null && enemy.activeRange.IsLocationInAttackRange(tile))
+				if (Threatens(enemy, tile))
 				{
 					threat += SparkHacks.GetHighestDamageAgainstUnit(enemy, unit);
 				}
 			}
 			return threat;
+		}
+
+		/// <summary>
+		/// Whether the enemy's range worked out this turn reaches the tile.
+		/// </summary>
+		protected virtual bool Threatens(UnitModel enemy, TileModel tile)
+		{
+			return enemy.activeRange != null && enemy.activeRange.IsLocationInAttackRange(tile);
 		}
 	}
 }
