@@ -40,9 +40,6 @@ namespace RalveZa
 			Retain();
 
 			MatchModel match = currentMatchService.currentMatch;
-			// Leaves the finished match before the new one is created. The old match was copied to
-			// a local first, so it is still usable afterwards.
-			exitMatchSignal.Dispatch(new ResultsScreenSignalParams(currentMatchService.currentMatch));
 
 			if(MatchType.PVP == match.type)
 			{
@@ -53,6 +50,7 @@ namespace RalveZa
 				// releases and stops.
 				if(opponentId == "UNKNOWN")
 				{
+					exitMatchSignal.Dispatch(new ResultsScreenSignalParams(match));
 					Release();
 					return;
 				}
@@ -66,6 +64,10 @@ namespace RalveZa
 				MissionVO missionData = this.missionData.GetItemData(match.vo.match_template_id);
 				matchService.CreateDailyInvasionMatch(missionData, OnMatchCreated, OnError);
 			}
+
+			// Leaves the finished match once the new one is asked for: leaving reloads the match data
+			// (maps, missions) that creating the new match reads.
+			exitMatchSignal.Dispatch(new ResultsScreenSignalParams(match));
 		}
 
 		private void OnMatchCreated(MatchVO matchVO)

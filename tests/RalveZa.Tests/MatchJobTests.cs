@@ -1,5 +1,6 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using strange.extensions.context.impl;
 using Xunit;
 
 namespace RalveZa.Tests
@@ -131,6 +132,37 @@ namespace RalveZa.Tests
 				Assert.Equal(new[] { game.userId, "Player 2" }, onServer["players"].Select(player => (string)player["id"]));
 				Assert.Equal(game.userId, (string)onServer["current_turn_id"]);
 				Assert.Equal("pvp_default", (string)JObject.Parse((string)onServer["match_settings"])["id"]);
+			}
+		}
+
+		/// <summary>
+		/// A rematch from a PvP match's results (RematchMatchSignal, bound in the UI scene): RematchMatchCommand asks
+		/// for a new PvP match on the same map against the same opponent and leaves the finished one; the new match
+		/// is created on the server and becomes the current match.
+		/// </summary>
+		[Fact]
+		public void ARematchCreatesANewPvpMatchAgainstTheSameOpponentAndLoadsIt()
+		{
+			using (GameSession game = new GameSession())
+			{
+				LogInOtherPlayer(game, out string opponentId);
+				game.Start();
+				game.OpenHQ();
+				MatchPlayJobTests.AddMatchHudView();
+				ICurrentMatchService current = game.Get<ICurrentMatchService>();
+				MatchVO first = null;
+				game.Get<IMatchService>().CreatePVPMatch("outpost", opponentId, match => first = match, error => Assert.Fail(error));
+				GameSession.RunUntil(() => first != null);
+				current.LoadCurrentMatch(first);
+				GameSession.RunUntil(() => current.currentMatch != null);
+
+				((MVCSContext)UnityEngine.Object.FindObjectOfType<UISceneRoot>().context).injectionBinder.GetInstance<RematchMatchSignal>().Dispatch();
+				GameSession.RunUntil(() => current.currentMatch != null && current.currentMatch.id != first.match_id);
+
+				JObject rematch = (JObject)GetMatch(game, current.currentMatch.id)["matches"][0];
+				Assert.Equal(MatchType.PVP.id, (string)rematch["match_type"]);
+				Assert.Equal("outpost", (string)rematch["map_id"]);
+				Assert.Equal(new[] { game.userId, opponentId }, rematch["players"].Select(player => (string)player["id"]));
 			}
 		}
 

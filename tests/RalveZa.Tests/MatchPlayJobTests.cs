@@ -60,7 +60,7 @@ namespace RalveZa.Tests
 		/// The match HUD's entry in the ui scene's navigation (scene content): loading a match pops to the main view
 		/// and pushes it. A blank view stands in for the HUD.
 		/// </summary>
-		static void AddMatchHudView()
+		internal static void AddMatchHudView()
 		{
 			GameObject hud = new GameObject("matchhud");
 			hud.SetActive(false);
