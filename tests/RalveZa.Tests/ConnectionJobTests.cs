@@ -28,10 +28,10 @@ namespace RalveZa.Tests
 				Assert.Equal("NETWORK_DISCONNECTED", Key(popup.titleLabel));
 				Assert.Equal("RETRY", Key(popup.confirmLabel));
 				Assert.True(popup.confirmButtonContainer.activeSelf);
-				Assert.Contains("GRUNT:grunt_military,", ServerArmyLine(game));
+				Assert.Contains("GRUNT:grunt_military,", InventoryJobTests.ServerArmyLine(game));
 
 				game.server.Start(port);
-				GameSession.RunUntil(() => ServerArmyLine(game).Contains("GRUNT:grunt_desert,"));
+				GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game).Contains("GRUNT:grunt_desert,"));
 				Assert.False(popup.gameObject.activeSelf);
 			}
 		}
@@ -56,7 +56,7 @@ namespace RalveZa.Tests
 				popup.confirmButtonInput.inputClickSignal.Dispatch(popup.confirmButtonInput);
 				Assert.Equal("NETWORK_PROGRESS", Key(popup.titleLabel));
 				Assert.False(popup.confirmButtonContainer.activeSelf);
-				GameSession.RunUntil(() => ServerArmyLine(game).Contains("GRUNT:grunt_desert,"));
+				GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game).Contains("GRUNT:grunt_desert,"));
 				Assert.True(popup.gameObject.activeSelf);
 
 				GameSession.RunUntil(() => !popup.gameObject.activeSelf);
@@ -68,7 +68,7 @@ namespace RalveZa.Tests
 		{
 			game.Start();
 			game.OpenHQ();
-			GameSession.RunUntil(() => ServerArmyLine(game) != null);
+			GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game) != null);
 			return game.Get<IArmyLineSaveManager>();
 		}
 
@@ -92,12 +92,6 @@ namespace RalveZa.Tests
 		static string Key(LocalizedLabel label)
 		{
 			return label.GetComponent<TurboLocalize>().key;
-		}
-
-		/// <summary>The army line the server holds for the account.</summary>
-		static string ServerArmyLine(GameSession game)
-		{
-			return (string)((JArray)game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"army_line\"]")["items"]).Single()["data"];
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Newtonsoft.Json.Linq;
@@ -80,6 +81,25 @@ namespace RalveZa.Tests
 		public JObject Request(string method, string fields)
 		{
 			return JObject.Parse(server.HandleRequest(method, "data=" + Uri.EscapeDataString("{" + fields + "}")));
+		}
+
+		/// <summary>The account's items on the server with the tag (empty when it has none).</summary>
+		public JArray ServerItems(string tag)
+		{
+			return (JArray)Request("getitem", "\"session_token\":\"" + sessionToken + "\",\"tag_ids\":[\"" + tag + "\"]")["items"] ?? new JArray();
+		}
+
+		/// <summary>The account's item on the server with the id.</summary>
+		public JToken ServerItem(string itemId)
+		{
+			return Request("getitem", "\"session_token\":\"" + sessionToken + "\",\"item_id\":[\"" + itemId + "\"]")["items"][0];
+		}
+
+		/// <summary>The account's balance of the currency (currency_soft, currency_hard) on the server.</summary>
+		public long ServerBalance(string currency)
+		{
+			JObject answer = Request("getproductentry", "\"session_token\":\"" + sessionToken + "\",\"product_entry_ids\":[\"none\"]");
+			return answer["currency_balance"].Single(item => item["tag_ids"][0].ToString() == currency)["quantity"].Value<long>();
 		}
 
 		/// <summary>Runs frames, paced a little so that the server's answers arrive, until the condition holds (a minute at most).</summary>

@@ -58,7 +58,7 @@ namespace RalveZa.Tests
 				GameSession.RunUntil(() => navigation.TopViewMeta().name == "messageportal" && portal.GetComponent<MessagePortalMediator>() != null);
 				Assert.Equal("NEWS_TITLE", portal.titleLabel.GetComponent<TurboLocalize>().key);
 				JToken saved = null;
-				GameSession.RunUntil(() => (saved = JObject.Parse(Item(game, itemId)["data"].ToString()))["view_counter_current"].Value<long>() == 1);
+				GameSession.RunUntil(() => (saved = JObject.Parse(game.ServerItem(itemId)["data"].ToString()))["view_counter_current"].Value<long>() == 1);
 				Assert.Equal(3, saved["view_counter_max"].Value<long>());
 			}
 		}
@@ -81,7 +81,7 @@ namespace RalveZa.Tests
 				GameSession.RunUntil(() => Time.time > shown + 3);
 				Assert.Equal("headquarters", navigation.TopViewMeta().name);
 				Assert.False(UINavigationController.ViewByName("messageportal").view.gameObject.activeSelf);
-				Assert.Equal(0, JObject.Parse(Item(game, itemId)["data"].ToString())["view_counter_current"].Value<long>());
+				Assert.Equal(0, JObject.Parse(game.ServerItem(itemId)["data"].ToString())["view_counter_current"].Value<long>());
 			}
 		}
 
@@ -152,11 +152,6 @@ namespace RalveZa.Tests
 				else if (typeof(Component).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract)
 					field.SetValue(component, GameSession.Child(component.gameObject, field.Name).AddComponent(field.FieldType));
 			}
-		}
-
-		static JToken Item(GameSession game, string itemId)
-		{
-			return game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"item_id\":[\"" + itemId + "\"]")["items"][0];
 		}
 	}
 }

@@ -38,7 +38,7 @@ namespace RalveZa.Tests
 				Assert.Equal(new[] { "unit_grunt_1:False", "unit_grunt_1:True" }, upgraded);
 				Assert.Equal(850, game.Get<IUserModel>().softBalance);
 				Assert.Equal(1, upgrades.GetCurrentUpgradeLevelUnitVOForClass("GRUNT").upgrade_level);
-				Assert.Contains("unit_grunt_1", Items(game, "unit_data").Select(item => (string)item["template_id"]));
+				Assert.Contains("unit_grunt_1", game.ServerItems("unit_data").Select(item => (string)item["template_id"]));
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace RalveZa.Tests
 				Assert.True(answered);
 				Assert.Equal(0.25f, boosts.GetModifier(EAcceleratorType.SoftCurrency), 3);
 				Assert.InRange(boosts.GetLongestTimeLeft(EAcceleratorType.SoftCurrency), 3590000, 3610000);
-				JToken booster = Items(game, "currency_booster_item").Single();
+				JToken booster = game.ServerItems("currency_booster_item").Single();
 				Assert.Equal(itemId, (string)booster["item_id"]);
 			}
 		}
@@ -113,14 +113,10 @@ namespace RalveZa.Tests
 			game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"template_id\":\"" + templateId + "\",\"quantity\":" + quantity);
 		}
 
-		static JArray Items(GameSession game, string tag)
+		/// <summary>The army line the server holds for the account.</summary>
+		internal static string ServerArmyLine(GameSession game)
 		{
-			return (JArray)game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"" + tag + "\"]")["items"];
-		}
-
-		static string ServerArmyLine(GameSession game)
-		{
-			return (string)Items(game, "army_line").Single()["data"];
+			return (string)game.ServerItems("army_line").Single()["data"];
 		}
 	}
 }

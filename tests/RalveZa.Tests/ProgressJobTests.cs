@@ -39,8 +39,8 @@ namespace RalveZa.Tests
 				Assert.True(redeemed);
 				Assert.Empty(quests.DailyQuests());
 				Assert.Equal(50, game.Get<IUserModel>().softBalance);
-				Assert.Equal(50L, (long)Balance(game)["currency_soft"]);
-				Assert.Equal(QuestConstants.QUEST_STATE_COMPLETED, JsonConvert.DeserializeObject<QuestVO>(ServerItem(game, itemId)["data"].ToString()).state);
+				Assert.Equal(50L, game.ServerBalance("currency_soft"));
+				Assert.Equal(QuestConstants.QUEST_STATE_COMPLETED, JsonConvert.DeserializeObject<QuestVO>(game.ServerItem(itemId)["data"].ToString()).state);
 			}
 		}
 
@@ -67,7 +67,7 @@ namespace RalveZa.Tests
 
 				Assert.False(redeemed);
 				Assert.Equal(itemId, quests.CurrentLoginQuest().item_id);
-				Assert.Equal(0L, (long)Balance(game)["currency_soft"]);
+				Assert.Equal(0L, game.ServerBalance("currency_soft"));
 			}
 		}
 
@@ -136,17 +136,6 @@ namespace RalveZa.Tests
 		{
 			JObject created = game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"template_id\":\"" + tag + "\",\"tag_ids\":[\"" + tag + "\"],\"quantity\":1,\"data\":" + JsonConvert.ToString(data));
 			return created["items"][0]["item_id"].ToString();
-		}
-
-		static JToken ServerItem(GameSession game, string itemId)
-		{
-			return game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"item_id\":[\"" + itemId + "\"]")["items"][0];
-		}
-
-		static Dictionary<string, JToken> Balance(GameSession game)
-		{
-			JObject answer = game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"cmds\":[\"currency-balance\"]");
-			return answer["items"].ToDictionary(item => item["template_id"].ToString(), item => item["quantity"]);
 		}
 	}
 }

@@ -33,8 +33,8 @@ namespace RalveZa.Tests
 				Assert.Equal(40, user.hardBalance);
 				Assert.Equal(soft + 500, user.softBalance);
 				Assert.Equal(500, rewards.received.Sum(reward => reward.Value));
-				Assert.Equal(40, Balance(game, "currency_hard"));
-				Assert.Equal(soft + 500, Balance(game, "currency_soft"));
+				Assert.Equal(40, game.ServerBalance("currency_hard"));
+				Assert.Equal(soft + 500, game.ServerBalance("currency_soft"));
 			}
 		}
 
@@ -63,8 +63,8 @@ namespace RalveZa.Tests
 				Assert.Same(shop.currencyPage, shop.currentPage);
 				Assert.True(shop.currencyPage.activeSelf);
 				Assert.False(shop.featuredPage.activeSelf);
-				Assert.Equal(soft, Balance(game, "currency_soft"));
-				Assert.Equal(0, Balance(game, "currency_hard"));
+				Assert.Equal(soft, game.ServerBalance("currency_soft"));
+				Assert.Equal(0, game.ServerBalance("currency_hard"));
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace RalveZa.Tests
 			{
 				game.Start();
 				UINavigationController navigation = game.OpenHQ();
-				Assert.Empty(Items(game, "keycard"));
+				Assert.Empty(game.ServerItems("keycard"));
 				List<string> loaded = new List<string>();
 				System.Action<string, bool> onLoaded = (level, additive) => loaded.Add(level);
 				EngineLoop.sceneLoaded += onLoaded;
@@ -113,7 +113,7 @@ namespace RalveZa.Tests
 
 				Assert.False(Ftue.isFtueFlow);
 				Assert.Equal(new[] { GameScene.EMPTY.id }, loaded);
-				Assert.Contains("ftue", Items(game, "keycard").Single()["tag_ids"].Select(tag => tag.ToString()));
+				Assert.Contains("ftue", game.ServerItems("keycard").Single()["tag_ids"].Select(tag => tag.ToString()));
 				GameSession.RunUntil(() => navigation.TopViewMeta().name == "headquarters");
 			}
 		}
@@ -188,18 +188,6 @@ namespace RalveZa.Tests
 			offer.quantity = 1;
 			offer.rewardsHandler = rewards;
 			return offer;
-		}
-
-		static long Balance(GameSession game, string currency)
-		{
-			JObject answer = game.Request("getproductentry", "\"session_token\":\"" + game.sessionToken + "\",\"product_entry_ids\":[\"none\"]");
-			return answer["currency_balance"].Single(item => item["tag_ids"][0].ToString() == currency)["quantity"].Value<long>();
-		}
-
-		static List<JToken> Items(GameSession game, string tag)
-		{
-			JObject answer = game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"" + tag + "\"]");
-			return answer["items"] == null ? new List<JToken>() : answer["items"].ToList();
 		}
 
 		class Rewards : IRewardsHandler

@@ -88,7 +88,7 @@ namespace RalveZa.Tests
 				});
 				game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"notification\",\"quest_updated\"],\"data\":\"quest-1\"");
 
-				GameSession.RunUntil(() => quests != null && Notifications(game).Count == 0);
+				GameSession.RunUntil(() => quests != null && game.ServerItems("notification").Count == 0);
 				Assert.Equal(new[] { "quest-1" }, quests);
 			}
 		}
@@ -104,7 +104,7 @@ namespace RalveZa.Tests
 			{
 				game.Start();
 				game.OpenHQ();
-				GameSession.RunUntil(() => Acknowledgements(game).Count == 1);
+				GameSession.RunUntil(() => game.ServerItems("feature_acknowledgement").Count == 1);
 				Assert.Single(game.Get<IInventoryService>().GetItemsByTagId(new[] { "feature_acknowledgement" }));
 			}
 		}
@@ -128,16 +128,6 @@ namespace RalveZa.Tests
 		{
 			Assert.True(model.containsUser);
 			return model.scores.Select(pair => pair.Value.turbo_user_id).ToArray();
-		}
-
-		static JArray Notifications(GameSession game)
-		{
-			return (JArray)game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"notification\"]")["items"];
-		}
-
-		static JArray Acknowledgements(GameSession game)
-		{
-			return (JArray)game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"feature_acknowledgement\"]")["items"];
 		}
 
 		/// <summary>

@@ -51,7 +51,7 @@ namespace RalveZa.Tests
 					GameSession.RunUntil(() => ++frames > 5);
 				}
 				Assert.Equal(0, user.hardBalance);
-				Assert.Equal(0, Balance(game, "currency_hard"));
+				Assert.Equal(0, game.ServerBalance("currency_hard"));
 			}
 		}
 
@@ -96,12 +96,6 @@ namespace RalveZa.Tests
 			offer.productRecords.Add(new ProductRecordVO { id = "hard_currency_small", quantity = 100 });
 			offer.quantity = 1;
 			return offer;
-		}
-
-		static long Balance(GameSession game, string currency)
-		{
-			JObject answer = game.Request("getproductentry", "\"session_token\":\"" + game.sessionToken + "\",\"product_entry_ids\":[\"none\"]");
-			return answer["currency_balance"].Single(item => item["tag_ids"][0].ToString() == currency)["quantity"].Value<long>();
 		}
 	}
 }
