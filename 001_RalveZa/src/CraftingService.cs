@@ -62,7 +62,7 @@ namespace RalveZa
 			{
 				if (action == FusionTransactionAction.ACCEPT && responseVO.fusion_txn != null)
 				{
-					UpdateInventoryFromFusion(responseVO.fusion_txn);
+					inventoryService.UpdateInventoryFromFusion(responseVO.fusion_txn);
 				}
 				ApplyResponse(responseVO);
 				if (onCompleteResponseHandler != null)
@@ -79,18 +79,6 @@ namespace RalveZa
 				}
 			};
 			networkService.ExecuteRequest(requestVO);
-		}
-
-		private void UpdateInventoryFromFusion(FusionTransactionVO fusionTransaction)
-		{
-			if (fusionTransaction.input_item_ids != null)
-			{
-				inventoryService.RemoveInventoryItemsById(fusionTransaction.input_item_ids);
-			}
-			if (fusionTransaction.output_items != null)
-			{
-				inventoryService.AddItemsToCache(fusionTransaction.output_items);
-			}
 		}
 
 		/// <summary>

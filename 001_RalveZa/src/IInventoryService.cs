@@ -13,6 +13,7 @@ namespace RalveZa
 		/// </summary>
 		void RequestInventory(InventoryCategoryBase requestType, InventoryService.InventoryRetrievedHandler onItemsRetrievedHandler, bool forceRefresh = false);
 		void RemoveInventoryItemsById(List<string> itemIds);
+		void UpdateInventoryFromFusion(FusionTransactionVO fusionTransaction);
 		List<string> GetOwnedUnitIds();
 		
 		List<string> GetAllUnitDravavikData();

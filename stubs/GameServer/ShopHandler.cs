@@ -202,9 +202,11 @@ namespace RalveZa.StandIn
 		/// </summary>
 		public NetworkResponseVO FusionStart(ServerRequest request, ServerPlayer player)
 		{
-			ItemVO target = store.FindItem(player, request.String("target_item_id"));
+			// A research fusion names no target (only a development one does): its inputs alone are fused.
+			string targetId = request.String("target_item_id");
+			ItemVO target = targetId == null ? null : store.FindItem(player, targetId);
 			List<string> inputIds = request.Strings("input_item_ids");
-			if (target == null || inputIds.Any(id => store.FindItem(player, id) == null))
+			if ((targetId != null && target == null) || (target == null && inputIds.Count == 0) || inputIds.Any(id => store.FindItem(player, id) == null))
 			{
 				return ServerRequest.Fail(new FusionResponseVO(), "item_not_found", "Target or input items not owned");
 			}
@@ -219,11 +221,11 @@ namespace RalveZa.StandIn
 			fusion.fusion_txn_id = ServerStore.NewId();
 			fusion.fusion_type = request.String("fusion_type");
 			fusion.status = request.String("action");
-			fusion.target_item_id = target.item_id;
+			fusion.target_item_id = targetId;
 			fusion.input_item_ids = inputIds;
 			fusion.payment = payment.ToDictionary(pair => pair.Key, pair => (int)pair.Value);
 			fusion.redo_price = fusion.payment;
-			fusion.possible_output_template_ids = new[] { target.item_id }.Concat(inputIds).Select(id => store.FindItem(player, id).template_id).Distinct().ToList();
+			fusion.possible_output_template_ids = new[] { targetId }.Where(id => id != null).Concat(inputIds).Select(id => store.FindItem(player, id).template_id).Distinct().ToList();
 			fusion.output_template_id = fusion.possible_output_template_ids[0];
 			fusion.output_items = new List<ItemVO>();
 			store.fusions[fusion.fusion_txn_id] = fusion;
@@ -242,7 +244,7 @@ namespace RalveZa.StandIn
 		public NetworkResponseVO FusionComplete(ServerRequest request, ServerPlayer player)
 		{
 			FusionTransactionVO fusion;
-			if (!store.fusions.TryGetValue(request.String("fusion_txn_id") ?? string.Empty, out fusion) || store.FindItem(player, fusion.target_item_id) == null)
+			if (!store.fusions.TryGetValue(request.String("fusion_txn_id") ?? string.Empty, out fusion) || (fusion.target_item_id != null && store.FindItem(player, fusion.target_item_id) == null))
 			{
 				return ServerRequest.Fail(new FusionResponseVO(), "fusion_not_found", "No fusion " + request.String("fusion_txn_id"));
 			}
