@@ -59,9 +59,9 @@ namespace RalveZa
 			bool changed = false;
 			if (playerPrefsCollection != null)
 			{
-				changed |= SyncKeys(playerPrefsCollection.strings, key => PlayerPrefs.GetString(key), (key, text) => PlayerPrefs.SetString(key, text));
-				changed |= SyncKeys(playerPrefsCollection.ints, key => PlayerPrefs.GetInt(key).ToString(CultureInfo.InvariantCulture), (key, text) => PlayerPrefs.SetInt(key, int.Parse(text, CultureInfo.InvariantCulture)));
-				changed |= SyncKeys(playerPrefsCollection.floats, key => PlayerPrefs.GetFloat(key).ToString(CultureInfo.InvariantCulture), (key, text) => PlayerPrefs.SetFloat(key, float.Parse(text, CultureInfo.InvariantCulture)));
+				changed |= SyncKeys(playerPrefsCollection.strings, (key, text) => PlayerPrefs.SetString(key, text));
+				changed |= SyncKeys(playerPrefsCollection.ints, (key, text) => PlayerPrefs.SetInt(key, int.Parse(text, CultureInfo.InvariantCulture)));
+				changed |= SyncKeys(playerPrefsCollection.floats, (key, text) => PlayerPrefs.SetFloat(key, float.Parse(text, CultureInfo.InvariantCulture)));
 				PlayerPrefs.Save();
 			}
 			if (changed)
@@ -81,7 +81,7 @@ namespace RalveZa
 		/// <summary>
 		/// Returns whether the cloud copy changed.
 		/// </summary>
-		private bool SyncKeys<TValueType>(IEnumerable<PlayerPrefsKey<TValueType>> prefKeys, Func<string, string> readLocal, Action<string, string> writeLocal)
+		private bool SyncKeys<TValueType>(IEnumerable<PlayerPrefsKey<TValueType>> prefKeys, Action<string, string> writeLocal)
 		{
 			bool changed = false;
 			if (prefKeys == null)
@@ -95,7 +95,7 @@ namespace RalveZa
 				bool inCloud = cloudValues.TryGetValue(key, out cloudValue);
 				if (PlayerPrefs.HasKey(key))
 				{
-					string localText = readLocal(key);
+					string localText = Convert.ToString(prefKey.GetValue(), CultureInfo.InvariantCulture);
 					if (!inCloud || Encoding.UTF8.GetString(cloudValue) != localText)
 					{
 						cloudValues[key] = Encoding.UTF8.GetBytes(localText);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using RalveZa.Spark.Impl;
 
 namespace RalveZa.Spark.Data
@@ -27,10 +26,7 @@ namespace RalveZa.Spark.Data
 			if (!attackPosition.Equals(unit.currentTile))
 			{
 				SwfPath path = pathfinder.FindSmartPath(unit.currentTile, attackPosition, unit);
-				movementTiles = path.pathTiles.Select((tile) =>
-				{
-					return tile.uid;
-				}).ToList();
+				movementTiles = path.pathTiles.GetPathUids();
 			}
 			attackCommand.InitMovement(unit.uid, movementTiles, false);
 			return new List<IPlayerCommand> { attackCommand };

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using RalveZa.Spark.Impl;
 
 namespace RalveZa.Spark.Data
@@ -23,10 +22,7 @@ namespace RalveZa.Spark.Data
 			if (!destination.Equals(unit.currentTile))
 			{
 				SwfPath path = pathfinder.FindSmartPath(unit.currentTile, destination, unit);
-				movementTiles = path.pathTiles.Select((tile) =>
-				{
-					return tile.uid;
-				}).ToList();
+				movementTiles = path.pathTiles.GetPathUids();
 			}
 
 			WaitUnitPlayerCommand waitCommand = CreateCommand<WaitUnitPlayerCommand>().Init();
