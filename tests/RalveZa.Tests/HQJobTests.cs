@@ -12,7 +12,8 @@ namespace RalveZa.Tests
 		/// <summary>
 		/// HQ's settings button: HomeMenuMediator pushes the settings modal through the navigation service, which
 		/// hides HQ and presents the settings view with its mediator. The back button (BackButtonClickedSignal, run
-		/// by BackButtonClickedCommand with the view's Back function) pops the modal and presents HQ again.
+		/// by BackButtonClickedCommand with the view's Back function) pops the modal and presents HQ again. A sound
+		/// setting switched there is saved in PlayerPrefs.
 		/// </summary>
 		[Fact]
 		public void TheSettingsButtonPushesTheSettingsAndTheBackButtonReturnsToHQ()
@@ -30,6 +31,11 @@ namespace RalveZa.Tests
 				GameSession.RunUntil(() => navigation.TopViewMeta().name == "gamesettings" && settings.GetComponent<GameSettingsMediator>() != null);
 				Assert.True(settings.gameObject.activeInHierarchy);
 				Assert.Equal("NOT_LOGGED_IN", settings.loggedInAsLabel.GetComponent<TurboLocalize>().key);
+
+				// Sound effects switched off in the settings are saved off.
+				settings.SoundFxInputDetectable.gameObject.AddComponent<UIToggle>().value = false;
+				settings.SoundFxInputDetectable.inputClickSignal.Dispatch(settings.SoundFxInputDetectable);
+				Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsInt.AUDIO_SOUNDFX_ON.key, 1));
 
 				game.Get<BackButtonClickedSignal>().Dispatch(BackButtonClickedCommand.EBackButtonType.Normal);
 				GameSession.RunUntil(() => navigation.TopViewMeta().name == "headquarters" && hq.gameObject.activeInHierarchy);
