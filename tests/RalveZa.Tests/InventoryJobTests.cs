@@ -81,10 +81,10 @@ namespace RalveZa.Tests
 		/// <summary>
 		/// An owned soft currency accelerator (25 % for an hour) is activated as the boost shop does: the server
 		/// turns it into a booster ending an hour from now, and the game's boosts then hold a 25 % soft currency
-		/// modifier with about an hour left.
+		/// modifier with about an hour left; a turn's soft currency reward then comes with the boost on top.
 		/// </summary>
 		[Fact]
-		public void ActivatingAnAcceleratorStartsASoftCurrencyBoost()
+		public void ActivatingAnAcceleratorStartsASoftCurrencyBoostPaidOnTurnRewards()
 		{
 			using (GameSession game = new GameSession())
 			{
@@ -104,6 +104,13 @@ namespace RalveZa.Tests
 				Assert.InRange(boosts.GetLongestTimeLeft(EAcceleratorType.SoftCurrency), 3590000, 3610000);
 				JToken booster = game.ServerItems("currency_booster_item").Single();
 				Assert.Equal(itemId, (string)booster["item_id"]);
+
+				// A turn's soft currency reward is then paid with the boost's quarter on top.
+				IMatchPlayRewardService rewards = game.Get<IMatchPlayRewardService>();
+				int amount = rewards.CalculateCurrencyReward(new MatchVO { turns = 3 });
+				long balance = game.ServerBalance("currency_soft");
+				rewards.RequestCurrentReward();
+				GameSession.RunUntil(() => game.ServerBalance("currency_soft") == balance + amount + (int)(0.25f * amount));
 			}
 		}
 
