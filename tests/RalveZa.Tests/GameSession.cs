@@ -126,6 +126,7 @@ namespace RalveZa.Tests
 			EngineLoop.Reset();
 			typeof(MainContextBinder).GetField("mainContextBound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			UINavigationController.viewMappingsDictionary.Clear();
+			Ftue.isFtueFlow = false;
 		}
 
 		/// <summary>

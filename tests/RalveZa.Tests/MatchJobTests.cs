@@ -28,7 +28,6 @@ namespace RalveZa.Tests
 
 				matches.CreateMissionMatch(mission, match => created = match, message => error = message);
 				GameSession.RunUntil(() => created != null || error != null);
-				Ftue.isFtueFlow = false;
 
 				Assert.Null(error);
 				Assert.Same(created, user.currentCampaignMatch);

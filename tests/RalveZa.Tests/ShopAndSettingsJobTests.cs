@@ -119,6 +119,31 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
+		/// The start of the tutorial: StartFtueSignal (what the FTUE intro dispatches) fires the global trigger loaded
+		/// at start (trigger/ftue_start), whose actions set the FTUE flow and create and load the tutorial mission:
+		/// the server holds a PVE match of that mission, and it becomes the match being loaded.
+		/// </summary>
+		[Fact]
+		public void StartingTheFtueCreatesAndLoadsTheTutorialMission()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				MatchPlayJobTests.AddMatchHudView();
+				ICurrentMatchService current = game.Get<ICurrentMatchService>();
+
+				game.Get<StartFtueSignal>().Dispatch();
+				GameSession.RunUntil(() => current.currentMatch != null);
+
+				Assert.True(Ftue.isFtueFlow);
+				JObject match = (JObject)game.Request("getmatch", "\"session_token\":\"" + game.sessionToken + "\",\"match_id\":[\"" + current.currentMatch.id + "\"]")["matches"][0];
+				Assert.Equal(MatchType.PVE.id, (string)match["match_type"]);
+				Assert.Equal("mission_outpost", (string)match["match_template_id"]);
+			}
+		}
+
+		/// <summary>
 		/// The match's graphics options, which the match settings panel switches through GraphicsOptionsService and
 		/// saves in PlayerPrefs: battery save caps the frame rate at 30 and low resolution halves the screen. Leaving
 		/// a match resets them without forgetting them, and the next match applies the saved ones again.
