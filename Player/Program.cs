@@ -1,21 +1,17 @@
-// The host's part of Unity for the game, headless: it creates the boot scene's root (MainRoot), runs the frames, and on
-// each Application.LoadLevel* creates that scene's root. Scenes are not files: a root is the scene.
+// The host's part of Unity for the game, headless: it loads the boot scene ("main", Assets/Scenes/main.scene), runs
+// the frames paced to real time, and between frames takes the typed lines of its standard input (HostInput).
 //   dotnet run --project Player [-- --frames N | --seconds S]     (no argument: runs until stopped)
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.IO;
 using System.Threading;
 using UnityEngine;
 
 public static class Program
 {
-	// Scene name → the root's component type and tag, as in GameScene.cs.
-	static readonly Dictionary<string, (string type, string tag)> roots = new Dictionary<string, (string, string)>
-	{
-		["main"] = ("RalveZa.MainRoot", null),
-		["ui"] = ("RalveZa.UISceneRoot", null),
-		["match"] = ("RalveZa.MatchSceneRoot", "MatchSceneContextView"),
-	};
+	/// <summary>How long a typed line waits for the object that it names to be shown.</summary>
+	const double InputWaitSeconds = 30;
 
 	static int Main(string[] args)
 	{
@@ -27,12 +23,43 @@ public static class Program
 			else if (args[i] == "--seconds") seconds = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
 		}
 
+		// Typed lines are read as they come; the end of the input does not end the run.
+		ConcurrentQueue<string> typed = new ConcurrentQueue<string>();
+		new Thread(() =>
+		{
+			// Its own reader of the input stream: a waiting Console.In would hold the console's lock from the log.
+			using (StreamReader input = new StreamReader(Console.OpenStandardInput()))
+			{
+				string line;
+				while ((line = input.ReadLine()) != null)
+					typed.Enqueue(line);
+			}
+		}) { IsBackground = true }.Start();
+
 		Boot();
 
 		// Frames are paced to real time, as on a device: the game's waits and the server's answers share one clock.
 		Stopwatch clock = Stopwatch.StartNew();
+		string waiting = null;
+		long waitingSince = 0;
 		for (long frame = 0; frame < frames && clock.Elapsed.TotalSeconds < seconds && !Application.isQuitting; frame++)
 		{
+			while (waiting != null || typed.TryDequeue(out waiting))
+			{
+				if (waitingSince == 0)
+				{
+					Console.WriteLine("> " + waiting);
+					waitingSince = frame + 1;
+				}
+				if (!HostInput.Run(waiting, Console.Out))
+				{
+					if ((frame + 1 - waitingSince) * EngineLoop.frameDeltaTime < InputWaitSeconds)
+						break;
+					Console.WriteLine("not shown: " + waiting);
+				}
+				waiting = null;
+				waitingSince = 0;
+			}
 			EngineLoop.RunFrame();
 			int ahead = (int)((frame + 1) * EngineLoop.frameDeltaTime * 1000 - clock.ElapsedMilliseconds);
 			if (ahead > 0) Thread.Sleep(ahead);
@@ -41,20 +68,9 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>
-	/// What Unity does when the game starts: from now on each loaded scene gets its root, and the boot scene's root is
-	/// created.
-	/// </summary>
+	/// <summary>What Unity does when the game starts: it loads the boot scene.</summary>
 	public static void Boot()
 	{
-		EngineLoop.sceneLoaded += (level, additive) => CreateRoot(level);
-		CreateRoot("main");
-	}
-
-	static void CreateRoot(string level)
-	{
-		if (!roots.TryGetValue(level, out var root))
-			return;
-		EngineLoop.CreateSceneRoot(level, Type.GetType(root.type + ", RalveZa", true), root.tag);
+		Application.LoadLevel("main");
 	}
 }

@@ -20,6 +20,12 @@ namespace UnityEngine
 
 		public AnimatorCullingMode cullingMode { get; set; }
 
+		/// <summary>As in Unity, an animator that becomes active starts its state from the beginning.</summary>
+		internal override void OnActivated()
+		{
+			stateStartTime = Time.time;
+		}
+
 		public void SetBool(string name, bool value)
 		{
 			bools[name] = value;

@@ -13,6 +13,17 @@ namespace UnityEngine
 
 		private static readonly Assembly engineAssembly = typeof(Object).Assembly;
 
+		/// <summary>How many levels of blank children the serialized-references rule makes.</summary>
+		private const int BlankDepth = 3;
+
+		/// <summary>Fields that a prefab or scene file sets to null on purpose: no blank child is made for them.</summary>
+		private static readonly ConditionalWeakTable<Component, HashSet<string>> leftEmpty = new ConditionalWeakTable<Component, HashSet<string>>();
+
+		internal static void MarkLeftEmpty(Component component, string field)
+		{
+			leftEmpty.GetOrCreateValue(component).Add(field);
+		}
+
 		internal static Object Instantiate(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation, bool worldSpace)
 		{
 			if (original == null)
@@ -55,6 +66,11 @@ namespace UnityEngine
 				if (from != null && !(from is Transform))
 				{
 					CopyFields(from, (Component)pair.Value, map);
+					HashSet<string> empty;
+					if (leftEmpty.TryGetValue(from, out empty))
+					{
+						leftEmpty.AddOrUpdate((Component)pair.Value, empty);
+					}
 					cloned.Add((Component)pair.Value);
 				}
 			}
@@ -245,9 +261,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The serialized-references rule: each serialized Component-typed field still null gets a blank child object
-		/// (named after the field) holding that component; null serialized strings, arrays, lists and serializable
-		/// objects get empty values, as deserialization leaves them. One level: the new children are left alone.
+		/// The serialized-references rule: each serialized Component- or GameObject-typed field still null gets a blank
+		/// child object (named after the field) holding that component; the rule applies again to the components it
+		/// made, down to BlankDepth levels, never adding a type already on that path (the blank objects made above, with
+		/// the components that RequireComponent gave them). Null serialized strings, arrays,
+		/// lists and serializable objects get empty values, as deserialization leaves them.
 		/// </summary>
 		internal static void FillSerializedFields(GameObject go)
 		{
@@ -258,28 +276,43 @@ namespace UnityEngine
 		{
 			foreach (Component component in components)
 			{
-				if (component.destroyed || component.GetType().Assembly == engineAssembly)
+				if (!component.destroyed && component.GetType().Assembly != engineAssembly)
 				{
-					continue;
+					Fill(component, new List<Type> { component.GetType() }, 1);
 				}
-				for (Type t = component.GetType(); t != null && t.Assembly != engineAssembly; t = t.BaseType)
+			}
+		}
+
+		/// <summary>Fills the component's null references; path holds the types on the blank objects made above it.</summary>
+		private static void Fill(Component component, List<Type> path, int depth)
+		{
+			HashSet<string> empty;
+			leftEmpty.TryGetValue(component, out empty);
+			for (Type t = component.GetType(); t != null && t.Assembly != engineAssembly; t = t.BaseType)
+			{
+				foreach (FieldInfo field in t.GetFields(Declared))
 				{
-					foreach (FieldInfo field in t.GetFields(Declared))
+					if (!IsSerialized(field) || field.FieldType.ContainsGenericParameters || field.GetValue(component) != null || empty != null && empty.Contains(field.Name) || path.Exists(on => field.FieldType.IsAssignableFrom(on)))
 					{
-						if (!IsSerialized(field) || field.FieldType.ContainsGenericParameters)
+						continue;
+					}
+					object filled = BlankValue(component, field);
+					if (filled != null)
+					{
+						field.SetValue(component, filled);
+					}
+					Component made = filled as Component;
+					if (made != null && !(made is Transform) && depth < BlankDepth && made.GetType().Assembly != engineAssembly)
+					{
+						List<Type> further = new List<Type>(path);
+						foreach (Component on in made.gameObject.GetComponents<Component>())
 						{
-							continue;
+							if (!(on is Transform))
+							{
+								further.Add(on.GetType());
+							}
 						}
-						object value = field.GetValue(component);
-						if (value != null)
-						{
-							continue;
-						}
-						object filled = BlankValue(component, field);
-						if (filled != null)
-						{
-							field.SetValue(component, filled);
-						}
+						Fill(made, further, depth + 1);
 					}
 				}
 			}

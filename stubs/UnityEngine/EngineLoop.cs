@@ -365,25 +365,29 @@ namespace UnityEngine
 
 		// ---- scenes ----
 
-		public static GameObject CreateSceneRoot(string name, Type rootComponent, string tag = null)
+		/// <summary>
+		/// Builds the level's scene file, Assets/Scenes/&lt;name&gt;.scene (the prefab format), as Unity loads a scene: its
+		/// objects are made, their serialized values set, then they wake. A level with no file loads empty.
+		/// </summary>
+		private static void BuildScene(string levelName)
 		{
-			GameObject go = new GameObject(name);
-			go.suspended = true;
-			if (tag != null)
+			string file = Path.Combine(assetsPath, "Scenes", levelName + ".scene");
+			if (!File.Exists(file))
 			{
-				go.tag = tag;
+				return;
 			}
-			if (rootComponent != null)
+			bool wasBuilding = buildingAsset;
+			buildingAsset = true;
+			GameObject template;
+			try
 			{
-				go.AddComponent(rootComponent);
+				template = PrefabFile.Build(levelName, File.ReadAllLines(file, System.Text.Encoding.UTF8), file);
 			}
-			Cloner.FillSerializedFields(go);
-			go.suspended = false;
-			if (go.activeInHierarchy)
+			finally
 			{
-				Lifecycle.ActivateTree(go);
+				buildingAsset = wasBuilding;
 			}
-			return go;
+			Object.Instantiate(template).name = levelName;
 		}
 
 		internal static void LoadLevel(string levelName, int levelIndex, bool additive)
@@ -399,6 +403,7 @@ namespace UnityEngine
 				}
 				Application.SetLoadedLevel(levelName, levelIndex);
 			}
+			BuildScene(levelName);
 			Action<string, bool> handler = sceneLoaded;
 			if (handler != null)
 			{

@@ -1,16 +1,26 @@
-// Stand-in for Unity's UnityEngine.Input and KeyCode: a headless player has no keyboard, mouse or touch, so every query answers "no input".
+// Stand-in for Unity's UnityEngine.Input and KeyCode: a headless player has no keyboard, mouse or touch of its own;
+// the host puts its typed input here (the pointer's screen point, a key released for one frame).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public static class Input
 	{
-		public static Vector3 mousePosition
-		{
-			get { return Vector3.zero; }
-		}
+		private static readonly Dictionary<KeyCode, int> keyUpFrames = new Dictionary<KeyCode, int>();
+
+		/// <summary>The pointer's screen point: where the host's last tap went.</summary>
+		public static Vector3 mousePosition { get; set; }
 
 		public static bool GetKeyUp(KeyCode key)
 		{
-			return false;
+			int frame;
+			return keyUpFrames.TryGetValue(key, out frame) && frame == Time.frameCount;
+		}
+
+		/// <summary>The host's key: GetKeyUp sees it released during the next frame only.</summary>
+		public static void ReleaseKeyNextFrame(KeyCode key)
+		{
+			keyUpFrames[key] = Time.frameCount + 1;
 		}
 	}
 

@@ -50,14 +50,13 @@ namespace RalveZa.Tests
 		public void Start()
 		{
 			Program.Boot();
-			EngineLoop.sceneLoaded += AddUISceneContent;
 			RunUntil(() => (landing = UnityEngine.Object.FindObjectOfType<LoginLandingView>()) != null && landing.GetComponent<LoginLandingMediator>() != null);
 		}
 
 		/// <summary>The player taps Start on the landing screen; frames run until HQ is the current view.</summary>
 		public UINavigationController OpenHQ()
 		{
-			landing.startInputDetectable.inputClickSignal.Dispatch(landing.startInputDetectable);
+			Click("StartButton");
 			UINavigationController navigation = null;
 			RunUntil(() => (navigation = UnityEngine.Object.FindObjectOfType<UINavigationController>()) != null && navigation.TopViewMeta() != null && navigation.TopViewMeta().name == "headquarters");
 			return navigation;
@@ -68,7 +67,6 @@ namespace RalveZa.Tests
 		{
 			NewProcess();
 			Program.Boot();
-			EngineLoop.sceneLoaded += AddUISceneContent;
 		}
 
 		/// <summary>What the main context binds under T (its cross-context bindings included).</summary>
@@ -129,26 +127,10 @@ namespace RalveZa.Tests
 			Ftue.isFtueFlow = false;
 		}
 
-		/// <summary>
-		/// The ui scene's content, which Unity loads from the scene file (scenes are not written here, and the host
-		/// creates only the root): the scene view with its navigation controller, back button and tap collider, the
-		/// parallax parent and the view mappings of the HQ path, and the garage under the prefab refs.
-		/// </summary>
-		static void AddUISceneContent(string level, bool additive)
+		/// <summary>The player's typed `click NAME`, as the Player takes it: frames run until the object is shown.</summary>
+		public static void Click(string name)
 		{
-			if (level != GameScene.UI.id)
-				return;
-			GameObject scene = Child(UnityEngine.Object.FindObjectOfType<UISceneRoot>().gameObject, "UIScene");
-			UISceneView view = scene.AddComponent<UISceneView>();
-			view.navigationController = scene.AddComponent<UINavigationController>();
-			view.backButton = Child(scene, "BackButton");
-			view.tapGiantCollider = Child(scene, "TapCollider").AddComponent<InputDetectable>();
-			view.navigationController.viewMappings.Add(new UIViewControllerMetaData { name = "parallax", view = Child(scene, "parallax").transform });
-			foreach (string name in new[] { "mainview", "headquarters" })
-				view.navigationController.viewMappings.Add(new UIViewControllerMetaData { name = name, route = "app://" + name, viewPrefab = Resources.Load<GameObject>("Prefabs/UI/Views/" + name).transform });
-			GameObject refs = Child(scene, "PrefabRefs");
-			Child(refs, "GarageScene").AddComponent<GarageSceneView>();
-			refs.AddComponent<UIScenePrefabRefs>();
+			RunUntil(() => HostInput.Run("click " + name, TextWriter.Null));
 		}
 
 		/// <summary>A new GameObject under the parent.</summary>

@@ -147,7 +147,6 @@ namespace RalveZa.Tests
 				LogInOtherPlayer(game, out string opponentId);
 				game.Start();
 				game.OpenHQ();
-				MatchPlayJobTests.AddMatchHudView();
 				ICurrentMatchService current = game.Get<ICurrentMatchService>();
 				MatchVO first = null;
 				game.Get<IMatchService>().CreatePVPMatch("outpost", opponentId, match => first = match, error => Assert.Fail(error));

@@ -20,66 +20,31 @@ namespace RalveZa.Tests
 			{
 				game.Start();
 				game.OpenHQ();
-				EngineLoop.sceneLoaded += AddMatchSceneContent;
-				try
+				MissionVO mission = game.Get<IVersionedKeyedGameDataProvider<MissionVO>>()["mission_outpost"];
+				ICurrentMatchService current = game.Get<ICurrentMatchService>();
+				MatchVO created = null;
+				game.Get<IMatchService>().CreateMissionMatch(mission, match =>
 				{
-					AddMatchHudView();
-					MissionVO mission = game.Get<IVersionedKeyedGameDataProvider<MissionVO>>()["mission_outpost"];
-					ICurrentMatchService current = game.Get<ICurrentMatchService>();
-					MatchVO created = null;
-					game.Get<IMatchService>().CreateMissionMatch(mission, match =>
-					{
-						created = match;
-						current.LoadCurrentMatch(match);
-					}, error => Assert.Fail(error));
+					created = match;
+					current.LoadCurrentMatch(match);
+				}, error => Assert.Fail(error));
 
-					BattleFlowMediator flow = null;
-					GameSession.RunUntil(() => (flow = Object.FindObjectOfType<BattleFlowMediator>()) != null && flow.battleFlowStateMachine != null && flow.battleFlowStateMachine.currentState is BattleFlowInitializingState);
+				BattleFlowMediator flow = null;
+				GameSession.RunUntil(() => (flow = Object.FindObjectOfType<BattleFlowMediator>()) != null && flow.battleFlowStateMachine != null && flow.battleFlowStateMachine.currentState is BattleFlowInitializingState);
 
-					Assert.Same(created, game.Get<IUserModel>().currentCampaignMatch);
-					JObject match = (JObject)game.Request("getmatch", "\"session_token\":\"" + game.sessionToken + "\",\"match_id\":[\"" + created.match_id + "\"]")["matches"][0];
-					Assert.Equal(MatchType.PVE.id, (string)match["match_type"]);
-					Assert.Equal("mission_outpost", (string)match["match_template_id"]);
-					JObject settings = JObject.Parse((string)match["match_settings"]);
-					Assert.Equal(2, ((JArray)settings["playerMatchSettings"]).Count);
-					Assert.False(string.IsNullOrEmpty((string)settings["staticMatchData"]));
+				Assert.Same(created, game.Get<IUserModel>().currentCampaignMatch);
+				JObject match = (JObject)game.Request("getmatch", "\"session_token\":\"" + game.sessionToken + "\",\"match_id\":[\"" + created.match_id + "\"]")["matches"][0];
+				Assert.Equal(MatchType.PVE.id, (string)match["match_type"]);
+				Assert.Equal("mission_outpost", (string)match["match_template_id"]);
+				JObject settings = JObject.Parse((string)match["match_settings"]);
+				Assert.Equal(2, ((JArray)settings["playerMatchSettings"]).Count);
+				Assert.False(string.IsNullOrEmpty((string)settings["staticMatchData"]));
 
-					Assert.Equal(created.match_id, current.currentMatch.id);
-					Assert.Equal("outpost", current.currentMatch.map.id);
-					Assert.Same(current.currentMatch, flow.blackboard.currentMatch);
-					Assert.Equal(game.userId, flow.blackboard.deviceUserId);
-				}
-				finally
-				{
-					EngineLoop.sceneLoaded -= AddMatchSceneContent;
-				}
+				Assert.Equal(created.match_id, current.currentMatch.id);
+				Assert.Equal("outpost", current.currentMatch.map.id);
+				Assert.Same(current.currentMatch, flow.blackboard.currentMatch);
+				Assert.Equal(game.userId, flow.blackboard.deviceUserId);
 			}
-		}
-
-		/// <summary>
-		/// The match HUD's entry in the ui scene's navigation (scene content): loading a match pops to the main view
-		/// and pushes it. A blank view stands in for the HUD.
-		/// </summary>
-		internal static void AddMatchHudView()
-		{
-			GameObject hud = new GameObject("matchhud");
-			hud.SetActive(false);
-			UINavigationController.viewMappingsDictionary.Add("matchhud", new UIViewControllerMetaData { name = "matchhud", route = "app://matchhud", view = hud.transform });
-		}
-
-		/// <summary>
-		/// The match scene's battle flow object (scene content): its view, with the two states the mediator takes by
-		/// GetComponent already on it.
-		/// </summary>
-		static void AddMatchSceneContent(string level, bool additive)
-		{
-			if (level != GameScene.MATCH.id)
-				return;
-			GameObject flow = new GameObject("BattleFlow");
-			flow.transform.SetParent(Object.FindObjectOfType<MatchSceneRoot>().transform, false);
-			flow.AddComponent<BattleFlowInitMatchState>();
-			flow.AddComponent<BattleFlowPnpState>();
-			flow.AddComponent<BattleFlowView>();
 		}
 	}
 }

@@ -130,7 +130,6 @@ namespace RalveZa.Tests
 			{
 				game.Start();
 				game.OpenHQ();
-				MatchPlayJobTests.AddMatchHudView();
 				ICurrentMatchService current = game.Get<ICurrentMatchService>();
 
 				game.Get<StartFtueSignal>().Dispatch();

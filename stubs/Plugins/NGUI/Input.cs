@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A text field: its value shows on its label (the default text while empty) and a change runs onChange.
-/// Nothing types headless, so onValidate and onSubmit are only kept.
+/// A text field: its value shows on its label (the default text while empty), a change runs onChange and Submit
+/// runs onSubmit. onValidate is only kept.
 /// </summary>
 public class UIInput : MonoBehaviour
 {
@@ -79,6 +79,12 @@ public class UIInput : MonoBehaviour
 		}
 		string shown = defaultText;
 		label.text = string.IsNullOrEmpty(mValue) ? shown : mValue;
+	}
+
+	/// <summary>The field's text is entered (the keyboard's return): onSubmit runs.</summary>
+	public void Submit()
+	{
+		EventDelegate.Execute(onSubmit);
 	}
 
 	private void ExecuteOnChange()

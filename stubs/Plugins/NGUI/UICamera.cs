@@ -1,9 +1,9 @@
-// Stand-in for NGUI's UICamera: the static event hooks and input state the game sets and reads; headless no input arrives, so no events are raised.
+// Stand-in for NGUI's UICamera: the static event hooks and input state the game sets and reads; the host's taps (Tap) are sent as a touch would send them.
 using UnityEngine;
 
 /// <summary>
-/// Sits on a UI camera. In NGUI it turns touches into OnPress/OnClick/... messages and calls the static hooks
-/// below; nothing drives input headless, so the hooks only keep what the game assigns.
+/// Sits on a UI camera. It turns touches into OnPress/OnClick messages, or, once the game has set inputOverride,
+/// into calls of the static hooks below. Headless, the host's typed taps are the touches (Tap).
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -50,5 +50,47 @@ public class UICamera : MonoBehaviour
 	public static bool IsHighlighted(GameObject go)
 	{
 		return go != null && hoveredObject == go;
+	}
+
+	/// <summary>
+	/// A tap on the object, as a finger's: the pointer goes to the object's screen point under the camera that
+	/// draws its layer, then the object is pressed, released and clicked.
+	/// </summary>
+	public static void Tap(GameObject go)
+	{
+		Camera camera = Camera.main;
+		foreach (Camera candidate in Object.FindObjectsOfType<Camera>())
+		{
+			if ((candidate.cullingMask & (1 << go.layer)) != 0 && (candidate.GetComponent<UICamera>() != null || camera == null))
+			{
+				camera = candidate;
+			}
+		}
+		Vector3 point = camera != null ? camera.WorldToScreenPoint(go.transform.position) : go.transform.position;
+		Input.mousePosition = point;
+		lastTouchPosition = new Vector2(point.x, point.y);
+		hoveredObject = go;
+		Press(go, true);
+		Press(go, false);
+		if (!inputOverride)
+		{
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+		else if (onClick != null)
+		{
+			onClick(go);
+		}
+	}
+
+	private static void Press(GameObject go, bool isDown)
+	{
+		if (!inputOverride)
+		{
+			go.SendMessage("OnPress", isDown, SendMessageOptions.DontRequireReceiver);
+		}
+		else if (onPress != null)
+		{
+			onPress(go, isDown);
+		}
 	}
 }

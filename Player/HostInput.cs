@@ -1,0 +1,119 @@
+// The host's input: typed lines, as a player's fingers and keys would give them (shared/PLAN.md, Input).
+//   click NAME        a tap on the active object of that name or path that a click reaches (it has an enabled collider)
+//   type NAME TEXT    the NGUI input field on or under that object gets the text, then its submit
+//   key KEY           Input.GetKeyUp sees the key released for one frame (Escape is Android's back key)
+//   look              what the screen shows: each object a click reaches, by name, and each active label's text
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public static class HostInput
+{
+	/// <summary>
+	/// How many frames (half a second) the screen settles, as a player lets it: after a line has acted before the next
+	/// one does, and while a found object stays shown before it is tapped.
+	/// </summary>
+	const int SettleFrames = 15;
+
+	/// <summary>The frame of the last line that acted; the object that the waiting line found, and since when.</summary>
+	static int actedAt = -SettleFrames;
+	static GameObject seen;
+	static int seenSince;
+
+	/// <summary>Runs one typed line; false while the screen settles or the object that it names is not shown yet.</summary>
+	public static bool Run(string line, TextWriter output)
+	{
+		if (Time.frameCount - actedAt < SettleFrames)
+			return false;
+		bool acted = Act(line.Trim().Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries), line, output);
+		if (acted)
+			actedAt = Time.frameCount;
+		return acted;
+	}
+
+	static bool Act(string[] words, string line, TextWriter output)
+	{
+		if (words.Length == 0)
+			return true;
+		switch (words[0])
+		{
+			case "click":
+				GameObject target = words.Length > 1 ? Shown(words[1], go => Clickable(go)) : null;
+				if (!SeenBefore(target))
+					return false;
+				UICamera.Tap(target);
+				return true;
+			case "type":
+				GameObject field = words.Length > 1 ? Shown(words[1], go => go.GetComponentInChildren<UIInput>() != null) : null;
+				if (!SeenBefore(field))
+					return false;
+				UIInput input = field.GetComponentInChildren<UIInput>();
+				input.value = words.Length > 2 ? words[2] : "";
+				input.Submit();
+				return true;
+			case "key":
+				KeyCode key;
+				if (words.Length < 2 || !Enum.TryParse(words[1], true, out key))
+					output.WriteLine("no key " + (words.Length > 1 ? words[1] : ""));
+				else
+					Input.ReleaseKeyNextFrame(key);
+				return true;
+			case "look":
+				Look(output);
+				return true;
+			default:
+				output.WriteLine("unknown input: " + line + " (click NAME, type NAME TEXT, key KEY, look)");
+				return true;
+		}
+	}
+
+	static bool SeenBefore(GameObject found)
+	{
+		if (found == null || found != seen)
+		{
+			seen = found;
+			seenSince = Time.frameCount;
+			return false;
+		}
+		if (Time.frameCount - seenSince < SettleFrames)
+			return false;
+		seen = null;
+		return true;
+	}
+
+	/// <summary>The newest active object named so (or whose path ends so) that passes the test.</summary>
+	static GameObject Shown(string name, Predicate<GameObject> test)
+	{
+		GameObject found = null;
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if ((go.name == name || Path(go).EndsWith("/" + name)) && test(go))
+				found = go;
+		return found;
+	}
+
+	static bool Clickable(GameObject go)
+	{
+		Collider collider = go.GetComponent<Collider>();
+		return collider != null && collider.enabled && go.activeInHierarchy;
+	}
+
+	static string Path(GameObject go)
+	{
+		return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
+	}
+
+	static void Look(TextWriter output)
+	{
+		List<string> clicks = new List<string>();
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (Clickable(go))
+				clicks.Add(go.name);
+		output.WriteLine("look: click " + string.Join(" | ", clicks));
+		List<string> texts = new List<string>();
+		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+			if (label.enabled && !string.IsNullOrEmpty(label.text))
+				texts.Add(label.text);
+		output.WriteLine("look: text " + string.Join(" | ", texts));
+	}
+}
