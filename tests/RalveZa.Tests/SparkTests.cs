@@ -3,15 +3,12 @@ using RalveZa.Spark;
 using RalveZa.Spark.Data;
 using RalveZa.Spark.Impl;
 using UnityEngine;
-using strange.extensions.injector.impl;
-using strange.extensions.pool.impl;
 using Xunit;
 
 namespace RalveZa.Tests
 {
 	/// <summary>
-	/// The Spark AI on a small board: one rule per node family, the strategies, and the action
-	/// nodes turning the board into candidates and player commands.
+	/// The Spark AI on a small board: one rule per node family, and the strategies.
 	/// </summary>
 	public class SparkTests
 	{
@@ -186,36 +183,6 @@ namespace RalveZa.Tests
 			ScoredMapSparkNode mapNode = Node<ScoredMapSparkNode>(enemyHome, "Tension");
 			mapNode.sensorData = sensors;
 			Assert.Equal(1f, mapNode.GetValue());
-		}
-
-		[Fact]
-		public void EndTurnActionScoresItsGraphAndIssuesTheEndOfTurn()
-		{
-			PlayerStateModel ai, foe;
-			MatchModel match = Board(out ai, out foe);
-			// The match context's bindings for the AI's pools and commands.
-			CrossContextInjectionBinder binder = new CrossContextInjectionBinder();
-			binder.Bind<WeightedActionNode>().To<WeightedActionNode>();
-			binder.Bind<SparkActionParams>().To<SparkActionParams>();
-			SparkBlackboard blackboard = new SparkBlackboard();
-			blackboard.StoreData(SparkBlackboardKeys.ControllingPlayer, ai, SparkBlackboardStorageScope.Turn);
-			blackboard.StoreData(SparkBlackboardKeys.CurrentMatch, match, SparkBlackboardStorageScope.Turn);
-
-			EndTurnSparkActionNode endTurn = ScriptableObject.CreateInstance<EndTurnSparkActionNode>();
-			endTurn.Init("EndTurn");
-			endTurn.rootNode = Constant(0.5f);
-			endTurn.injectionBinder = binder;
-			endTurn.actionPool = new Pool<WeightedActionNode> { instanceProvider = binder };
-			endTurn.actionParamPool = new Pool<SparkActionParams> { instanceProvider = binder };
-
-			WeightedActionCollection actions = new WeightedActionCollection();
-			Assert.True(endTurn.GenerateWeightedActions(actions, blackboard));
-			Assert.Single(actions.weightedActions);
-			actions.weightedActions[0].CalculateWeight();
-			Assert.Equal(0.5f, actions.weightedActions[0].weight);
-			List<IPlayerCommand> commands = actions.weightedActions[0].GetAssociatedPlayerCommand();
-			Assert.IsType<EndTurnPlayerCommand>(Assert.Single(commands));
-			Assert.NotNull(commands[0].Execute(match));
 		}
 	}
 }

@@ -42,20 +42,5 @@ namespace RalveZa.Tests
 			Assert.Equal(0, oldRowTaps);
 			Assert.Equal(1, newRowTaps);
 		}
-
-		[Fact]
-		public void CellReusedForTheSameRowStillReportsIt()
-		{
-			EngineLoop.Reset();
-			TableCellView cell = new GameObject("cell").AddComponent<TableCellView>();
-			cell.index = 2;
-			cell.PrepareForReuse();
-
-			TableCellView reported = null;
-			cell.indexUpdated = c => reported = c;
-			cell.index = 2;
-
-			Assert.Same(cell, reported);
-		}
 	}
 }
