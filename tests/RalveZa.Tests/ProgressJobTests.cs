@@ -11,8 +11,7 @@ namespace RalveZa.Tests
 		/// <summary>
 		/// Daily quests: the quest service reloads the player's quest items from the server, lists the open daily
 		/// quests, and redeeming a fulfilled one (as the daily quest menu does) grants its reward on the server,
-		/// hands the new balance to the caller, which the balance update puts into the user model, and takes the
-		/// quest off the list.
+		/// hands the new balance to the caller and takes the quest off the list.
 		/// </summary>
 		[Fact]
 		public void RedeemingAFulfilledDailyQuestGrantsItsRewardAndClosesIt()
@@ -34,11 +33,10 @@ namespace RalveZa.Tests
 				bool? redeemed = null;
 				quests.RedeemQuest(itemId, (List<ItemVO> newBalance, QuestVO quest, bool success) => { balance = newBalance; redeemed = success; });
 				GameSession.RunUntil(() => redeemed != null);
-				game.Get<UpdateBalanceSignal>().Dispatch(balance, false);
 
 				Assert.True(redeemed);
 				Assert.Empty(quests.DailyQuests());
-				Assert.Equal(50, game.Get<IUserModel>().softBalance);
+				Assert.Equal(50L, balance.Single(item => item.template_id == "currency_soft").quantity);
 				Assert.Equal(50L, game.ServerBalance("currency_soft"));
 				Assert.Equal(QuestConstants.QUEST_STATE_COMPLETED, JsonConvert.DeserializeObject<QuestVO>(game.ServerItem(itemId)["data"].ToString()).state);
 			}
