@@ -33,6 +33,11 @@ namespace RalveZa.StandIn
 		/// </summary>
 		public Dictionary<string, string> devices = new Dictionary<string, string>();
 
+		/// <summary>
+		/// The matches of the pushes sent to this player's devices, oldest first.
+		/// </summary>
+		public List<string> pushedMatchIds = new List<string>();
+
 		public HashSet<string> friendIds = new HashSet<string>();
 
 		/// <summary>

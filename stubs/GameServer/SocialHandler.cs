@@ -85,7 +85,7 @@ namespace RalveZa.StandIn
 				ServerPlayer other = store.PlayerById(seat.id);
 				if (other != null && other.devices.Count > 0)
 				{
-					System.Console.WriteLine("GameServer: push to " + other.id + " for match " + match.match_id);
+					other.pushedMatchIds.Add(match.match_id);
 				}
 			}
 			return new SendPushNotificationResponseVO();

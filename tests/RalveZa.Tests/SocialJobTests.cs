@@ -117,8 +117,8 @@ namespace RalveZa.Tests
 			return login["turbo_user_id"].ToString();
 		}
 
-		/// <summary>The server's store, to seed friends, which no request method sets.</summary>
-		static ServerStore Store(GameSession game)
+		/// <summary>The server's store, to seed friends, which no request method sets, and to read the pushes it sent.</summary>
+		internal static ServerStore Store(GameSession game)
 		{
 			return (ServerStore)typeof(GameServer).GetField("store", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.server);
 		}

@@ -57,7 +57,8 @@ namespace RalveZa.Tests
 
 		/// <summary>
 		/// A nudge from the battles list's their-turn matches (NotificationService.SendNudgePushNotification): the
-		/// server's pns answers, and the list's handler gets the match with its nudge timer held back.
+		/// server pushes the match to the opponent's device, and the list's handler gets the match with its nudge
+		/// timer held back.
 		/// </summary>
 		[Fact]
 		public void ANudgePushesToTheOpponentAndHoldsBackTheMatchsNudgeTimer()
@@ -65,6 +66,7 @@ namespace RalveZa.Tests
 			using (GameSession game = new GameSession())
 			{
 				JObject opponent = Opponent(game);
+				game.Request("registerdevice", "\"session_token\":\"" + opponent["session_token"] + "\",\"device_token\":\"opponent-push\",\"device_platform\":\"android\"");
 				game.Request("creatematch", "\"session_token\":\"" + opponent["session_token"] + "\",\"match_type\":\"pvp\",\"map_id\":\"outpost\",\"opponent_id\":\"" + game.userId + "\"");
 				game.Start();
 				game.OpenHQ();
@@ -78,6 +80,7 @@ namespace RalveZa.Tests
 
 				Assert.Same(match, nudged);
 				Assert.Equal(long.MaxValue, match.nudge_timer);
+				Assert.Equal(new[] { match.match_id }, SocialJobTests.Store(game).PlayerById(opponent["turbo_user_id"].ToString()).pushedMatchIds);
 			}
 		}
 
