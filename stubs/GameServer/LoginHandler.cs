@@ -8,7 +8,7 @@ namespace RalveZa.StandIn
 	/// login: provider "session" logs in with a token this server issued; any other provider
 	/// (device, dev, googleplay, gamecenter, facebook) with its access token, creating the player
 	/// when the cmds allow account autocreation; "associate-provider" adds the identity to the
-	/// player of the session. Answers as TurboLoggedInState and LoginCommand read it.
+	/// player of the session. Answers as TurboLoggedInState and PostLoginCommand read it.
 	/// </summary>
 	public class LoginHandler
 	{
@@ -24,7 +24,6 @@ namespace RalveZa.StandIn
 			string provider = request.String("provider");
 			string accessToken = request.String("access_token");
 			List<string> cmds = request.Strings("cmds");
-			Dictionary<string, string> sessionData = request.Dictionary("session_data");
 
 			if (string.IsNullOrEmpty(provider) || string.IsNullOrEmpty(accessToken))
 			{
@@ -71,43 +70,12 @@ namespace RalveZa.StandIn
 					player.identities.Add(identity);
 				}
 				player.sessionToken = ServerStore.NewId();
-				Record(sessionData, provider, accessToken, player);
 			}
 
 			return Response(player, request.Strings("return_items_tag_ids"));
 		}
 
 		#region Private
-		/// <summary>
-		/// Keeps the login in the device's history, newest first, which LoginCommand replays when a
-		/// session has expired.
-		/// </summary>
-		private void Record(Dictionary<string, string> sessionData, string provider, string accessToken, ServerPlayer player)
-		{
-			string deviceId;
-			if (!sessionData.TryGetValue("device_id", out deviceId) || string.IsNullOrEmpty(deviceId))
-			{
-				return;
-			}
-
-			List<LoginRecordVO> history;
-			if (!store.deviceLoginHistory.TryGetValue(deviceId, out history))
-			{
-				history = new List<LoginRecordVO>();
-				store.deviceLoginHistory[deviceId] = history;
-			}
-			history.RemoveAll(record => record.type == provider && record.id == accessToken);
-
-			LoginRecordVO login = new LoginRecordVO();
-			login.device_id = deviceId;
-			login.type = provider;
-			login.id = accessToken;
-			login.name = player.name;
-			login.photo_url = player.photoUrl;
-			login.timestamp = ServerStore.Now();
-			history.Insert(0, login);
-		}
-
 		private LoginResponseVO Response(ServerPlayer player, List<string> returnItemsTagIds)
 		{
 			LoginResponseVO response = new LoginResponseVO();
@@ -120,13 +88,6 @@ namespace RalveZa.StandIn
 			response.server_time = ServerStore.Now();
 			response.currency_balance = store.CurrencyBalance(player);
 			response.items = player.items.Where(item => item.tag_ids.Any(returnItemsTagIds.Contains)).ToList();
-			response.matches = store.matches.Values.Where(match => match.players.Any(p => p.id == player.id) && !match.players.First(p => p.id == player.id).archived).ToList();
-			response.match_ids = response.matches.Select(match => match.match_id).ToList();
-			response.battlefront_ids = new List<string>();
-			response.chat_ids = new List<string>();
-			response.device_login_history = store.deviceLoginHistory
-				.Where(pair => pair.Value.Any(record => player.identities.Contains(record.type + ":" + record.id)))
-				.ToDictionary(pair => pair.Key, pair => pair.Value);
 			return response;
 		}
 		#endregion

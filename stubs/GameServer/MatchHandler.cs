@@ -186,7 +186,6 @@ namespace RalveZa.StandIn
 			match.is_surrender = state == MatchServerState.COMPLETED_SURRENDER.id;
 			match.current_turn_id = null;
 			match.final_snapshot = match.final_snapshot ?? match.previous_snapshot;
-			match.match_reward_currency = new Dictionary<string, int>();
 			foreach (PlayerVO seat in match.players)
 			{
 				seat.state = state;
@@ -202,9 +201,6 @@ namespace RalveZa.StandIn
 					if (ServerStore.CurrencyOf(pair.Key) == pair.Key && pair.Value > 0)
 					{
 						response.inventory_items.Add(store.Grant(player, pair.Key, pair.Value));
-						int sum;
-						match.match_reward_currency.TryGetValue(pair.Key, out sum);
-						match.match_reward_currency[pair.Key] = sum + pair.Value;
 					}
 				}
 			}
@@ -279,9 +275,7 @@ namespace RalveZa.StandIn
 			match.state = MatchServerState.INPROGRESS.id;
 			match.players = new List<PlayerVO>() { PlayerOf(creator), opponent };
 			match.current_turn_id = creator.id;
-			match.chat_ids = new List<string>();
 			match.metadata = new Dictionary<string, string>();
-			match.match_reward_currency = new Dictionary<string, int>();
 			match.date_updated = ServerStore.Now();
 			store.matches[match.match_id] = match;
 			return match;

@@ -13,7 +13,6 @@ namespace RalveZa.StandIn
 	/// </summary>
 	public class ServerRequest
 	{
-		public string method;
 		public string txn;
 		public string reflect;
 		public string sessionToken;
@@ -22,7 +21,6 @@ namespace RalveZa.StandIn
 		public static ServerRequest Parse(string method, string body)
 		{
 			ServerRequest request = new ServerRequest();
-			request.method = method;
 			Dictionary<string, string> form = new Dictionary<string, string>();
 			foreach (string pair in (body ?? string.Empty).Split('&'))
 			{

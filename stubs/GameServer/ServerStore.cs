@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Newtonsoft.Json;
 
 namespace RalveZa.StandIn
@@ -19,11 +18,6 @@ namespace RalveZa.StandIn
 		public readonly List<ServerPlayer> players = new List<ServerPlayer>();
 		public readonly Dictionary<string, MatchVO> matches = new Dictionary<string, MatchVO>();
 		public readonly Dictionary<string, FusionTransactionVO> fusions = new Dictionary<string, FusionTransactionVO>();
-
-		/// <summary>
-		/// Device id to the logins made from it, newest first.
-		/// </summary>
-		public readonly Dictionary<string, List<LoginRecordVO>> deviceLoginHistory = new Dictionary<string, List<LoginRecordVO>>();
 
 		/// <summary>
 		/// Match queue to the player waiting in it for an opponent.

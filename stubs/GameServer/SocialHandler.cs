@@ -27,12 +27,7 @@ namespace RalveZa.StandIn
 
 			GetPlayerProfileResponseVO response = new GetPlayerProfileResponseVO();
 			response.target_turbo_user_id = target.id;
-			response.target_name = target.name;
-			response.target_photo_url = target.photoUrl;
 			response.target_level = (int)target.level;
-			response.target_units = target.items.Where(item => item.tag_ids.Contains(InventoryCategory.UNIT.id)).ToList();
-			response.target_matches = store.matches.Values.Where(match => match.players.Any(seat => seat.id == target.id)).ToList();
-			response.target_achievements = target.claimedAchievements.Select(id => Achievement(id, 1)).ToList();
 			return response;
 		}
 
@@ -66,7 +61,7 @@ namespace RalveZa.StandIn
 		public NetworkResponseVO GetFriends(ServerRequest request, ServerPlayer player)
 		{
 			GetFriendsResponseVO response = new GetFriendsResponseVO();
-			response.friends = player.friendIds.Select(store.PlayerById).Where(friend => friend != null).Select(friend => Friend(friend, player)).ToList();
+			response.friends = player.friendIds.Select(store.PlayerById).Where(friend => friend != null).Select(Friend).ToList();
 			return response;
 		}
 
@@ -103,23 +98,13 @@ namespace RalveZa.StandIn
 			return score;
 		}
 
-		private FriendVO Friend(ServerPlayer friend, ServerPlayer player)
+		private static FriendVO Friend(ServerPlayer friend)
 		{
 			FriendVO vo = new FriendVO();
 			vo.turbo_user_id = friend.id;
 			vo.name = friend.name;
 			vo.photo_url = friend.photoUrl;
-			vo.total_matches = store.matches.Values.Count(match => match.players.Any(seat => seat.id == friend.id) && match.players.Any(seat => seat.id == player.id));
-			vo.time_last_active = store.matches.Values.Where(match => match.players.Any(seat => seat.id == friend.id)).Select(match => match.date_updated).DefaultIfEmpty(0).Max();
 			return vo;
-		}
-
-		private static AchievementResponseVO Achievement(string id, int total)
-		{
-			AchievementResponseVO achievement = new AchievementResponseVO();
-			achievement.achievement_id = id;
-			achievement.total = total;
-			return achievement;
 		}
 		#endregion
 	}
