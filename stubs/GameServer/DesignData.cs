@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
 
@@ -69,26 +68,6 @@ namespace RalveZa.StandIn
 				return null;
 			}
 			return File.ReadAllBytes(full);
-		}
-
-		/// <summary>
-		/// The remote environment entry the client reads from its data manifest URL: a
-		/// ManifestFileVO whose path, relative to the data base URL, is the data manifest.
-		/// </summary>
-		public string EnvironmentManifest()
-		{
-			byte[] manifest = ReadStatic(MANIFEST_PATH);
-			ManifestFileVO environment = new ManifestFileVO();
-			environment.id = "client";
-			environment.variation = "a";
-			environment.path = MANIFEST_PATH;
-			if (manifest != null)
-			{
-				ManifestVO<ManifestFileVO> parsed = JsonConvert.DeserializeObject<ManifestVO<ManifestFileVO>>(Encoding.UTF8.GetString(manifest));
-				environment.version = parsed != null ? parsed.version : 0;
-				environment.hash = Convert.ToHexString(SHA1.HashData(manifest)).ToLowerInvariant();
-			}
-			return JsonConvert.SerializeObject(environment, VoContractResolver.Settings);
 		}
 
 		/// <summary>

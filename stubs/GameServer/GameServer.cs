@@ -16,7 +16,7 @@ namespace RalveZa.StandIn
 	/// <summary>
 	/// Listens on http://127.0.0.1:&lt;port&gt;/. A POST to /&lt;method&gt; is a client request (form
 	/// fields txn, version, reflect, data); a GET of /static/&lt;path&gt; returns
-	/// Assets/StreamingAssets/&lt;path&gt;, and /environment/client.json names the data manifest.
+	/// Assets/StreamingAssets/&lt;path&gt;.
 	/// Each instance keeps its store across Start and Stop, and can be started again.
 	/// </summary>
 	public class GameServer
@@ -127,7 +127,7 @@ namespace RalveZa.StandIn
 			Map("ping", false, (request, player) => new PingResponseVO());
 			Map("analytics", false, (request, player) => new SendAnalyticsResponseVO());
 			Map("cs", true, (request, player) => CustomerSupport(request, player));
-			Map("log", false, (request, player) => ClientLog(request, player));
+			Map("log", false, (request, player) => new ClientLogResponseVO());
 		}
 
 		/// <summary>
@@ -260,7 +260,7 @@ namespace RalveZa.StandIn
 
 		private ItemHandler ItemHandler()
 		{
-			return new ItemHandler(store, designData, Url);
+			return new ItemHandler(store, Url);
 		}
 
 		private ShopHandler ShopHandler()
@@ -327,10 +327,6 @@ namespace RalveZa.StandIn
 						Write(context, 200, DesignData.ContentType(path), file);
 					}
 				}
-				else if (path == "/environment/client.json")
-				{
-					Write(context, 200, "application/json", Encoding.UTF8.GetBytes(designData.EnvironmentManifest()));
-				}
 				else
 				{
 					Write(context, 404, "text/plain", Encoding.UTF8.GetBytes("not found"));
@@ -378,15 +374,6 @@ namespace RalveZa.StandIn
 			}
 			Console.WriteLine("GameServer: support ticket from " + player.id + ": " + request.String("ticket_title"));
 			return new SendCustomerSupportResponseVO();
-		}
-
-		private NetworkResponseVO ClientLog(ServerRequest request, ServerPlayer player)
-		{
-			ClientLogResponseVO response = new ClientLogResponseVO();
-			response.session_token = request.sessionToken;
-			response.turbo_user_id = player != null ? player.id : request.String("turbo_user_id");
-			response.log = request.String("log");
-			return response;
 		}
 		#endregion
 	}

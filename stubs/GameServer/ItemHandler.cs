@@ -15,13 +15,11 @@ namespace RalveZa.StandIn
 		public const string CMD_GET_APP_MANIFESTS = "get-app-manifests";
 
 		private readonly ServerStore store;
-		private readonly DesignData designData;
 		private readonly string serverUrl;
 
-		public ItemHandler(ServerStore store, DesignData designData, string serverUrl)
+		public ItemHandler(ServerStore store, string serverUrl)
 		{
 			this.store = store;
-			this.designData = designData;
 			this.serverUrl = serverUrl;
 		}
 
@@ -186,22 +184,19 @@ namespace RalveZa.StandIn
 
 		#region Private
 		/// <summary>
-		/// The data base URL and the config URL point at this server's static files; the data
-		/// manifest URL at the static environments/&lt;data branch&gt;/client.json when the
-		/// repository has one, else at the environment entry this server makes.
+		/// The data base URL, the data manifest URL (the static environments/&lt;data
+		/// branch&gt;/client.json) and the config URL point at this server's static files.
 		/// </summary>
 		private ItemResponseVO Manifests(Dictionary<string, string> sessionData)
 		{
 			string branch;
 			sessionData.TryGetValue("app_manifest_data_branch", out branch);
-			string environment = "environments/" + branch + "/client.json";
-			bool staticEnvironment = !string.IsNullOrEmpty(branch) && designData.ReadStatic(environment) != null;
 
 			ItemResponseVO response = new ItemResponseVO();
 			response.items = new List<ItemVO>()
 			{
 				ManifestItem("app_data_base_url", serverUrl + "static/"),
-				ManifestItem("app_data_manifest_url", serverUrl + (staticEnvironment ? "static/" + environment : "environment/client.json")),
+				ManifestItem("app_data_manifest_url", serverUrl + "static/environments/" + branch + "/client.json"),
 				ManifestItem("app_data_config_url", serverUrl + "static/config/client.properties")
 			};
 			return response;
