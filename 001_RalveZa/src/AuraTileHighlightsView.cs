@@ -51,11 +51,6 @@ namespace RalveZa
 			}
 		}
 
-		public bool IsTileShown(TileModel tile)
-		{
-			return tile != null && shownTiles.ContainsKey(tile.position.y * mapWidth + tile.position.x);
-		}
-
 		public void HideAll()
 		{
 			foreach (GameObject marker in shownTiles.Values)

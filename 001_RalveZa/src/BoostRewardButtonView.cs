@@ -15,9 +15,7 @@ namespace RalveZa
 		public GameObject boostActiveContainer;
 		public GameObject boostInactiveContainer;
 
-		public int amount { get; private set; }
 		public bool isBoostActive { get; private set; }
-		public bool isAmountShown { get; private set; }
 
 		protected void OnEnable()
 		{
@@ -31,7 +29,6 @@ namespace RalveZa
 
 		public void Setup(int boostAmount, bool boostActive)
 		{
-			amount = boostAmount;
 			isBoostActive = boostActive;
 			if (amountLabel != null)
 			{
@@ -52,7 +49,6 @@ namespace RalveZa
 		/// </summary>
 		public void ShowAmount(bool show)
 		{
-			isAmountShown = show;
 			if (amountLabel != null)
 			{
 				amountLabel.gameObject.SetActive(show);

@@ -25,11 +25,6 @@ namespace RalveZa
 		/// </summary>
 		public static GridView Instance { get; private set; }
 
-		public int width { get; private set; }
-		public int height { get; private set; }
-		public float tileEdgeWidth { get; private set; }
-		public bool isGridVisible { get; private set; }
-
 		private Themes[] tileThemes = new Themes[0];
 		private Color?[] tileColors = new Color?[0];
 		private readonly Dictionary<Themes, Material[]> themeMaterials = new Dictionary<Themes, Material[]>();
@@ -38,7 +33,6 @@ namespace RalveZa
 		protected override void Awake()
 		{
 			Instance = this;
-			isGridVisible = true;
 			base.Awake();
 		}
 
@@ -56,9 +50,6 @@ namespace RalveZa
 		/// </summary>
 		public void MakeGrid(int gridWidth, int gridHeight, float edgeWidth)
 		{
-			width = gridWidth;
-			height = gridHeight;
-			tileEdgeWidth = edgeWidth;
 			tileThemes = new Themes[gridWidth * gridHeight];
 			tileColors = new Color?[gridWidth * gridHeight];
 		}
@@ -77,18 +68,6 @@ namespace RalveZa
 		public void CreateNamedArrow(Themes theme, Material startMaterial, Material straightMaterial, Material cornerMaterial, Material endMaterial)
 		{
 			arrowMaterials[theme] = new Material[] { startMaterial, straightMaterial, cornerMaterial, endMaterial };
-		}
-
-		public Material[] GetThemeMaterials(Themes theme)
-		{
-			Material[] materials;
-			return themeMaterials.TryGetValue(theme, out materials) ? materials : null;
-		}
-
-		public Material[] GetArrowMaterials(Themes theme)
-		{
-			Material[] materials;
-			return arrowMaterials.TryGetValue(theme, out materials) ? materials : null;
 		}
 
 		/// <summary>
@@ -136,19 +115,8 @@ namespace RalveZa
 			}
 		}
 
-		public Themes GetThemeByUid(int uid)
-		{
-			return IsValidUid(uid) ? tileThemes[uid] : Themes.Plain;
-		}
-
-		public Color? GetColorByUid(int uid)
-		{
-			return IsValidUid(uid) ? tileColors[uid] : null;
-		}
-
 		public void SetGridVisible(bool visible)
 		{
-			isGridVisible = visible;
 			for (int i = 0; i < transform.childCount; i++)
 			{
 				transform.GetChild(i).gameObject.SetActive(visible);

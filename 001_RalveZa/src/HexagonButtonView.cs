@@ -14,9 +14,6 @@ namespace RalveZa
 		[Range(0f, 1f)]
 		public float disabledAlpha = 0.5f;
 
-		public bool buttonEnabled { get; private set; } = true;
-		public bool highlightActive { get; private set; }
-
 		private UIWidget _widget;
 
 		public UIWidget widget
@@ -33,7 +30,6 @@ namespace RalveZa
 
 		public void SetButtonEnabled(bool enabled)
 		{
-			buttonEnabled = enabled;
 			if (inputDetectable != null)
 			{
 				Collider buttonCollider = inputDetectable.GetComponent<Collider>();
@@ -50,7 +46,6 @@ namespace RalveZa
 
 		public void SetHighlightActive(bool active)
 		{
-			highlightActive = active;
 			if (highlight != null)
 			{
 				highlight.SetActive(active);

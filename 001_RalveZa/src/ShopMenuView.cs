@@ -23,8 +23,6 @@ namespace RalveZa
 
 		public InputDetectable closeButton;
 
-		public GameObject currentPage { get; private set; }
-
 		public void GoToFeatured()
 		{
 			ShowPage(featuredPage);
@@ -70,7 +68,6 @@ namespace RalveZa
 				}
 			}
 
-			currentPage = page;
 			if (page != null)
 			{
 				page.SetActive(true);

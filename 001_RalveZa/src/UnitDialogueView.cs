@@ -16,11 +16,6 @@ namespace RalveZa
 
 		public readonly Signal closedSignal = new Signal();
 
-		public string title { get; private set; }
-		public string text { get; private set; }
-		public bool waitsForTap { get; private set; }
-		public UnitModel speakingUnit { get; private set; }
-
 		private InputDetectable listenedInput;
 
 		/// <summary>
@@ -29,11 +24,6 @@ namespace RalveZa
 		/// </summary>
 		public void Init(string dialogueTitle, string dialogueText, bool waitForTap, UnitModel unit)
 		{
-			title = dialogueTitle;
-			text = dialogueText;
-			waitsForTap = waitForTap;
-			speakingUnit = unit;
-
 			if (titleLabel != null)
 			{
 				titleLabel.gameObject.SetActive(!string.IsNullOrEmpty(dialogueTitle));

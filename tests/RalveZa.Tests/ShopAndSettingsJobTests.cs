@@ -60,7 +60,6 @@ namespace RalveZa.Tests
 				GameSession.RunUntil(() => ++frames > 10);
 
 				Assert.NotNull(shop.GetComponent<ShopMenuMediator>());
-				Assert.Same(shop.currencyPage, shop.currentPage);
 				Assert.True(shop.currencyPage.activeSelf);
 				Assert.False(shop.featuredPage.activeSelf);
 				Assert.Equal(soft, game.ServerBalance("currency_soft"));

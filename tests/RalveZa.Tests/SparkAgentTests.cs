@@ -198,9 +198,7 @@ namespace RalveZa.Tests
 			asset.actionNodes.Add(Action<AttackSparkActionNode>(SparkTests.Constant(0.9f)));
 			asset.actionNodes.Add(move);
 			asset.actionNodes.Add(Action<EndTurnSparkActionNode>(SparkTests.Constant(0.5f)));
-			SparkAllInStrategy strategy = ScriptableObject.CreateInstance<SparkAllInStrategy>();
-			strategy.Init("AllIn");
-			asset.strategies.Add(strategy);
+			asset.strategies.Add(ScriptableObject.CreateInstance<SparkAllInStrategy>());
 
 			GameObject agentContainer = new GameObject("spark");
 			SparkAgentService spark = agentContainer.AddComponent<SparkAgentService>();

@@ -16,12 +16,6 @@ namespace RalveZa.Spark.Data
 		/// </summary>
 		public ScoredMap scoredStrategyMap { get; private set; }
 
-		public void Init(string strategyName)
-		{
-			name = strategyName;
-			hideFlags = HideFlags.HideInHierarchy;
-		}
-
 		public void GenerateStrategyData(SparkStrategyParams strategyParams)
 		{
 			MapModel map = strategyParams.currentMatch.map;
