@@ -13,11 +13,6 @@ namespace RalveZa
 	/// </summary>
 	public class ShopGachaMediator : ListenerMediator
 	{
-		/// <summary>
-		/// Same tag as ProductService.SHOPGACHA.
-		/// </summary>
-		public const string GACHA_SHOP_TAG = "shop_gacha";
-
 		[Inject]
 		public ShopGachaView view { get; set; }
 
@@ -53,11 +48,6 @@ namespace RalveZa
 
 		private ProductEntryVO currentOffer;
 
-		/// <summary>
-		/// A capsule is opened one at a time; purchases finishing meanwhile wait for the next one.
-		/// </summary>
-		private bool openingGacha;
-
 		protected override void RegisterListeners()
 		{
 			base.RegisterListeners();
@@ -72,7 +62,7 @@ namespace RalveZa
 			base.OnConfigReady();
 
 			view.ClearBuyButtons();
-			productService.RequestProductEntry(null, GACHA_SHOP_TAG, OnOffersReceived);
+			productService.RequestProductEntry(null, ProductEntryTagId.SHOPGACHA, OnOffersReceived);
 		}
 
 		/// <summary>
@@ -102,10 +92,11 @@ namespace RalveZa
 
 		/// <summary>
 		/// Purchases of anything but a gacha item belong to the other pages and are left alone.
+		/// Each bought capsule is opened, also one bought while another is opening.
 		/// </summary>
 		private void OnPurchaseComplete(List<ItemVO> items, bool success)
 		{
-			if (!success || items == null || openingGacha)
+			if (!success || items == null)
 			{
 				return;
 			}
@@ -139,13 +130,9 @@ namespace RalveZa
 		/// </summary>
 		public void OpenGacha(ItemVO gachaItem, bool hardCurrencyPaid)
 		{
-			openingGacha = true;
-
 			var request = new GachaRequestVO(gachaItem.item_id);
 			request.onSuccess = (GachaResponseVO response) =>
 			{
-				openingGacha = false;
-
 				if (response.currency_balance != null)
 				{
 					updateBalanceSignal.Dispatch(response.currency_balance, false);
@@ -157,7 +144,6 @@ namespace RalveZa
 			};
 			request.onFailure = (GachaResponseVO response) =>
 			{
-				openingGacha = false;
 				messageService.ShowError("Could not open the capsule: " + response.error);
 			};
 
