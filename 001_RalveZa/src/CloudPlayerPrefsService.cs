@@ -10,10 +10,10 @@ namespace RalveZa
 {
 	/// <summary>
 	/// Key/value data kept apart from the device's PlayerPrefs, so that the prefs named at Init
-	/// (the session token) outlive a reset of the local prefs. This build has no platform cloud
-	/// store, so the cloud copy is a file of its own under persistentDataPath. Values are kept as
-	/// bytes (text as UTF-8, numbers as invariant text); reads answer through
-	/// CloudDataReceivedSignal, writes announce themselves with CloudDataChangedSignal.
+	/// (the session token) outlive a reset of the local prefs. The cloud copy is a file of its
+	/// own under persistentDataPath. Values are kept as bytes (text as UTF-8, numbers as
+	/// invariant text); reads answer through CloudDataReceivedSignal, writes announce themselves
+	/// with CloudDataChangedSignal.
 	/// </summary>
 	public class CloudPlayerPrefsService : ICloudPlayerPrefsService
 	{

@@ -4,7 +4,7 @@ namespace RalveZa
 {
 	/// <summary>
 	/// Predicts attack damage with the same combat calculation the attack command uses, on
-	/// stand-in copies (DummyUnitModel) of the two units placed where they will be when the hit
+	/// copies (DummyUnitModel) of the two units placed where they will be when the hit
 	/// lands. Moving a unit changes the auras around it the way the move command does: the auras
 	/// other units cast on it are taken off at the tile it leaves and put on at the tile it
 	/// reaches, and its own auras stop or start reaching the other unit. The real units are never
@@ -72,7 +72,7 @@ namespace RalveZa
 		}
 
 		/// <summary>
-		/// Copies what the combat calculation reads (defence type, armor, hp, owner, status
+		/// Copies what the combat calculation reads (defence type, armor, maximum hp, owner, status
 		/// effects) onto a dummy standing on the given tile. The status list is a copy, so effects
 		/// added to or removed from the dummy leave the real unit alone.
 		/// </summary>
