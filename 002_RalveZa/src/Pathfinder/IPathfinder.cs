@@ -1,10 +1,10 @@
 namespace RalveZa.Pathfinder
 {
-	/// <summary>
-	/// Finds a path of type P between two nodes of type T.
-	/// </summary>
-	public interface IPathfinder<T, P>
-	{
-		P FindPath(T initialNode, T goalNode);
-	}
+    /// <summary>
+    /// Finds a path of type P between two nodes of type T.
+    /// </summary>
+    public interface IPathfinder<T, P>
+    {
+        P FindPath(T initialNode, T goalNode);
+    }
 }
