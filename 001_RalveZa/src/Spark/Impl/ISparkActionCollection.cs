@@ -1,14 +1,12 @@
 using System.Collections.Generic;
 using RalveZa.Spark.Data;
 
-namespace RalveZa.Spark.Impl
-{
+namespace RalveZa.Spark.Impl {
 	/// <summary>
 	/// The action nodes of the asset, ready to score; enumerating it yields each node in the
 	/// asset's order.
 	/// </summary>
-	public interface ISparkActionCollection : IEnumerable<SparkActionNode>
-	{
+	public interface ISparkActionCollection : IEnumerable<SparkActionNode> {
 		List<SparkActionNode> actions { get; }
 	}
 }
