@@ -1,5 +1,6 @@
 // The host's input: typed lines, as a player's fingers and keys would give them (shared/PLAN.md, Input).
-//   click NAME        a tap on the active object of that name or path that a click reaches (it has an enabled collider)
+//   click NAME [N]    a tap on the active object of that name or path that a click reaches (it has an enabled collider);
+//                     with N, the Nth of those that `look` lists
 //   type NAME TEXT    the NGUI input field on or under that object gets the text, then its submit
 //   key KEY           Input.GetKeyUp sees the key released for one frame (Escape is Android's back key)
 //   look              what the screen shows: each object a click reaches, by name, and each active label's text
@@ -39,7 +40,7 @@ public static class HostInput
 		switch (words[0])
 		{
 			case "click":
-				GameObject target = words.Length > 1 ? Shown(words[1], go => Clickable(go)) : null;
+				GameObject target = words.Length > 1 ? Shown(words[1], go => Clickable(go), words.Length > 2 ? int.Parse(words[2]) : 0) : null;
 				if (!SeenBefore(target))
 					return false;
 				UICamera.Tap(target);
@@ -82,14 +83,21 @@ public static class HostInput
 		return true;
 	}
 
-	/// <summary>The newest active object named so (or whose path ends so) that passes the test.</summary>
-	static GameObject Shown(string name, Predicate<GameObject> test)
+	/// <summary>
+	/// The newest active object named so (or whose path ends so) that passes the test; with a number N, the Nth of them
+	/// (from 1, in the order `look` lists them), for rows that show the same button.
+	/// </summary>
+	static GameObject Shown(string name, Predicate<GameObject> test, int nth = 0)
 	{
 		GameObject found = null;
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 			if ((go.name == name || Path(go).EndsWith("/" + name)) && test(go))
+			{
 				found = go;
-		return found;
+				if (--nth == 0)
+					break;
+			}
+		return nth > 0 ? null : found;
 	}
 
 	static bool Clickable(GameObject go)

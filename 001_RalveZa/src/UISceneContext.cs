@@ -119,6 +119,7 @@ namespace RalveZa
       mediationBinder.Bind<UnitUpgradesMenuView>().To<UnitUpgradesMenuMediator>();
       mediationBinder.Bind<UnitUpgradesCorpBarView>().To<UnitUpgradesCorpBarMediator>();
       mediationBinder.Bind<UnitUpgradeEffectSequenceView>().To<UnitUpgradeEffectSequenceMediator>();
+      mediationBinder.Bind<DravavikUpgradeEffectSequenceView>().To<DravavikUpgradeEffectSequenceMediator>();
       mediationBinder.Bind<UnitUpgradesUnitContainerView>().To<UnitUpgradesUnitContainerMediator>();
       mediationBinder.Bind<UnitMoreInfoButtonView>().To<UnitMoreInfoButtonMediator>();
       mediationBinder.Bind<UnitTabButtonView>().To<UnitTabButtonMediator>();

@@ -15,6 +15,10 @@ namespace RalveZa.StandIn
 	/// </summary>
 	public class ServerStore
 	{
+		/// <summary>The boost in percent of a bought currency accelerator: the shop's boost page shows 50 %.</summary>
+		public const string ACCELERATOR_PERCENT = "50";
+		private static readonly string[] STARTER_ITEMS = { "unit_grunt_0", "unit_tank_0", "unit_dravavik_charge_0", "building_hq_0" };
+
 		public readonly List<ServerPlayer> players = new List<ServerPlayer>();
 		public readonly Dictionary<string, MatchVO> matches = new Dictionary<string, MatchVO>();
 		public readonly Dictionary<string, FusionTransactionVO> fusions = new Dictionary<string, FusionTransactionVO>();
@@ -72,6 +76,12 @@ namespace RalveZa.StandIn
 			// A new account starts with its army line, without data: the client fills in its default
 			// line (ArmyLineSaveManager) before the garage and the skins read it.
 			CreateItem(player, "army_line_basic", new List<string>() { "army_line" }, 1, null);
+			// It owns the level 0 of each unit and of the HQ: their upgrades cost nothing and need
+			// nothing, and the client grants none of them.
+			foreach (string starter in STARTER_ITEMS)
+			{
+				CreateItem(player, starter, new List<string>(), 1, null);
+			}
 			players.Add(player);
 			return player;
 		}
@@ -212,7 +222,9 @@ namespace RalveZa.StandIn
 				player.balances[currency] = player.Balance(currency) + quantity;
 				return CurrencyItem(player, currency, quantity);
 			}
-			return CreateItem(player, productId, new List<string>(), quantity, null);
+			// A currency accelerator carries its boost, which AcceleratorService reads once it is activated.
+			string data = designData.ProductTags(productId).Contains(InventoryCategory.CURRENCY_ACCELERATOR.id) ? ACCELERATOR_PERCENT : null;
+			return CreateItem(player, productId, new List<string>(), quantity, data);
 		}
 		#endregion
 	}

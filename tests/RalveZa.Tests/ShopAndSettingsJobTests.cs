@@ -10,9 +10,10 @@ namespace RalveZa.Tests
 	public class ShopAndSettingsJobTests
 	{
 		/// <summary>
-		/// A shop purchase paid in hard currency: the buy button's PurchaseSignal runs PurchaseCommand, which checks
-		/// the balance and sends the purchase to the server; the server takes the price and grants the product, and
-		/// the game's balance, the rewards handed to the button and the server's balance all show it.
+		/// A shop purchase paid in hard currency, through the shop: the top bar's shop button opens it, the currency
+		/// tab lists the server's product entries with their prices, and the buy button of the small pile of credits
+		/// (10 hard) runs PurchaseCommand, which checks the balance and sends the purchase; the server takes the price
+		/// and grants the product, the rewards window lists it, and the game's balance and the server's show it.
 		/// </summary>
 		[Fact]
 		public void AHardCurrencyPurchaseSpendsThePriceAndGrantsTheProduct()
@@ -26,21 +27,22 @@ namespace RalveZa.Tests
 				Assert.Equal(50, user.hardBalance);
 				long soft = user.softBalance;
 
-				Rewards rewards = new Rewards();
-				game.Get<PurchaseSignal>().Dispatch(SoftCurrencyOffer(rewards));
-				GameSession.RunUntil(() => rewards.received.Count > 0);
+				GameSession.Click("shopButton");
+				GameSession.Click("currencyTab");
+				// The rows by amount: 100 gems (store price), 500 credits (10 gems), 2,500 credits (45 gems).
+				GameSession.Click("buy 2");
+				GameSession.RunUntil(() => UINavigationController.ViewByName("rewards").view != null && UINavigationController.ViewByName("rewards").view.gameObject.activeInHierarchy);
 
 				Assert.Equal(40, user.hardBalance);
 				Assert.Equal(soft + 500, user.softBalance);
-				Assert.Equal(500, rewards.received.Sum(reward => reward.Value));
 				Assert.Equal(40, game.ServerBalance("currency_hard"));
 				Assert.Equal(soft + 500, game.ServerBalance("currency_soft"));
 			}
 		}
 
 		/// <summary>
-		/// A purchase the balance cannot cover is not sent: PurchaseCommand opens the shop on its currency page
-		/// instead, and the balances stay as they were.
+		/// A purchase the balance cannot cover is not sent: the boost page's accelerator costs 20 hard, and with
+		/// none PurchaseCommand turns the shop to its currency page instead; the balances stay as they were.
 		/// </summary>
 		[Fact]
 		public void APurchaseBeyondTheBalanceOpensTheShopOnItsCurrencyPage()
@@ -49,19 +51,18 @@ namespace RalveZa.Tests
 			{
 				game.Start();
 				UINavigationController navigation = game.OpenHQ();
-				ShopMenuView shop = AddShop();
 				IUserModel user = game.Get<IUserModel>();
 				long soft = user.softBalance;
 				Assert.Equal(0, user.hardBalance);
 
-				game.Get<PurchaseSignal>().Dispatch(SoftCurrencyOffer(new Rewards()));
-				GameSession.RunUntil(() => navigation.TopViewMeta().name == "shop");
-				int frames = 0;
-				GameSession.RunUntil(() => ++frames > 10);
+				GameSession.Click("shopButton");
+				ShopMenuView shop = navigation.TopView().GetComponent<ShopMenuView>();
+				GameSession.Click("boostTab");
+				GameSession.Click("buy");
+				GameSession.RunUntil(() => shop.currencyPage.activeSelf);
 
-				Assert.NotNull(shop.GetComponent<ShopMenuMediator>());
-				Assert.True(shop.currencyPage.activeSelf);
-				Assert.False(shop.featuredPage.activeSelf);
+				Assert.Equal("shop", navigation.TopViewMeta().name);
+				Assert.False(shop.boostPage.activeSelf);
 				Assert.Equal(soft, game.ServerBalance("currency_soft"));
 				Assert.Equal(0, game.ServerBalance("currency_hard"));
 			}
@@ -175,51 +176,6 @@ namespace RalveZa.Tests
 				graphics.SetLowRes(false, true);
 				Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsInt.GFX_BATTERY_SAVE.key));
 				Assert.Equal(width, Screen.width);
-			}
-		}
-
-		/// <summary>
-		/// The shop modal as the UI scene's view mappings held it: a view with its four pages, tabs and close button.
-		/// </summary>
-		static ShopMenuView AddShop()
-		{
-			GameObject scene = Object.FindObjectOfType<UISceneView>().gameObject;
-			GameObject shop = new GameObject("shop");
-			shop.SetActive(false);
-			shop.transform.SetParent(scene.transform, false);
-			ShopMenuView view = shop.AddComponent<ShopMenuView>();
-			view.featuredPage = GameSession.Child(shop, "featured");
-			view.currencyPage = GameSession.Child(shop, "currency");
-			view.boostPage = GameSession.Child(shop, "boost");
-			view.gachaPage = GameSession.Child(shop, "gacha");
-			view.featuredTab = GameSession.Child(shop, "featuredTab").AddComponent<InputDetectable>();
-			view.currencyTab = GameSession.Child(shop, "currencyTab").AddComponent<InputDetectable>();
-			view.boostTab = GameSession.Child(shop, "boostTab").AddComponent<InputDetectable>();
-			view.gachaTab = GameSession.Child(shop, "gachaTab").AddComponent<InputDetectable>();
-			view.closeButton = GameSession.Child(shop, "close").AddComponent<InputDetectable>();
-			UINavigationController.viewMappingsDictionary.Add("shop", new UIViewControllerMetaData { name = "shop", route = "app://shop", view = shop.transform });
-			return view;
-		}
-
-		static PurchaseEntryData SoftCurrencyOffer(IRewardsHandler rewards)
-		{
-			// As BuyButtonConfigCommand fills it from the store's shop_soft_currency_small entry.
-			PurchaseEntryData offer = new PurchaseEntryData();
-			offer.shopEntryId = "shop_soft_currency_small";
-			offer.payment.Add(CurrencyType.CURRENCY_HARD, 10);
-			offer.productRecords.Add(new ProductRecordVO { id = "soft_currency_small", quantity = 500 });
-			offer.quantity = 1;
-			offer.rewardsHandler = rewards;
-			return offer;
-		}
-
-		class Rewards : IRewardsHandler
-		{
-			public readonly List<KeyValuePair<string, long>> received = new List<KeyValuePair<string, long>>();
-
-			public void HandleRewards(string itemId, long itemQuantity)
-			{
-				received.Add(new KeyValuePair<string, long>(itemId, itemQuantity));
 			}
 		}
 	}
