@@ -69,6 +69,55 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
+		/// A boost bought on the shop's boost page for 20 hard currency: the server grants the accelerator with its
+		/// boost, the page's mediator activates it, and the game's boosts then hold the 50 % soft currency modifier.
+		/// </summary>
+		[Fact]
+		public void ABoostBoughtInTheShopIsActivated()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"currency_hard\"],\"quantity\":50");
+				game.Start();
+				game.OpenHQ();
+				IAcceleratorService boosts = game.Get<IAcceleratorService>();
+
+				GameSession.Click("shopButton");
+				GameSession.Click("boostTab");
+				GameSession.Click("buy");
+				GameSession.RunUntil(() => boosts.IsActive(EAcceleratorType.SoftCurrency));
+
+				Assert.Equal(0.5f, boosts.GetModifier(EAcceleratorType.SoftCurrency), 3);
+				Assert.Equal(30, game.ServerBalance("currency_hard"));
+				Assert.Single(game.ServerItems("currency_booster_item"));
+			}
+		}
+
+		/// <summary>
+		/// A capsule bought on the gacha page for 100 soft currency: the purchase is paid from the balance, and the
+		/// page sends the gacha request for the bought capsule, which the server opens (the capsule goes).
+		/// </summary>
+		[Fact]
+		public void ACapsuleBoughtOnTheGachaPageIsOpened()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"currency_soft\"],\"quantity\":100");
+				game.Start();
+				game.OpenHQ();
+				int bought = 0;
+				game.Get<PurchaseCompleteSignal>().AddListener((items, success) => bought++);
+
+				GameSession.Click("shopButton");
+				GameSession.Click("gachaTab");
+				GameSession.Click("buy");
+				GameSession.RunUntil(() => bought == 1 && game.ServerItems("gacha").Count == 0);
+
+				Assert.InRange(game.ServerBalance("currency_soft"), 0, 2);
+			}
+		}
+
+		/// <summary>
 		/// A support ticket from the settings: CSSignal (bound in the UI context) runs SendCustomerSupportCommand, which
 		/// sends the ticket to the server (cs) and calls the settings back once it is accepted.
 		/// </summary>
