@@ -90,7 +90,8 @@ namespace RalveZa.StandIn
 
 		/// <summary>
 		/// actions names one of redeem (a fulfilled, ready quest grants its first reward records
-		/// and completes), purchase (pays the quest's price and completes it) or progress (adds
+		/// and completes), purchase (pays the quest's price, completes it and grants the first
+		/// record of each reward) or progress (adds
 		/// the count to each tracked goal).
 		/// </summary>
 		public NetworkResponseVO Quest(ServerRequest request, ServerPlayer player)
@@ -135,6 +136,10 @@ namespace RalveZa.StandIn
 				}
 				quest.payment = quest.price;
 				quest.state = QuestConstants.QUEST_STATE_COMPLETED;
+				foreach (List<ProductRecordVO> rewards in quest.reward_records ?? new List<List<ProductRecordVO>>())
+				{
+					response.inventory_items.AddRange(rewards.Take(1).Select(record => store.Grant(player, record.id, record.quantity)));
+				}
 			}
 			else if (actions.ContainsKey(QuestService.ACTION_PROGRESS))
 			{
@@ -159,7 +164,8 @@ namespace RalveZa.StandIn
 
 		/// <summary>
 		/// An achievement of the "achievement" data whose prerequisite events the player's tracked
-		/// totals reach, claimed once; grants its reward entries.
+		/// totals reach, claimed once: the claim is kept in the "events" item as an event under the
+		/// achievement's id, as RewardsService reads claims; grants its reward entries.
 		/// </summary>
 		public NetworkResponseVO ClaimAchievement(ServerRequest request, ServerPlayer player)
 		{
@@ -169,13 +175,12 @@ namespace RalveZa.StandIn
 			{
 				return ServerRequest.Fail(new ClaimAchievementResponseVO(), "achievement_not_found", "No achievement " + achievementId);
 			}
-			if (player.claimedAchievements.Contains(achievementId))
+			ItemVO eventsItem = player.items.FirstOrDefault(item => item.tag_ids.Contains(EVENTS_TAG)) ?? store.CreateItem(player, EVENTS_TAG, new List<string>() { EVENTS_TAG }, 1, "[]");
+			List<EventVO> tracked = JsonConvert.DeserializeObject<List<EventVO>>(eventsItem.data ?? "[]") ?? new List<EventVO>();
+			if (tracked.Any(e => e.event_id == achievementId))
 			{
 				return ServerRequest.Fail(new ClaimAchievementResponseVO(), "achievement_claimed", "Achievement " + achievementId + " is already claimed");
 			}
-
-			ItemVO eventsItem = player.items.FirstOrDefault(item => item.tag_ids.Contains(EVENTS_TAG));
-			List<EventVO> tracked = eventsItem == null ? new List<EventVO>() : JsonConvert.DeserializeObject<List<EventVO>>(eventsItem.data ?? "[]") ?? new List<EventVO>();
 			foreach (AchievementPrerequisiteEventVO prerequisite in achievement.prerequisite_events ?? new List<AchievementPrerequisiteEventVO>())
 			{
 				EventVO total = tracked.FirstOrDefault(e => e.event_id == prerequisite.event_id);
@@ -184,7 +189,9 @@ namespace RalveZa.StandIn
 					return ServerRequest.Fail(new ClaimAchievementResponseVO(), "achievement_not_reached", achievementId + " needs " + prerequisite.total + " " + prerequisite.event_id);
 				}
 			}
-			player.claimedAchievements.Add(achievementId);
+			tracked.Add(new EventVO() { event_id = achievementId, total = 1 });
+			eventsItem.data = JsonConvert.SerializeObject(tracked);
+			eventsItem.date_updated = ServerStore.Now();
 
 			ClaimAchievementResponseVO response = new ClaimAchievementResponseVO();
 			response.achievements = new List<AchievementResponseVO>() { new AchievementResponseVO() { achievement_id = achievementId, total = 1 } };

@@ -40,11 +40,6 @@ namespace RalveZa.StandIn
 
 		public HashSet<string> friendIds = new HashSet<string>();
 
-		/// <summary>
-		/// Achievements already claimed, so each is claimed once.
-		/// </summary>
-		public HashSet<string> claimedAchievements = new HashSet<string>();
-
 		public long Balance(string currency)
 		{
 			long held;
