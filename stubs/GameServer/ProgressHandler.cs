@@ -9,11 +9,19 @@ namespace RalveZa.StandIn
 	/// <summary>
 	/// Experience and levels by the "experience" data; tracked events kept in the player's
 	/// "events" item (data: the list of EventVO that LoadUserDataCommand reads); quests as items
-	/// whose data is a QuestVO; achievements by the "achievement" data.
+	/// whose data is a QuestVO (a completed daily login reward counts toward the daily quests'
+	/// login_reward goal); achievements by the "achievement" data.
 	/// </summary>
 	public class ProgressHandler
 	{
 		public const string EVENTS_TAG = "events";
+		public const string DAILY_QUEST_TAG = "quest_type_daily";
+		public const string LOGIN_QUEST_TAG = "quest_type_login";
+
+		/// <summary>
+		/// The daily quests' goal that a completed daily login reward counts.
+		/// </summary>
+		public const string LOGIN_REWARD_GOAL = "login_reward";
 
 		private readonly ServerStore store;
 		private readonly DesignData designData;
@@ -158,8 +166,37 @@ namespace RalveZa.StandIn
 			questItem.data = JsonConvert.SerializeObject(quest, VoContractResolver.Settings);
 			questItem.date_updated = ServerStore.Now();
 			response.updated_inventory_items = new List<ItemVO>() { questItem };
+			if (quest.state == QuestConstants.QUEST_STATE_COMPLETED && questItem.tag_ids.Contains(LOGIN_QUEST_TAG))
+			{
+				response.updated_inventory_items.AddRange(Progress(player, LOGIN_REWARD_GOAL));
+			}
 			response.currency_balance = store.CurrencyBalance(player);
 			return response;
+		}
+
+		/// <summary>
+		/// Counts one step of the goal on the player's open daily quests that have it; answers the
+		/// quest items changed.
+		/// </summary>
+		private List<ItemVO> Progress(ServerPlayer player, string goal)
+		{
+			List<ItemVO> changed = new List<ItemVO>();
+			foreach (ItemVO item in player.items.Where(item => item.tag_ids.Contains(DAILY_QUEST_TAG) && !string.IsNullOrEmpty(item.data)))
+			{
+				QuestVO daily = JsonConvert.DeserializeObject<QuestVO>(item.data);
+				if (daily.state == QuestConstants.QUEST_STATE_COMPLETED || daily.progress_goals == null || !daily.progress_goals.ContainsKey(goal))
+				{
+					continue;
+				}
+				daily.progress_tracked = daily.progress_tracked ?? new Dictionary<string, int>();
+				int tracked;
+				daily.progress_tracked.TryGetValue(goal, out tracked);
+				daily.progress_tracked[goal] = System.Math.Min(daily.progress_goals[goal], tracked + 1);
+				item.data = JsonConvert.SerializeObject(daily, VoContractResolver.Settings);
+				item.date_updated = ServerStore.Now();
+				changed.Add(item);
+			}
+			return changed;
 		}
 
 		/// <summary>

@@ -72,10 +72,12 @@ namespace RalveZa.StandIn
 			// A new account starts with its army line, without data: the client fills in its default
 			// line (ArmyLineSaveManager) before the garage and the skins read it.
 			CreateItem(player, "army_line_basic", new List<string>() { "army_line" }, 1, null);
-			// And the day's quests (data: the QuestVO): a daily quest fulfilled by the login, one not yet,
-			// and the daily login reward, its three prizes in reward_records, all three for a price.
-			CreateItem(player, "quest_daily_login", new List<string>() { "quest_type_daily" }, 1, "{\"state\":\"quest_state_ready\",\"progress_goals\":{\"login\":1},\"progress_tracked\":{\"login\":1},\"reward_records\":[[{\"id\":\"currency_hard\",\"quantity\":20}]]}");
-			CreateItem(player, "quest_daily_win", new List<string>() { "quest_type_daily" }, 1, "{\"state\":\"quest_state_ready\",\"progress_goals\":{\"match_won\":1},\"progress_tracked\":{\"match_won\":0},\"reward_records\":[[{\"id\":\"currency_soft\",\"quantity\":100}]]}");
+			// And the day's quests (data: the QuestVO), shown to the player already: a daily quest that the daily
+			// login reward fulfils, one that a win does, and the daily login reward, its three prizes in
+			// reward_records, all three for a price.
+			List<string> dailyTags = new List<string>() { "quest_type_daily", "quest_viewed" };
+			CreateItem(player, "quest_daily_login", dailyTags, 1, "{\"state\":\"quest_state_ready\",\"progress_goals\":{\"login_reward\":1},\"progress_tracked\":{\"login_reward\":0},\"reward_records\":[[{\"id\":\"currency_hard\",\"quantity\":20}]]}");
+			CreateItem(player, "quest_daily_win", dailyTags, 1, "{\"state\":\"quest_state_ready\",\"progress_goals\":{\"match_won\":1},\"progress_tracked\":{\"match_won\":0},\"reward_records\":[[{\"id\":\"currency_soft\",\"quantity\":100}]]}");
 			CreateItem(player, "quest_login_day", new List<string>() { "quest_type_login" }, 1, "{\"state\":\"quest_state_ready\",\"reward_records\":[[{\"id\":\"currency_soft\",\"quantity\":50}],[{\"id\":\"currency_soft\",\"quantity\":150}],[{\"id\":\"currency_hard\",\"quantity\":5}]],\"price\":{\"currency_hard\":10}}");
 			players.Add(player);
 			return player;
