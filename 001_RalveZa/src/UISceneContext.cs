@@ -107,6 +107,7 @@ namespace RalveZa
       mediationBinder.Bind<BattleListView>().To<BattleListMediator>();
       mediationBinder.Bind<BattlesMenuView>().To<BattlesMenuMediator>();
       mediationBinder.Bind<FriendsListView>().To<FriendsListMediator>();
+      mediationBinder.Bind<FeatureLockView>().To<FeatureLockMediator>();
       mediationBinder.Bind<InvasionView>().To<InvasionMediator>();
       mediationBinder.Bind<InvasionListView>().To<InvasionListMediator>();
       mediationBinder.Bind<InvasionMenuView>().To<InvasionMenuMediator>();

@@ -9,9 +9,10 @@ namespace RalveZa.Tests
 	public class ProgressJobTests
 	{
 		/// <summary>
-		/// Daily quests: the quest service reloads the player's quest items from the server, lists the open daily
-		/// quests, and redeeming a fulfilled one (as the daily quest menu does) grants its reward on the server,
-		/// hands the new balance to the caller and takes the quest off the list.
+		/// Daily quests and the daily login reward, on their screens: HQ's daily quests button opens the day's quests
+		/// from the server; the login reward button opens the prizes, a tap on one redeems the login quest (its prize
+		/// lands on the balance), which fulfils the daily quest, whose redeem input then takes the tap: the server grants
+		/// its reward and completes it.
 		/// </summary>
 		[Fact]
 		public void RedeemingAFulfilledDailyQuestGrantsItsRewardAndClosesIt()
@@ -20,24 +21,19 @@ namespace RalveZa.Tests
 			{
 				game.Start();
 				game.OpenHQ();
-				string itemId = SeedQuest(game, "quest_type_daily", "{\"id\":\"quest_win\",\"state\":\"quest_state_ready\",\"progress_goals\":{\"match_won\":1},\"progress_tracked\":{\"match_won\":1},\"reward_records\":[[{\"id\":\"currency_soft\",\"quantity\":50}]]}");
+				GameSession.Click("dailyQuestsButton");
+				GameSession.Click("dailyLoginRewardButton");
+				GameSession.Click("prize2");
+				GameSession.RunUntil(() => game.ServerBalance("currency_soft") == 50);
+				GameSession.Click("dismiss");
+				GameSession.Click("dailyQuestsButton");
+				GameSession.Click("redeem");
+
 				IQuestService quests = game.Get<IQuestService>();
-
-				quests.UpdateQuests();
 				GameSession.RunUntil(() => quests.DailyQuests().Count == 1);
-				Assert.Equal(itemId, quests.DailyQuests()[0].item_id);
-				Assert.Equal("quest_win", quests.DailyQuests()[0].id);
-				Assert.True(quests.HasNewOrCompletedDailyQuest());
-
-				List<ItemVO> balance = null;
-				bool? redeemed = null;
-				quests.RedeemQuest(itemId, (List<ItemVO> newBalance, QuestVO quest, bool success) => { balance = newBalance; redeemed = success; });
-				GameSession.RunUntil(() => redeemed != null);
-
-				Assert.True(redeemed);
-				Assert.Empty(quests.DailyQuests());
-				Assert.Equal(50L, balance.Single(item => item.template_id == "currency_soft").quantity);
-				Assert.Equal(50L, game.ServerBalance("currency_soft"));
+				Assert.Equal("quest_daily_win", quests.DailyQuests()[0].id);
+				Assert.Equal(20L, game.ServerBalance("currency_hard"));
+				string itemId = game.ServerItems("quest_type_daily").Single(item => item["template_id"].ToString() == "quest_daily_login")["item_id"].ToString();
 				Assert.Equal(QuestConstants.QUEST_STATE_COMPLETED, JsonConvert.DeserializeObject<QuestVO>(game.ServerItem(itemId)["data"].ToString()).state);
 			}
 		}
@@ -56,15 +52,14 @@ namespace RalveZa.Tests
 				string itemId = SeedQuest(game, "quest_type_login", "{\"id\":\"login_day_1\",\"state\":\"quest_state_ready\",\"progress_goals\":{\"login\":2},\"progress_tracked\":{\"login\":1},\"reward_records\":[[{\"id\":\"currency_soft\",\"quantity\":50}]]}");
 				IQuestService quests = game.Get<IQuestService>();
 				quests.UpdateQuests();
-				GameSession.RunUntil(() => quests.CurrentLoginQuest() != null);
-				Assert.Equal(itemId, quests.CurrentLoginQuest().item_id);
+				GameSession.RunUntil(() => quests.LoginQuests().Exists(quest => quest.item_id == itemId));
 
 				bool? redeemed = null;
 				quests.RedeemQuest(itemId, (List<ItemVO> newBalance, QuestVO quest, bool success) => redeemed = success);
 				GameSession.RunUntil(() => redeemed != null);
 
 				Assert.False(redeemed);
-				Assert.Equal(itemId, quests.CurrentLoginQuest().item_id);
+				Assert.Contains(quests.LoginQuests(), quest => quest.item_id == itemId && quest.state == QuestConstants.QUEST_STATE_READY);
 				Assert.Equal(0L, game.ServerBalance("currency_soft"));
 			}
 		}
@@ -89,7 +84,7 @@ namespace RalveZa.Tests
 				rewards.RetrieveAchievements();
 				GameSession.RunUntil(() => retrieved);
 				Assert.Equal(1, rewards.GetNumberOfEvents("match_won"));
-				Assert.Equal(new[] { "ach_first_win" }, rewards.AvailableAchievements().Select(a => a.id));
+				Assert.Equal(new[] { "ach_first_win", "ach_enlisted" }, rewards.AvailableAchievements().Select(a => a.id));
 
 				ClaimAchievementResponseVO claim = null;
 				game.Get<ClaimAchievementResponseSignal>().AddListener(vo => claim = vo);

@@ -41,9 +41,9 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
-		/// Corp name entry: the name item the player holds is kept by the login, the name typed on the name screen is
-		/// checked by saving it on that item, Done is enabled once the server took it, and Done greets the player by
-		/// that name.
+		/// Corp name entry: the name item the player holds is kept by the login; the name screen, pushed as the
+		/// GoToScreen trigger action pushes it, takes the typed name and saves it on that item, Done takes taps once
+		/// the server took it, and Done greets the player by that name.
 		/// </summary>
 		[Fact]
 		public void TheCorpNameIsSavedOnTheNameItemAndDoneGreetsThePlayer()
@@ -55,14 +55,12 @@ namespace RalveZa.Tests
 				game.OpenHQ();
 				Assert.Equal(itemId, game.Get<IUserModel>().turboUserNameItem.item_id);
 
-				CreateUserNameView view = NameScreen();
-				GameSession.RunUntil(() => view.nameInput.onSubmit.Count > 0);
-				view.nameInput.value = " Ralve Corp ";
-				EventDelegate.Execute(view.nameInput.onSubmit);
-				GameSession.RunUntil(() => view.doneInputDetectable.GetComponent<BoxCollider>().enabled);
-				Assert.Equal("Ralve Corp", game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"item_id\":[\"" + itemId + "\"]")["items"][0]["data"].ToString());
+				game.Get<UINavigationSignal>().Dispatch(UINavigationOperationType.PUSH, ViewId.CREATE_USER_NAME, true);
+				GameSession.RunUntil(() => HostInput.Run("type nameInput  Ralve Corp ", System.IO.TextWriter.Null));
+				GameSession.RunUntil(() => game.ServerItem(itemId)["data"] != null);
+				Assert.Equal("Ralve Corp", game.ServerItem(itemId)["data"].ToString());
 
-				view.doneInputDetectable.inputClickSignal.Dispatch(view.doneInputDetectable);
+				GameSession.Click("done");
 				GenericConfirmationDialogView greeting = null;
 				GameSession.RunUntil(() => (greeting = Object.FindObjectOfType<GenericConfirmationDialogView>()) != null);
 				Assert.Equal("Welcome, Ralve Corp!", greeting.titleLabel.label.text);
@@ -130,25 +128,6 @@ namespace RalveZa.Tests
 			return model.scores.Select(pair => pair.Value.turbo_user_id).ToArray();
 		}
 
-		/// <summary>
-		/// The name screen as its prefab holds it (the prefab is not in the repository): the name input, the status
-		/// label and the Done button, put in the UI scene so that the UI context mediates it.
-		/// </summary>
-		static CreateUserNameView NameScreen()
-		{
-			GameObject screen = new GameObject("createusername");
-			screen.SetActive(false);
-			screen.transform.SetParent(Object.FindObjectOfType<UISceneRoot>().transform, false);
-			CreateUserNameView view = screen.AddComponent<CreateUserNameView>();
-			view.nameInput = GameSession.Child(screen, "Input").AddComponent<UIInput>();
-			view.statusLabel = GameSession.Child(screen, "Status").AddComponent<LocalizedLabel>();
-			GameObject done = GameSession.Child(screen, "Done");
-			view.doneInputDetectable = done.AddComponent<InputDetectable>();
-			done.AddComponent<BoxCollider>();
-			done.AddComponent<DefaultButtonView>().inputDetectable = view.doneInputDetectable;
-			screen.SetActive(true);
-			return view;
-		}
 		#endregion
 	}
 }
