@@ -99,6 +99,31 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
+		/// Achievements on their screen: HQ's achievements button lists them, the reached one's collect input claims it
+		/// and the rewards popup shows; fetched again from the server, it stays claimed and is not offered again.
+		/// </summary>
+		[Fact]
+		public void AnAchievementClaimedOnItsScreenStaysClaimedWhenFetchedAgain()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				GameSession.Click("achievementsButton");
+				GameSession.Click("collect");
+				GameSession.RunUntil(() => UnityEngine.Object.FindObjectOfType<MultipleRewardsView>() != null);
+
+				IRewardsService rewards = game.Get<IRewardsService>();
+				bool retrieved = false;
+				game.Get<AchievementRetrievalDoneSignal>().AddListener(() => retrieved = true);
+				rewards.RetrieveAchievements();
+				GameSession.RunUntil(() => retrieved);
+				Assert.Equal(new[] { "ach_enlisted" }, rewards.ClaimedAchievements().Select(a => a.id));
+				Assert.DoesNotContain(rewards.AvailableAchievements(), a => a.id == "ach_enlisted");
+			}
+		}
+
+		/// <summary>
 		/// XP: the experience signal (as the end-turn and results screens dispatch it) grants the xp on the
 		/// server; the user model takes the server's xp and, past the experience table's threshold, its new level,
 		/// and the level's reward entry reaches the inventory cache.
