@@ -9,11 +9,19 @@ namespace RalveZa.StandIn
 	/// <summary>
 	/// Experience and levels by the "experience" data; tracked events kept in the player's
 	/// "events" item (data: the list of EventVO that LoadUserDataCommand reads); quests as items
-	/// whose data is a QuestVO; achievements by the "achievement" data.
+	/// whose data is a QuestVO (a completed daily login reward counts toward the daily quests'
+	/// login_reward goal); achievements by the "achievement" data.
 	/// </summary>
 	public class ProgressHandler
 	{
 		public const string EVENTS_TAG = "events";
+		public const string DAILY_QUEST_TAG = "quest_type_daily";
+		public const string LOGIN_QUEST_TAG = "quest_type_login";
+
+		/// <summary>
+		/// The daily quests' goal that a completed daily login reward counts.
+		/// </summary>
+		public const string LOGIN_REWARD_GOAL = "login_reward";
 
 		private readonly ServerStore store;
 		private readonly DesignData designData;
@@ -90,7 +98,8 @@ namespace RalveZa.StandIn
 
 		/// <summary>
 		/// actions names one of redeem (a fulfilled, ready quest grants its first reward records
-		/// and completes), purchase (pays the quest's price and completes it) or progress (adds
+		/// and completes), purchase (pays the quest's price, completes it and grants the first
+		/// record of each reward) or progress (adds
 		/// the count to each tracked goal).
 		/// </summary>
 		public NetworkResponseVO Quest(ServerRequest request, ServerPlayer player)
@@ -135,6 +144,10 @@ namespace RalveZa.StandIn
 				}
 				quest.payment = quest.price;
 				quest.state = QuestConstants.QUEST_STATE_COMPLETED;
+				foreach (List<ProductRecordVO> rewards in quest.reward_records ?? new List<List<ProductRecordVO>>())
+				{
+					response.inventory_items.AddRange(rewards.Take(1).Select(record => store.Grant(player, record.id, record.quantity)));
+				}
 			}
 			else if (actions.ContainsKey(QuestService.ACTION_PROGRESS))
 			{
@@ -153,13 +166,43 @@ namespace RalveZa.StandIn
 			questItem.data = JsonConvert.SerializeObject(quest, VoContractResolver.Settings);
 			questItem.date_updated = ServerStore.Now();
 			response.updated_inventory_items = new List<ItemVO>() { questItem };
+			if (quest.state == QuestConstants.QUEST_STATE_COMPLETED && questItem.tag_ids.Contains(LOGIN_QUEST_TAG))
+			{
+				response.updated_inventory_items.AddRange(Progress(player, LOGIN_REWARD_GOAL));
+			}
 			response.currency_balance = store.CurrencyBalance(player);
 			return response;
 		}
 
 		/// <summary>
+		/// Counts one step of the goal on the player's open daily quests that have it; answers the
+		/// quest items changed.
+		/// </summary>
+		private List<ItemVO> Progress(ServerPlayer player, string goal)
+		{
+			List<ItemVO> changed = new List<ItemVO>();
+			foreach (ItemVO item in player.items.Where(item => item.tag_ids.Contains(DAILY_QUEST_TAG) && !string.IsNullOrEmpty(item.data)))
+			{
+				QuestVO daily = JsonConvert.DeserializeObject<QuestVO>(item.data);
+				if (daily.state == QuestConstants.QUEST_STATE_COMPLETED || daily.progress_goals == null || !daily.progress_goals.ContainsKey(goal))
+				{
+					continue;
+				}
+				daily.progress_tracked = daily.progress_tracked ?? new Dictionary<string, int>();
+				int tracked;
+				daily.progress_tracked.TryGetValue(goal, out tracked);
+				daily.progress_tracked[goal] = System.Math.Min(daily.progress_goals[goal], tracked + 1);
+				item.data = JsonConvert.SerializeObject(daily, VoContractResolver.Settings);
+				item.date_updated = ServerStore.Now();
+				changed.Add(item);
+			}
+			return changed;
+		}
+
+		/// <summary>
 		/// An achievement of the "achievement" data whose prerequisite events the player's tracked
-		/// totals reach, claimed once; grants its reward entries.
+		/// totals reach, claimed once: the claim is kept in the "events" item as an event under the
+		/// achievement's id, as RewardsService reads claims; grants its reward entries.
 		/// </summary>
 		public NetworkResponseVO ClaimAchievement(ServerRequest request, ServerPlayer player)
 		{
@@ -169,13 +212,12 @@ namespace RalveZa.StandIn
 			{
 				return ServerRequest.Fail(new ClaimAchievementResponseVO(), "achievement_not_found", "No achievement " + achievementId);
 			}
-			if (player.claimedAchievements.Contains(achievementId))
+			ItemVO eventsItem = player.items.FirstOrDefault(item => item.tag_ids.Contains(EVENTS_TAG)) ?? store.CreateItem(player, EVENTS_TAG, new List<string>() { EVENTS_TAG }, 1, "[]");
+			List<EventVO> tracked = JsonConvert.DeserializeObject<List<EventVO>>(eventsItem.data ?? "[]") ?? new List<EventVO>();
+			if (tracked.Any(e => e.event_id == achievementId))
 			{
 				return ServerRequest.Fail(new ClaimAchievementResponseVO(), "achievement_claimed", "Achievement " + achievementId + " is already claimed");
 			}
-
-			ItemVO eventsItem = player.items.FirstOrDefault(item => item.tag_ids.Contains(EVENTS_TAG));
-			List<EventVO> tracked = eventsItem == null ? new List<EventVO>() : JsonConvert.DeserializeObject<List<EventVO>>(eventsItem.data ?? "[]") ?? new List<EventVO>();
 			foreach (AchievementPrerequisiteEventVO prerequisite in achievement.prerequisite_events ?? new List<AchievementPrerequisiteEventVO>())
 			{
 				EventVO total = tracked.FirstOrDefault(e => e.event_id == prerequisite.event_id);
@@ -184,7 +226,9 @@ namespace RalveZa.StandIn
 					return ServerRequest.Fail(new ClaimAchievementResponseVO(), "achievement_not_reached", achievementId + " needs " + prerequisite.total + " " + prerequisite.event_id);
 				}
 			}
-			player.claimedAchievements.Add(achievementId);
+			tracked.Add(new EventVO() { event_id = achievementId, total = 1 });
+			eventsItem.data = JsonConvert.SerializeObject(tracked);
+			eventsItem.date_updated = ServerStore.Now();
 
 			ClaimAchievementResponseVO response = new ClaimAchievementResponseVO();
 			response.achievements = new List<AchievementResponseVO>() { new AchievementResponseVO() { achievement_id = achievementId, total = 1 } };
