@@ -356,7 +356,19 @@ namespace UnityEngine
 			{
 				try
 				{
-					return Activator.CreateInstance(type);
+					object instance = Activator.CreateInstance(type);
+					// Its own null serialized lists, arrays, strings and objects are left empty too, as Unity's.
+					for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+					{
+						foreach (FieldInfo inner in t.GetFields(Declared))
+						{
+							if (IsSerialized(inner) && inner.GetValue(instance) == null && inner.FieldType != type && !typeof(Object).IsAssignableFrom(inner.FieldType))
+							{
+								inner.SetValue(instance, BlankValue(owner, inner));
+							}
+						}
+					}
+					return instance;
 				}
 				catch (Exception)
 				{

@@ -64,6 +64,8 @@ namespace UnityEngine
 					}
 				}
 				CoroutineScheduler.ResumeFrame();
+				// Behaviours made during Update or by coroutines start before LateUpdate, in the same frame.
+				RunStarts();
 				foreach (MonoBehaviour b in Behaviours())
 				{
 					if (b.started && b.isActiveAndEnabled)

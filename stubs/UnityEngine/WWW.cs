@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.WWW, WWWForm, Caching and AssetBundle: http(s) through HttpClient on a background task, file:// and plain paths from disk; done on a later frame.
+// Stand-in for Unity's UnityEngine.WWW, WWWForm, Caching and AssetBundle: http(s) through HttpClient on a background task, file:// and plain paths from disk; done on a later frame. A bundle file is a blank placeholder in the prefab text format, which its main asset is built from.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -170,7 +170,7 @@ namespace UnityEngine
 				}
 				if (assetBundleValue == null)
 				{
-					assetBundleValue = new AssetBundle();
+					assetBundleValue = new AssetBundle(bytesValue);
 					assetBundleValue.name = Path.GetFileName(urlValue ?? "");
 				}
 				return assetBundleValue;
@@ -251,12 +251,41 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A placeholder bundle: no content is read from the file.</summary>
+	/// <summary>
+	/// A placeholder bundle: its file holds the main asset in the prefab text format, or a line `asset TypeName` for a
+	/// blank ScriptableObject main asset (e.g. a shader library).
+	/// </summary>
 	public sealed class AssetBundle : Object
 	{
+		private readonly string[] lines;
+		private Object main;
+
+		internal AssetBundle(byte[] bytes)
+		{
+			lines = Encoding.UTF8.GetString(bytes).Split('\n');
+		}
+
 		public Object mainAsset
 		{
-			get { return null; }
+			get
+			{
+				if (main == null)
+				{
+					string first = lines.Length > 0 ? lines[0].Trim() : "";
+					if (first.StartsWith("asset "))
+					{
+						main = ScriptableObject.CreateInstance(PrefabFile.FindComponentType(first.Substring(6).Trim()));
+					}
+					else
+					{
+						bool wasBuilding = EngineLoop.buildingAsset;
+						EngineLoop.buildingAsset = true;
+						main = PrefabFile.Build(Path.GetFileNameWithoutExtension(name), lines, name);
+						EngineLoop.buildingAsset = wasBuilding;
+					}
+				}
+				return main;
+			}
 		}
 
 		public void Unload(bool unloadAllLoadedObjects)

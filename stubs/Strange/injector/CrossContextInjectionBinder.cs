@@ -8,7 +8,8 @@ namespace strange.extensions.injector.impl
 	{
 		/// <summary>
 		/// The store of cross-context bindings, made by the first context and shared by the later ones. A binding
-		/// stays owned by the binder that made it: that binder's injector creates and injects its instances.
+		/// stays owned by the binder that made it: that binder's injector makes its value and singleton; a new
+		/// instance is made by the asking binder's injector.
 		/// </summary>
 		public IInjectionBinder CrossContextBinder { get; set; }
 

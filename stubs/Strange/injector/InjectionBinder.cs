@@ -85,7 +85,7 @@ namespace strange.extensions.injector.impl
 			{
 				throw new InjectionException("No binding for " + Describe(key, name));
 			}
-			return binding.binder.Resolve(binding);
+			return binding.binder.Resolve(binding, this);
 		}
 
 		public void Unbind<T>()
@@ -197,8 +197,11 @@ namespace strange.extensions.injector.impl
 		{
 		}
 
-		/// <summary>Hands out what a binding of this binder stands for: its value, its singleton, or a new instance.</summary>
-		internal object Resolve(InjectionBinding binding)
+		/// <summary>
+		/// Hands out what a binding of this binder stands for: its value, its singleton, or a new instance, which the
+		/// asking binder's injector makes (so a cross-context binding's new instance gets the asking context's values).
+		/// </summary>
+		internal object Resolve(InjectionBinding binding, InjectionBinder asking)
 		{
 			switch (binding.type)
 			{
@@ -232,7 +235,7 @@ namespace strange.extensions.injector.impl
 					}
 					return binding.instance;
 				default:
-					return injector.Instantiate((Type)binding.value);
+					return asking.injector.Instantiate((Type)binding.value);
 			}
 		}
 
