@@ -2,6 +2,8 @@
 //   click NAME        a tap on the active object of that name or path that a click reaches (it has an enabled collider)
 //   type NAME TEXT    the NGUI input field on or under that object gets the text, then its submit
 //   key KEY           Input.GetKeyUp sees the key released for one frame (Escape is Android's back key)
+//   tap X Y           a tap on the match map's tile X Y (X from the left, Y from the top row, as the map data counts them):
+//                     the pointer at the tile's centre under the match camera, on the map's input collider
 //   look              what the screen shows: each object a click reaches, by name, and each active label's text
 using System;
 using System.Collections.Generic;
@@ -44,6 +46,20 @@ public static class HostInput
 					return false;
 				UICamera.Tap(target);
 				return true;
+			case "tap":
+				int x, y;
+				string[] tile = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				RalveZa.TileSelectionView map = UnityEngine.Object.FindObjectOfType<RalveZa.TileSelectionView>();
+				if (tile.Length < 3 || !int.TryParse(tile[1], out x) || !int.TryParse(tile[2], out y))
+				{
+					output.WriteLine("tap X Y: the tile's column and row");
+					return true;
+				}
+				if (map == null || !Clickable(map.gameObject) || !SeenBefore(map.gameObject))
+					return false;
+				RalveZa.MatchSceneRoot root = RalveZa.MatchSceneRoot.instance;
+				UICamera.Tap(map.gameObject, root.matchCameraService.matchCamera.WorldToScreenPoint(root.gridService.TileToWorld(x, y)));
+				return true;
 			case "type":
 				GameObject field = words.Length > 1 ? Shown(words[1], go => go.GetComponentInChildren<UIInput>() != null) : null;
 				if (!SeenBefore(field))
@@ -63,7 +79,7 @@ public static class HostInput
 				Look(output);
 				return true;
 			default:
-				output.WriteLine("unknown input: " + line + " (click NAME, type NAME TEXT, key KEY, look)");
+				output.WriteLine("unknown input: " + line + " (click NAME, tap X Y, type NAME TEXT, key KEY, look)");
 				return true;
 		}
 	}

@@ -66,7 +66,12 @@ public class UICamera : MonoBehaviour
 				camera = candidate;
 			}
 		}
-		Vector3 point = camera != null ? camera.WorldToScreenPoint(go.transform.position) : go.transform.position;
+		Tap(go, camera != null ? camera.WorldToScreenPoint(go.transform.position) : go.transform.position);
+	}
+
+	/// <summary>A tap on the object with the pointer at that screen point (e.g. a tile of the map that one collider covers).</summary>
+	public static void Tap(GameObject go, Vector3 point)
+	{
 		Input.mousePosition = point;
 		lastTouchPosition = new Vector2(point.x, point.y);
 		hoveredObject = go;
