@@ -139,6 +139,15 @@ namespace RalveZa.StandIn
 				.SelectMany(row => row.reward_entry_ids).ToList();
 		}
 
+		/// <summary>
+		/// Feature unlock tags of the experience table's rows up to the level.
+		/// </summary>
+		public List<string> LevelFeatures(long level)
+		{
+			List<ExperienceVO> table = Load<List<ExperienceVO>>("experience") ?? new List<ExperienceVO>();
+			return table.Where(row => row.level <= level && row.feature_unlock_tag != null).SelectMany(row => row.feature_unlock_tag).ToList();
+		}
+
 		public UpgradeVO Upgrade(string upgradeId)
 		{
 			List<UpgradeVO> upgrades = Load<List<UpgradeVO>>("upgrade");

@@ -33,7 +33,7 @@ namespace RalveZa.StandIn
 		}
 
 		/// <summary>
-		/// Adds the experience; each level passed grants its reward entries.
+		/// Adds the experience; each level passed grants its reward entries and unlocks its features.
 		/// </summary>
 		public NetworkResponseVO GrantXP(ServerRequest request, ServerPlayer player)
 		{
@@ -46,6 +46,7 @@ namespace RalveZa.StandIn
 			long before = player.level;
 			player.xp += amount;
 			player.level = System.Math.Max(player.level, designData.LevelForXP(player.xp));
+			store.UnlockFeatures(player);
 
 			GrantXPResponseVO response = new GrantXPResponseVO();
 			response.xp = player.xp;

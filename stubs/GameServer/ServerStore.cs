@@ -73,6 +73,7 @@ namespace RalveZa.StandIn
 			player.id = NewId();
 			player.name = string.IsNullOrEmpty(name) ? "Player " + (players.Count + 1) : name;
 			player.level = designData.LevelForXP(0);
+			UnlockFeatures(player);
 			// A new account starts with its army line, without data: the client fills in its default
 			// line (ArmyLineSaveManager) before the garage and the skins read it.
 			CreateItem(player, "army_line_basic", new List<string>() { "army_line" }, 1, null);
@@ -215,6 +216,18 @@ namespace RalveZa.StandIn
 			item.date_updated = item.date_created;
 			player.items.Add(item);
 			return item;
+		}
+
+		/// <summary>
+		/// The "features" item holds as tags the feature unlock tags of the levels the player has
+		/// reached, which FeatureLockMediator unlocks a button by; made on first use.
+		/// </summary>
+		public void UnlockFeatures(ServerPlayer player)
+		{
+			string featuresTag = InventoryCategory.FEATURES.id;
+			ItemVO features = player.items.FirstOrDefault(item => item.tag_ids.Contains(featuresTag)) ?? CreateItem(player, featuresTag, new List<string>() { featuresTag }, 1, null);
+			features.tag_ids.AddRange(designData.LevelFeatures(player.level).Except(features.tag_ids).ToList());
+			features.date_updated = Now();
 		}
 
 		/// <summary>

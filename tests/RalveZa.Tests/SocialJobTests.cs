@@ -107,6 +107,37 @@ namespace RalveZa.Tests
 			}
 		}
 
+		/// <summary>
+		/// Feature locks: at level 1 the leaderboard's HQ button is behind its lock, which tells the level of the
+		/// experience data that unlocks it, and takes no tap. Once the account reaches that level the server's
+		/// features item has the tag: at the next start the button is unlocked, and its tap acknowledges the unlock
+		/// on the feature_acknowledgement item, so the start after shows it without the lock.
+		/// </summary>
+		[Fact]
+		public void TheLeaderboardButtonIsLockedUntilItsLevelAndItsUnlockIsAcknowledged()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				LockedButtonView lockView = null;
+				GameSession.RunUntil(() => (lockView = Object.FindObjectOfType<LockedButtonView>()) != null);
+				Assert.Equal("3", lockView.tooltipLevelLabel.localizedText);
+				Assert.False(GameObject.Find("leaderboardsButton").GetComponent<BoxCollider>().enabled);
+
+				game.Request("grantxp", "\"session_token\":\"" + game.sessionToken + "\",\"amount\":250");
+				game.Restart();
+				GameSession.Click("leaderboardsButton");
+				GameSession.RunUntil(() => game.ServerItems("feature_acknowledgement")[0]["tag_ids"].Any(tag => tag.ToString() == "leaderboard"));
+
+				game.Restart();
+				GameSession.RunUntil(() => Object.FindObjectOfType<FeatureLockView>() != null);
+				GameObject anchor = GameObject.Find("leaderboardsButton").GetComponent<TurboButtonStates>().lockedOverlayAnchor;
+				GameSession.RunUntil(() => !anchor.activeSelf);
+				Assert.True(GameObject.Find("leaderboardsButton").GetComponent<BoxCollider>().enabled);
+			}
+		}
+
 		#region Helpers
 		static string Player(GameSession game, string device, string name, int xp)
 		{
