@@ -1,4 +1,4 @@
-// Plain stand-in for the Facebook SDK's FB (global namespace): sign-in is not rebuilt; Init calls back at once, nobody is ever logged in, and Login answers with an error so the game's logged-out path runs.
+// Plain stand-in for the Facebook SDK's FB (global namespace): sign-in is not rebuilt; Init calls back at once, nobody is ever logged in, and Login answers with an error on the next frame (as the SDK answers once its dialog closes, never inside Login) so the game's logged-out path runs once; a login asked from inside that answer (the game's retry) stays open, as a dialog nobody answers.
 using System;
 using UnityEngine;
 
@@ -31,14 +31,32 @@ public static class FB
 		}
 	}
 
-	/// <summary>Answers at once with a result carrying an error; IsLoggedIn stays false.</summary>
+	private static bool answering;
+
+	/// <summary>Answers on the next frame with a result carrying an error; IsLoggedIn stays false.</summary>
 	public static void Login(string scope, Action<FBResult> callback)
 	{
-		Debug.Log("FB.Login(" + scope + "): plain stand-in, Facebook sign-in is not available here");
-		if (callback != null)
+		if (answering)
 		{
-			callback(new FBResult(string.Empty, "Not logged in: Facebook sign-in is not available here (no access token)"));
+			Debug.Log("FB.Login(" + scope + "): plain stand-in, the login stays open: nobody signs in here");
+			return;
 		}
+		Debug.Log("FB.Login(" + scope + "): plain stand-in, Facebook sign-in is not available here");
+		FBAnswer.Post(delegate
+		{
+			answering = true;
+			try
+			{
+				if (callback != null)
+				{
+					callback(new FBResult(string.Empty, "Not logged in: Facebook sign-in is not available here (no access token)"));
+				}
+			}
+			finally
+			{
+				answering = false;
+			}
+		});
 	}
 
 	/// <summary>Nothing to do: nobody is logged in.</summary>
