@@ -40,6 +40,35 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
+		/// The settings' debug menu: a server host and a data branch typed into its fields are saved in PlayerPrefs
+		/// and the game's settings. Facebook connect takes the sign-in stand-in's error: the game's error path runs
+		/// once (its off-device dialog answers retry, and that login stays open) and the settings stay logged out.
+		/// </summary>
+		[Fact]
+		public void TheDebugMenuSavesHostAndBranchAndFacebookConnectTakesItsErrorOnce()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				UINavigationController navigation = game.OpenHQ();
+				GameSession.Click("settingsButton");
+				GameSession.RunUntil(() => HostInput.Run("type serverHost 127.0.0.1:1", System.IO.TextWriter.Null));
+				GameSession.RunUntil(() => HostInput.Run("type dataBranch other", System.IO.TextWriter.Null));
+				Assert.Equal("127.0.0.1:1", PlayerPrefs.GetString(PlayerPrefsString.SERVER_HOST.key));
+				Assert.Equal("other", PlayerPrefs.GetString(PlayerPrefsString.DATA_BRANCH.key));
+				Assert.Equal("other", GameProperties.dataBranch);
+
+				GameSession.Click("fbLogin");
+				IStateMachine<FacebookAuthBlackboard> facebook = game.Get<IStateMachine<FacebookAuthBlackboard>>();
+				GameSession.RunUntil(() => facebook.currentState is FacebookLoggingInState);
+				int frame = Time.frameCount;
+				GameSession.RunUntil(() => Time.frameCount > frame + 30);
+				Assert.IsType<FacebookLoggingInState>(facebook.currentState);
+				Assert.Equal("NOT_LOGGED_IN", navigation.TopView().GetComponent<GameSettingsView>().loggedInAsLabel.GetComponent<TurboLocalize>().key);
+			}
+		}
+
+		/// <summary>
 		/// The message portal: with a keycard tagged news_enabled and an unseen news item on the server,
 		/// MessagePortalService reads the news_item inventory, HQ pushes MESSAGE_PORTAL once it has settled, the
 		/// portal shows the item and marks it viewed, and the raised view counter is saved on the server
