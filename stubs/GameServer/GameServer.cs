@@ -45,6 +45,12 @@ namespace RalveZa.StandIn
 		public string RepositoryRoot { get; set; }
 
 		/// <summary>
+		/// When set, a request whose session_data names an older app_version (the app manifests, the
+		/// notification poll) answers app_update_required: the client's force update.
+		/// </summary>
+		public Version RequiredAppVersion { get; set; }
+
+		/// <summary>
 		/// The port in use after Start, 0 before.
 		/// </summary>
 		public int Port { get; private set; }
@@ -67,11 +73,17 @@ namespace RalveZa.StandIn
 			int port;
 			if (args.Length < 1 || !int.TryParse(args[0], out port) || port < 0 || port > 65535)
 			{
-				Console.Error.WriteLine("usage: GameServer <port> [repository root]");
+				Console.Error.WriteLine("usage: GameServer <port> [repository root] [--app-version-required VERSION]");
 				return 2;
 			}
 
 			GameServer server = new GameServer();
+			int required = Array.IndexOf(args, "--app-version-required");
+			if (required > 0 && required + 1 < args.Length)
+			{
+				server.RequiredAppVersion = Version.Parse(args[required + 1]);
+				args = args[..required];
+			}
 			if (args.Length > 1)
 			{
 				server.RepositoryRoot = Path.GetFullPath(args[1]);
@@ -86,6 +98,20 @@ namespace RalveZa.StandIn
 			};
 			using PosixSignalRegistration interrupt = PosixSignalRegistration.Create(PosixSignal.SIGINT, stop);
 			using PosixSignalRegistration terminate = PosixSignalRegistration.Create(PosixSignal.SIGTERM, stop);
+			// A USR1 signal stops listening, keeping the store (the client goes offline); the next one listens again.
+			using PosixSignalRegistration toggle = PosixSignalRegistration.Create((PosixSignal)10, context =>
+			{
+				context.Cancel = true;
+				if (server.IsRunning)
+				{
+					server.Stop();
+				}
+				else
+				{
+					server.Start(port);
+				}
+				Console.WriteLine("GameServer: " + (server.IsRunning ? "listening again" : "not listening"));
+			});
 
 			server.Start(port);
 			Console.WriteLine("GameServer: listening on " + server.Url + " (data from " + server.RepositoryRoot + "/Assets/StreamingAssets)");
@@ -223,7 +249,12 @@ namespace RalveZa.StandIn
 			{
 				ServerPlayer player = string.IsNullOrEmpty(request.sessionToken) ? null : store.PlayerByToken(request.sessionToken);
 				bool whenAvailable = method == "analytics" || method == "log";
-				if (!routes.TryGetValue(method, out route))
+				string appVersion;
+				if (RequiredAppVersion != null && request.Dictionary("session_data").TryGetValue("app_version", out appVersion) && Version.Parse(appVersion) < RequiredAppVersion)
+				{
+					response = ServerRequest.Fail(new PingResponseVO(), "app_update_required", "App version " + appVersion + " is older than " + RequiredAppVersion);
+				}
+				else if (!routes.TryGetValue(method, out route))
 				{
 					response = ServerRequest.Fail(new PingResponseVO(), "unknown_method", "No such method: " + method);
 				}
@@ -372,7 +403,7 @@ namespace RalveZa.StandIn
 			{
 				return ServerRequest.Fail(new SendCustomerSupportResponseVO(), "empty_ticket", "The ticket has no title and no details");
 			}
-			Console.WriteLine("GameServer: support ticket from " + player.id + ": " + request.String("ticket_title"));
+			Console.WriteLine("GameServer: support ticket from " + player.id + ": " + request.String("ticket_title") + " | " + request.String("ticket_details"));
 			return new SendCustomerSupportResponseVO();
 		}
 		#endregion

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -53,13 +55,45 @@ namespace RalveZa.Tests
 				NetworkProgressView popup = WaitForPopup();
 
 				game.server.Start(port);
-				popup.confirmButtonInput.inputClickSignal.Dispatch(popup.confirmButtonInput);
+				GameSession.Click("retry");
 				Assert.Equal("NETWORK_PROGRESS", Key(popup.titleLabel));
 				Assert.False(popup.confirmButtonContainer.activeSelf);
 				GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game).Contains("GRUNT:grunt_desert,"));
 				Assert.True(popup.gameObject.activeSelf);
 
 				GameSession.RunUntil(() => !popup.gameObject.activeSelf);
+			}
+		}
+
+		/// <summary>
+		/// A force update: the server requires a newer app, so the start chain's app manifests answer
+		/// app_update_required. The game shows its FORCE_UPDATE message, whose OK opens the store link, and holds
+		/// every later call: no login goes out and the landing screen never comes.
+		/// </summary>
+		[Fact]
+		public void AServerRequiringANewerAppStopsTheStartAtTheForceUpdateMessage()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.server.RequiredAppVersion = new Version(2, 0);
+				TextWriter console = Console.Out, errors = Console.Error;
+				StringWriter log = new StringWriter();
+				Console.SetOut(log);
+				Console.SetError(log);
+				try
+				{
+					Program.Boot();
+					GameSession.RunUntil(() => log.ToString().Contains("'FORCE_UPDATE_TITLE'") && log.ToString().Contains("App store links"));
+					int frame = Time.frameCount;
+					GameSession.RunUntil(() => Time.frameCount > frame + 100);
+				}
+				finally
+				{
+					Console.SetOut(console);
+					Console.SetError(errors);
+				}
+				Assert.Null(UnityEngine.Object.FindObjectOfType<LoginLandingView>());
+				Assert.DoesNotContain("[NETWORK_CALL]: login", log.ToString());
 			}
 		}
 
@@ -84,7 +118,7 @@ namespace RalveZa.Tests
 		static NetworkProgressView WaitForPopup()
 		{
 			NetworkProgressView popup = null;
-			GameSession.RunUntil(() => (popup = Object.FindObjectOfType<NetworkProgressView>()) != null);
+			GameSession.RunUntil(() => (popup = UnityEngine.Object.FindObjectOfType<NetworkProgressView>()) != null);
 			return popup;
 		}
 
