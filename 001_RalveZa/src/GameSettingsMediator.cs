@@ -23,6 +23,8 @@ namespace RalveZa
 			RegisterListener<InputDetectable>(view.SoundFxInputDetectable.inputClickSignal, OnSoundFx);
 			RegisterListener<InputDetectable>(view.MusicInputDetectable.inputClickSignal, OnMusic);
 			RegisterListener<InputDetectable>(view.TutorialResetInputDetectable.inputClickSignal, OnResetTutorial);
+			RegisterListener<InputDetectable>(view.dofInputDetectable.inputClickSignal, OnDof);
+			RegisterListener<InputDetectable>(view.colorCorrectInputDetectable.inputClickSignal, OnColor);
 			RegisterListener<string>(view.serverHostChangedSignal, OnServerHostChanged);
 			RegisterListener<string>(view.dataBranchChangedSignal, OnDataBranchChanged);
 			RegisterListener<InputDetectable>(view.customerSupportInputDetectable.inputClickSignal, OnCustomerSupportButtonClicked);

@@ -28,9 +28,11 @@ namespace RalveZa.Tests
 				Assert.True(settings.gameObject.activeInHierarchy);
 				Assert.Equal("NOT_LOGGED_IN", settings.loggedInAsLabel.GetComponent<TurboLocalize>().key);
 
-				// Sound effects switched off in the settings are saved off.
+				// Sound effects switched off in the settings are saved off; the depth of field switched on is saved on.
 				GameSession.Click("soundFx");
 				Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsInt.AUDIO_SOUNDFX_ON.key, 1));
+				GameSession.Click("dof");
+				Assert.Equal(1, PlayerPrefs.GetInt("PostFx_DofBloom_ON", 0));
 
 				game.Get<BackButtonClickedSignal>().Dispatch(BackButtonClickedCommand.EBackButtonType.Normal);
 				GameSession.RunUntil(() => navigation.TopViewMeta().name == "headquarters" && hq.gameObject.activeInHierarchy);
