@@ -33,8 +33,25 @@ namespace RalveZa
 			}
 		}
 
+		/// <summary>
+		/// Set by the first Start: a view copied from a prefab this frame has not started yet.
+		/// </summary>
+		private bool started;
+
+		protected override void Start()
+		{
+			base.Start();
+			started = true;
+		}
+
 		protected override IEnumerator InternalPresentViewCoroutine(bool animate, Action onComplete)
 		{
+			// A view made this frame presents from its first frame, once it has started: its
+			// animator plays from then, and its mediator, made at Start, sees onPresenting.
+			if (!started)
+			{
+				yield return null;
+			}
 			onPresenting.Dispatch();
 			state = PresentState.Presenting;
 			gameObject.SetActive(true);

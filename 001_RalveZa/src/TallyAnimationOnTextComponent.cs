@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 namespace RalveZa
 {
@@ -16,17 +17,21 @@ namespace RalveZa
 		/// </summary>
 		public string textFormat = "{0:N0}";
 
-		private Coroutine tallyCoroutine;
+		/// <summary>
+		/// The count running on each label: one component counts several labels (the top bar's two balances).
+		/// </summary>
+		private readonly Dictionary<LocalizedLabel, Coroutine> tallies = new Dictionary<LocalizedLabel, Coroutine>();
 
 		/// <summary>
-		/// Starts the count on this component; a count already running on it stops where it is.
+		/// Starts the count on the label; a count already running on that label stops where it is.
 		/// </summary>
 		public void AnimateFromNumberToNumber(LocalizedLabel label, long from, long to)
 		{
-			if (tallyCoroutine != null)
+			Coroutine running;
+			if (tallies.TryGetValue(label, out running))
 			{
-				StopCoroutine(tallyCoroutine);
-				tallyCoroutine = null;
+				StopCoroutine(running);
+				tallies.Remove(label);
 			}
 
 			// A coroutine cannot run on an inactive object, so the end value is written at once.
@@ -36,7 +41,7 @@ namespace RalveZa
 				return;
 			}
 
-			tallyCoroutine = StartCoroutine(AnimateNumberCoroutine(label, from, to));
+			tallies[label] = StartCoroutine(AnimateNumberCoroutine(label, from, to));
 		}
 
 		/// <summary>
@@ -60,7 +65,7 @@ namespace RalveZa
 			}
 
 			label.localizedText = GetFormattedText(to);
-			tallyCoroutine = null;
+			tallies.Remove(label);
 		}
 
 		public string GetFormattedText(long value)

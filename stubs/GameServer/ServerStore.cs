@@ -17,7 +17,12 @@ namespace RalveZa.StandIn
 	{
 		/// <summary>The boost in percent of a bought currency accelerator: the shop's boost page shows 50 %.</summary>
 		public const string ACCELERATOR_PERCENT = "50";
-		private static readonly string[] STARTER_ITEMS = { "unit_grunt_0", "unit_tank_0", "unit_dravavik_charge_0", "building_hq_0" };
+		/// <summary>
+		/// A new account's balances, as a game's server grants a starting purse: enough for an upgrade, a skin, a
+		/// capsule and a boost, not for the large packs (45 hard currency).
+		/// </summary>
+		public const long STARTING_SOFT = 500, STARTING_HARD = 30;
+		private static readonly string[] STARTER_ITEMS = { "unit_grunt_0", "unit_tank_0", "unit_dravavik_charge_0", "building_hq_0", "building_barracks_0", "building_factory_0", "building_airport_0", "building_seaport_0", "grunt_military", "tank_military", "dravavik_charge" };
 
 		public readonly List<ServerPlayer> players = new List<ServerPlayer>();
 		public readonly Dictionary<string, MatchVO> matches = new Dictionary<string, MatchVO>();
@@ -76,12 +81,15 @@ namespace RalveZa.StandIn
 			// A new account starts with its army line, without data: the client fills in its default
 			// line (ArmyLineSaveManager) before the garage and the skins read it.
 			CreateItem(player, "army_line_basic", new List<string>() { "army_line" }, 1, null);
-			// It owns the level 0 of each unit and of the HQ: their upgrades cost nothing and need
-			// nothing, and the client grants none of them.
+			// It owns the level 0 of each unit and building and each unit's default skin: their upgrades
+			// cost nothing and need nothing, and the client grants none of them. The HQ comes first, so
+			// the units it deploys count as the HQ's.
 			foreach (string starter in STARTER_ITEMS)
 			{
 				CreateItem(player, starter, new List<string>(), 1, null);
 			}
+			player.balances[InventoryCategory.CURRENCY_SOFT.id] = STARTING_SOFT;
+			player.balances[InventoryCategory.CURRENCY_HARD.id] = STARTING_HARD;
 			players.Add(player);
 			return player;
 		}
