@@ -23,15 +23,15 @@ namespace RalveZa.Tests
 				int port = game.server.Port;
 				game.server.Stop();
 
-				SaveGruntSkin(manager, "grunt_desert");
+				SaveGruntSkin(manager, "grunt_military");
 				NetworkProgressView popup = WaitForPopup();
 				Assert.Equal("NETWORK_DISCONNECTED", Key(popup.titleLabel));
 				Assert.Equal("RETRY", Key(popup.confirmLabel));
 				Assert.True(popup.confirmButtonContainer.activeSelf);
-				Assert.Contains("GRUNT:grunt_military,", InventoryJobTests.ServerArmyLine(game));
+				Assert.Contains("GRUNT:grunt_desert,", InventoryJobTests.ServerArmyLine(game));
 
 				game.server.Start(port);
-				GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game).Contains("GRUNT:grunt_desert,"));
+				GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game).Contains("GRUNT:grunt_military,"));
 				Assert.False(popup.gameObject.activeSelf);
 			}
 		}
@@ -49,23 +49,24 @@ namespace RalveZa.Tests
 				IArmyLineSaveManager manager = OpenHQWithArmyLine(game);
 				int port = game.server.Port;
 				game.server.Stop();
-				SaveGruntSkin(manager, "grunt_desert");
+				SaveGruntSkin(manager, "grunt_military");
 				NetworkProgressView popup = WaitForPopup();
 
 				game.server.Start(port);
 				popup.confirmButtonInput.inputClickSignal.Dispatch(popup.confirmButtonInput);
 				Assert.Equal("NETWORK_PROGRESS", Key(popup.titleLabel));
 				Assert.False(popup.confirmButtonContainer.activeSelf);
-				GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game).Contains("GRUNT:grunt_desert,"));
+				GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game).Contains("GRUNT:grunt_military,"));
 				Assert.True(popup.gameObject.activeSelf);
 
 				GameSession.RunUntil(() => !popup.gameObject.activeSelf);
 			}
 		}
 
-		/// <summary>Boots to HQ and waits for the account's army line on the server.</summary>
+		/// <summary>Boots to HQ, the desert grunt skin owned, and waits for the account's army line on the server.</summary>
 		static IArmyLineSaveManager OpenHQWithArmyLine(GameSession game)
 		{
+			InventoryJobTests.Seed(game, "grunt_desert", 1);
 			game.Start();
 			game.OpenHQ();
 			GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game) != null);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using RalveZa.StandIn;
 using Xunit;
 
 namespace RalveZa.Tests
@@ -35,8 +36,8 @@ namespace RalveZa.Tests
 				FusionTransactionVO research = responses[2].fusion_txn;
 				Assert.Equal(new[] { flamethrower, shotgun }, research.input_item_ids);
 				string output = research.output_items.Single().item_id;
-				Assert.Equal(40, game.ServerBalance("currency_soft"));
-				Assert.Equal(40, game.Get<IUserModel>().softBalance);
+				Assert.Equal(ServerStore.STARTING_SOFT + 40, game.ServerBalance("currency_soft"));
+				Assert.Equal(ServerStore.STARTING_SOFT + 40, game.Get<IUserModel>().softBalance);
 				Assert.Empty(game.ServerItems("attachment"));
 				Assert.Equal("arm_flamethrower_g1_r1", (string)game.ServerItem(output)["template_id"]);
 				IInventoryService inventory = game.Get<IInventoryService>();
@@ -47,8 +48,9 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
-		/// A research fusion the balance cannot pay, started as the debug view starts one: the server refuses it, the
-		/// handler hears the failure, and the balance and both input items stay on the server.
+		/// A research fusion the balance cannot pay (80 more than the new account's), started as the debug view starts
+		/// one: the server refuses it, the handler hears the failure, and the balance and both input items stay on the
+		/// server.
 		/// </summary>
 		[Fact]
 		public void AFusionTheBalanceCannotPayIsRefusedAndTakesNothing()
@@ -57,17 +59,16 @@ namespace RalveZa.Tests
 			{
 				string flamethrower = Seed(game, "arm_flamethrower_g1_r1");
 				string shotgun = Seed(game, "arm_shotgun_g1_r1");
-				game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"template_id\":\"currency_soft\",\"quantity\":50");
 				game.Start();
 				game.OpenHQ();
 				bool? success = null;
-				FusionStartVO fusion = new FusionStartVO { inputItemIds = new List<string> { flamethrower, shotgun }, fusionType = FusionType.RESEARCH, action = FusionTransactionAction.EXECUTE, payment = new Dictionary<string, int> { { "currency_soft", 80 } } };
+				FusionStartVO fusion = new FusionStartVO { inputItemIds = new List<string> { flamethrower, shotgun }, fusionType = FusionType.RESEARCH, action = FusionTransactionAction.EXECUTE, payment = new Dictionary<string, int> { { "currency_soft", (int)ServerStore.STARTING_SOFT + 80 } } };
 				game.Get<ICraftingService>().RequestFusionStart(fusion, (response, ok) => success = ok);
 				GameSession.RunUntil(() => success != null);
 
 				Assert.False(success.Value);
-				Assert.Equal(50, game.ServerBalance("currency_soft"));
-				Assert.Equal(50, game.Get<IUserModel>().softBalance);
+				Assert.Equal(ServerStore.STARTING_SOFT, game.ServerBalance("currency_soft"));
+				Assert.Equal(ServerStore.STARTING_SOFT, game.Get<IUserModel>().softBalance);
 				Assert.Equal(2, game.ServerItems("attachment").Count);
 			}
 		}

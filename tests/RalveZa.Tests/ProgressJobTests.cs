@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using RalveZa.StandIn;
 using Xunit;
 
 namespace RalveZa.Tests
@@ -36,8 +37,8 @@ namespace RalveZa.Tests
 
 				Assert.True(redeemed);
 				Assert.Empty(quests.DailyQuests());
-				Assert.Equal(50L, balance.Single(item => item.template_id == "currency_soft").quantity);
-				Assert.Equal(50L, game.ServerBalance("currency_soft"));
+				Assert.Equal(ServerStore.STARTING_SOFT + 50, balance.Single(item => item.template_id == "currency_soft").quantity);
+				Assert.Equal(ServerStore.STARTING_SOFT + 50, game.ServerBalance("currency_soft"));
 				Assert.Equal(QuestConstants.QUEST_STATE_COMPLETED, JsonConvert.DeserializeObject<QuestVO>(game.ServerItem(itemId)["data"].ToString()).state);
 			}
 		}
@@ -65,7 +66,7 @@ namespace RalveZa.Tests
 
 				Assert.False(redeemed);
 				Assert.Equal(itemId, quests.CurrentLoginQuest().item_id);
-				Assert.Equal(0L, game.ServerBalance("currency_soft"));
+				Assert.Equal(ServerStore.STARTING_SOFT, game.ServerBalance("currency_soft"));
 			}
 		}
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using RalveZa.StandIn;
 using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
@@ -24,7 +25,7 @@ namespace RalveZa.Tests
 				game.Start();
 				game.OpenHQ();
 				IUserModel user = game.Get<IUserModel>();
-				Assert.Equal(50, user.hardBalance);
+				Assert.Equal(ServerStore.STARTING_HARD + 50, user.hardBalance);
 				long soft = user.softBalance;
 
 				GameSession.Click("shopButton");
@@ -33,27 +34,29 @@ namespace RalveZa.Tests
 				GameSession.Click("buy 2");
 				GameSession.RunUntil(() => UINavigationController.ViewByName("rewards").view != null && UINavigationController.ViewByName("rewards").view.gameObject.activeInHierarchy);
 
-				Assert.Equal(40, user.hardBalance);
+				Assert.Equal(ServerStore.STARTING_HARD + 40, user.hardBalance);
 				Assert.Equal(soft + 500, user.softBalance);
-				Assert.Equal(40, game.ServerBalance("currency_hard"));
+				Assert.Equal(ServerStore.STARTING_HARD + 40, game.ServerBalance("currency_hard"));
 				Assert.Equal(soft + 500, game.ServerBalance("currency_soft"));
 			}
 		}
 
 		/// <summary>
-		/// A purchase the balance cannot cover is not sent: the boost page's accelerator costs 20 hard, and with
-		/// none PurchaseCommand turns the shop to its currency page instead; the balances stay as they were.
+		/// A purchase the balance cannot cover is not sent: the boost page's accelerator costs 20 hard, and with the
+		/// 10 left of the new account's 30 after one bought, PurchaseCommand turns the shop to its currency page
+		/// instead; the balances stay as they were.
 		/// </summary>
 		[Fact]
 		public void APurchaseBeyondTheBalanceOpensTheShopOnItsCurrencyPage()
 		{
 			using (GameSession game = new GameSession())
 			{
+				game.Request("purchase", "\"session_token\":\"" + game.sessionToken + "\",\"shop_entry_id\":\"shop_accelerator_credits\",\"payment\":{\"currency_hard\":\"20\"}");
 				game.Start();
 				UINavigationController navigation = game.OpenHQ();
 				IUserModel user = game.Get<IUserModel>();
 				long soft = user.softBalance;
-				Assert.Equal(0, user.hardBalance);
+				Assert.Equal(ServerStore.STARTING_HARD - 20, user.hardBalance);
 
 				GameSession.Click("shopButton");
 				ShopMenuView shop = navigation.TopView().GetComponent<ShopMenuView>();
@@ -64,7 +67,7 @@ namespace RalveZa.Tests
 				Assert.Equal("shop", navigation.TopViewMeta().name);
 				Assert.False(shop.boostPage.activeSelf);
 				Assert.Equal(soft, game.ServerBalance("currency_soft"));
-				Assert.Equal(0, game.ServerBalance("currency_hard"));
+				Assert.Equal(ServerStore.STARTING_HARD - 20, game.ServerBalance("currency_hard"));
 			}
 		}
 
@@ -88,7 +91,7 @@ namespace RalveZa.Tests
 				GameSession.RunUntil(() => boosts.IsActive(EAcceleratorType.SoftCurrency));
 
 				Assert.Equal(0.5f, boosts.GetModifier(EAcceleratorType.SoftCurrency), 3);
-				Assert.Equal(30, game.ServerBalance("currency_hard"));
+				Assert.Equal(ServerStore.STARTING_HARD + 30, game.ServerBalance("currency_hard"));
 				Assert.Single(game.ServerItems("currency_booster_item"));
 			}
 		}
@@ -113,7 +116,7 @@ namespace RalveZa.Tests
 				GameSession.Click("buy");
 				GameSession.RunUntil(() => bought == 1 && game.ServerItems("gacha").Count == 0);
 
-				Assert.InRange(game.ServerBalance("currency_soft"), 0, 2);
+				Assert.InRange(game.ServerBalance("currency_soft"), ServerStore.STARTING_SOFT, ServerStore.STARTING_SOFT + 2);
 			}
 		}
 

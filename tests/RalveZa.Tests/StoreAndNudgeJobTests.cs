@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using RalveZa.StandIn;
 using Xunit;
 
 namespace RalveZa.Tests
@@ -50,8 +51,8 @@ namespace RalveZa.Tests
 					int frames = 0;
 					GameSession.RunUntil(() => ++frames > 5);
 				}
-				Assert.Equal(0, user.hardBalance);
-				Assert.Equal(0, game.ServerBalance("currency_hard"));
+				Assert.Equal(ServerStore.STARTING_HARD, user.hardBalance);
+				Assert.Equal(ServerStore.STARTING_HARD, game.ServerBalance("currency_hard"));
 			}
 		}
 
