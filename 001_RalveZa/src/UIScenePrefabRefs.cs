@@ -28,9 +28,9 @@ namespace RalveZa
         {
             instance = this;
 
-            // Only the garage view is looked up, and only among direct children; nested objects
-            // are not searched. gachaSceneView is never assigned here and stays null.
+            // Only direct children are searched; nested objects are not.
             garageSceneView = this.FindComponentInDirectChildren<GarageSceneView>();
+            gachaSceneView = this.FindComponentInDirectChildren<GachaSceneView>();
         }
 
         T FindComponentInDirectChildren<T>() where T: MonoBehaviour

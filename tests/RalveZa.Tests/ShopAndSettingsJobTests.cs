@@ -11,9 +11,9 @@ namespace RalveZa.Tests
 	public class ShopAndSettingsJobTests
 	{
 		/// <summary>
-		/// A shop purchase paid in hard currency, through the shop: the top bar's shop button opens it, the currency
-		/// tab lists the server's product entries with their prices, and the buy button of the small pile of credits
-		/// (10 hard) runs PurchaseCommand, which checks the balance and sends the purchase; the server takes the price
+		/// A shop purchase paid in hard currency, through the shop: the top bar's shop button opens it on the currency
+		/// page, which lists the server's product entries with their prices, and the buy button of the small pile of
+		/// credits (10 hard) runs PurchaseCommand, which checks the balance and sends the purchase; the server takes the price
 		/// and grants the product, the rewards window lists it, and the game's balance and the server's show it.
 		/// </summary>
 		[Fact]
@@ -29,7 +29,6 @@ namespace RalveZa.Tests
 				long soft = user.softBalance;
 
 				GameSession.Click("shopButton");
-				GameSession.Click("currencyTab");
 				// The rows by amount: 100 gems (store price), 500 credits (10 gems), 2,500 credits (45 gems).
 				GameSession.Click("buy 2");
 				GameSession.RunUntil(() => UINavigationController.ViewByName("rewards").view != null && UINavigationController.ViewByName("rewards").view.gameObject.activeInHierarchy);
