@@ -17,7 +17,12 @@ namespace RalveZa.StandIn
 	{
 		/// <summary>The boost in percent of a bought currency accelerator: the shop's boost page shows 50 %.</summary>
 		public const string ACCELERATOR_PERCENT = "50";
-		private static readonly string[] STARTER_ITEMS = { "unit_grunt_0", "unit_tank_0", "unit_dravavik_charge_0", "building_hq_0" };
+		/// <summary>
+		/// A new account's balances, as a game's server grants a starting purse: enough for an upgrade, a skin, a
+		/// capsule and a boost, not for the large packs (45 hard currency).
+		/// </summary>
+		public const long STARTING_SOFT = 500, STARTING_HARD = 30;
+		private static readonly string[] STARTER_ITEMS = { "unit_grunt_0", "unit_tank_0", "unit_dravavik_charge_0", "building_hq_0", "building_barracks_0", "building_factory_0", "building_airport_0", "building_seaport_0", "grunt_military", "tank_military", "dravavik_charge" };
 
 		public readonly List<ServerPlayer> players = new List<ServerPlayer>();
 		public readonly Dictionary<string, MatchVO> matches = new Dictionary<string, MatchVO>();
@@ -77,8 +82,9 @@ namespace RalveZa.StandIn
 			// A new account starts with its army line, without data: the client fills in its default
 			// line (ArmyLineSaveManager) before the garage and the skins read it.
 			CreateItem(player, "army_line_basic", new List<string>() { "army_line" }, 1, null);
-			// It owns the level 0 of each unit and of the HQ: their upgrades cost nothing and need
-			// nothing, and the client grants none of them.
+			// It owns the level 0 of each unit and building and each unit's default skin: their upgrades
+			// cost nothing and need nothing, and the client grants none of them. The HQ comes first, so
+			// the units it deploys count as the HQ's.
 			foreach (string starter in STARTER_ITEMS)
 			{
 				CreateItem(player, starter, new List<string>(), 1, null);
@@ -90,6 +96,8 @@ namespace RalveZa.StandIn
 			CreateItem(player, "quest_daily_login", dailyTags, 1, "{\"state\":\"quest_state_ready\",\"progress_goals\":{\"login_reward\":1},\"progress_tracked\":{\"login_reward\":0},\"reward_records\":[[{\"id\":\"currency_hard\",\"quantity\":20}]]}");
 			CreateItem(player, "quest_daily_win", dailyTags, 1, "{\"state\":\"quest_state_ready\",\"progress_goals\":{\"match_won\":1},\"progress_tracked\":{\"match_won\":0},\"reward_records\":[[{\"id\":\"currency_soft\",\"quantity\":100}]]}");
 			CreateItem(player, "quest_login_day", new List<string>() { "quest_type_login" }, 1, "{\"state\":\"quest_state_ready\",\"reward_records\":[[{\"id\":\"currency_soft\",\"quantity\":50}],[{\"id\":\"currency_soft\",\"quantity\":150}],[{\"id\":\"currency_hard\",\"quantity\":5}]],\"price\":{\"currency_hard\":10}}");
+			player.balances[InventoryCategory.CURRENCY_SOFT.id] = STARTING_SOFT;
+			player.balances[InventoryCategory.CURRENCY_HARD.id] = STARTING_HARD;
 			players.Add(player);
 			return player;
 		}

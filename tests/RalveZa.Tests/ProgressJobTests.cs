@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using RalveZa.StandIn;
 using Xunit;
 
 namespace RalveZa.Tests
@@ -24,7 +25,7 @@ namespace RalveZa.Tests
 				GameSession.Click("dailyQuestsButton");
 				GameSession.Click("dailyLoginRewardButton");
 				GameSession.Click("prize2");
-				GameSession.RunUntil(() => game.ServerBalance("currency_soft") == 50);
+				GameSession.RunUntil(() => game.ServerBalance("currency_soft") == ServerStore.STARTING_SOFT + 50);
 				GameSession.Click("dismiss");
 				GameSession.Click("dailyQuestsButton");
 				GameSession.Click("redeem");
@@ -32,7 +33,7 @@ namespace RalveZa.Tests
 				IQuestService quests = game.Get<IQuestService>();
 				GameSession.RunUntil(() => quests.DailyQuests().Count == 1);
 				Assert.Equal("quest_daily_win", quests.DailyQuests()[0].id);
-				Assert.Equal(20L, game.ServerBalance("currency_hard"));
+				Assert.Equal(ServerStore.STARTING_HARD + 20, game.ServerBalance("currency_hard"));
 				string itemId = game.ServerItems("quest_type_daily").Single(item => item["template_id"].ToString() == "quest_daily_login")["item_id"].ToString();
 				Assert.Equal(QuestConstants.QUEST_STATE_COMPLETED, JsonConvert.DeserializeObject<QuestVO>(game.ServerItem(itemId)["data"].ToString()).state);
 			}
@@ -60,7 +61,7 @@ namespace RalveZa.Tests
 
 				Assert.False(redeemed);
 				Assert.Contains(quests.LoginQuests(), quest => quest.item_id == itemId && quest.state == QuestConstants.QUEST_STATE_READY);
-				Assert.Equal(0L, game.ServerBalance("currency_soft"));
+				Assert.Equal(ServerStore.STARTING_SOFT, game.ServerBalance("currency_soft"));
 			}
 		}
 
