@@ -154,6 +154,8 @@ namespace RalveZa
 				// Only units whose id starts with "unit_dravavik_" or "chief" and are owned by this
 				// player index count as HQ-deployed.
 				playerStateVO.hqDeployedUnits.AddRange( unitStates.Where(us => us.owner == i && (us.id.StartsWith("unit_dravavik_") || us.id.StartsWith("chief")) ).Select( us => us.id ).ToList() );
+				// A Dravavik on the map from the start is the player's CEO, as deploying one makes it.
+				playerStateVO.selectedCeoUnitID = playerStateVO.hqDeployedUnits.FirstOrDefault(id => id.StartsWith("unit_dravavik_"));
 				
 				playerStateVos.Add(playerStateVO);
 			}

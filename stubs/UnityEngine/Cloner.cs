@@ -312,7 +312,14 @@ namespace UnityEngine
 								further.Add(on.GetType());
 							}
 						}
-						Fill(made, further, depth + 1);
+						// The components that RequireComponent gave the blank object are filled as well.
+						foreach (Component on in made.gameObject.GetComponents<Component>())
+						{
+							if (on.GetType().Assembly != engineAssembly)
+							{
+								Fill(on, further, depth + 1);
+							}
+						}
 					}
 				}
 			}
