@@ -325,6 +325,21 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>An asset's null serialized strings, arrays, lists and serializable objects get empty values, as Unity's.</summary>
+		internal static void FillEmptyValues(Object asset)
+		{
+			for (Type t = asset.GetType(); t != null && t.Assembly != engineAssembly; t = t.BaseType)
+			{
+				foreach (FieldInfo field in t.GetFields(Declared))
+				{
+					if (IsSerialized(field) && !field.FieldType.ContainsGenericParameters && field.GetValue(asset) == null && !typeof(Object).IsAssignableFrom(field.FieldType))
+					{
+						field.SetValue(asset, BlankValue(null, field));
+					}
+				}
+			}
+		}
+
 		private static object BlankValue(Component owner, FieldInfo field)
 		{
 			Type type = field.FieldType;
