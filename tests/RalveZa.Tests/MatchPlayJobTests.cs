@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -50,7 +51,51 @@ namespace RalveZa.Tests
 				List<UnitModel> units = current.currentMatch.state.playerStates.SelectMany(player => player.units).ToList();
 				Assert.Equal(4, units.Count);
 				Assert.All(units, unit => Assert.NotNull(MatchSceneRoot.instance.unitGameObjectService.GetGameObject(unit)));
+
+				// The player's turn, tapped as the Player's `tap X Y` taps tiles: the Dravavik (4 moves) is selected; a
+				// tile 6 steps away is out of its reach, so the game moves nothing; a tile in reach, tapped twice, is its
+				// move.
+				MatchModel model = current.currentMatch;
+				UnitModel charge = model.map.grid.GetTileAt(1, 0).unit;
+				Tap(1, 0);
+				GameSession.RunUntil(() => flow.blackboard != null && charge.activeRange != null);
+				Tap(5, 2);
+				Tap(5, 2);
+				Assert.Same(model.map.grid.GetTileAt(1, 0), charge.currentTile);
+				Assert.Empty(model.turnActions.GetTurnCommands(0));
+				Tap(1, 0);
+				Tap(2, 1);
+				Tap(2, 1);
+				GameSession.RunUntil(() => charge.currentTile == model.map.grid.GetTileAt(2, 1) && charge.movedThisTurn);
+
+				// The HUD's end-turn button ends the turn; the CPU's agent moves both its units toward the player's
+				// nearest unit and ends its turn, and the turn comes back to the player.
+				UnitModel grunt = model.map.grid.GetTileAt(5, 3).unit;
+				UnitModel tank = model.map.grid.GetTileAt(4, 4).unit;
+				GameSession.Click("EndTurnButton");
+				GameSession.RunUntil(() => model.state.currentTurn == 2 && flow.battleFlowStateMachine.currentState is BattleFlowPlayerTurnState);
+				Assert.Equal(new[] { "WaitUnitPlayerCommand", "WaitUnitPlayerCommand", "EndTurnPlayerCommand" }, model.turnActions.GetTurnCommands(1).Select(command => command.GetType().Name));
+				Assert.Same(model.map.grid.GetTileAt(4, 1), grunt.currentTile);
+				Assert.Same(model.map.grid.GetTileAt(4, 2), tank.currentTile);
+
+				// An attack: tapping the enemy grunt from the Dravavik's reach shows the damage prediction; tapping it again
+				// attacks, and the grunt's health drops to the predicted value.
+				Tap(2, 1);
+				Tap(4, 1);
+				DamageExchangeInfoPanelView prediction = null;
+				GameSession.RunUntil(() => (prediction = Object.FindObjectOfType<DamageExchangeInfoPanelView>()) != null && prediction.contents.activeInHierarchy);
+				int predicted = int.Parse(prediction.defenderHpAfter.label.text);
+				Assert.True(predicted < model.map.grid.GetTileAt(4, 1).unit.hp);
+				Tap(4, 1);
+				GameSession.RunUntil(() => model.turnActions.GetTurnCommands(2).Any(command => command is AttackUnitPlayerCommand));
+				Assert.Equal(predicted, model.map.grid.GetTileAt(4, 1).unit.hp);
 			}
+		}
+
+		/// <summary>The player's typed `tap X Y`, as the Player takes it.</summary>
+		static void Tap(int x, int y)
+		{
+			GameSession.RunUntil(() => HostInput.Run("tap " + x + " " + y, TextWriter.Null));
 		}
 	}
 }

@@ -107,7 +107,7 @@ namespace RalveZa.EntitySelectionSystem
                     }
                 }
                 var panelParams = new DamagePreviewPanelSignalParams(attackingUnit, targetUnit,
-                    targetAttackComp, damageFromCounter, associatedAttackComponent, damageToDeal);
+                    targetAttackComp, damageFromCounter, associatedAttackComponent, damageToDeal, true);
                 damagePreviewPanelSignal.Dispatch(panelParams);
                 unitIndicatorsService.SetDamagePreviewOnUnit(targetUnit, damageToDeal);
                 unitIndicatorsService.ShowAttackPreviewIcons(targetUnit, targetDestroyed);
