@@ -113,6 +113,8 @@ namespace RalveZa
       mediationBinder.Bind<InvasionMenuView>().To<InvasionMenuMediator>();
       mediationBinder.Bind<MapListView>().To<MapListMediator>();
       mediationBinder.Bind<BattleCreationView>().To<BattleCreationMediator>();
+      mediationBinder.Bind<MatchOptionsView>().To<MatchOptionsMediator>();
+      mediationBinder.Bind<InfoBarView>().To<InfoBarMediator>();
       //V2 Garage
       mediationBinder.Bind<HQButtonView_OLD>().To<HQButtonMediator_OLD>();
       mediationBinder.Bind<UnitDirectoryMenuView>().To<UnitDirectoryMenuMediator>();

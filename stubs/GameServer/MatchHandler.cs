@@ -164,8 +164,9 @@ namespace RalveZa.StandIn
 		}
 
 		/// <summary>
-		/// Ends the match with its state and winner; the currencies of reward_currencies go to the
-		/// player who completes it.
+		/// Ends the match with its state and winner; entry i of reward_currencies goes to the match's
+		/// seat i (as MatchService.GetCurrencyRewardData lists them), the caller's entry answered in
+		/// its inventory items. A match already completed is not paid again.
 		/// </summary>
 		public NetworkResponseVO CompleteMatch(ServerRequest request, ServerPlayer player)
 		{
@@ -181,6 +182,7 @@ namespace RalveZa.StandIn
 				return ServerRequest.Fail(new MatchResponseVO(), "invalid_state", "Not a completed state: " + state);
 			}
 
+			bool paid = match.state != null && match.state.StartsWith("completed");
 			match.state = state;
 			match.winner_id = request.String("winner_id");
 			match.is_surrender = state == MatchServerState.COMPLETED_SURRENDER.id;
@@ -194,13 +196,18 @@ namespace RalveZa.StandIn
 			MatchResponseVO response = new MatchResponseVO();
 			response.inventory_items = new List<ItemVO>();
 			List<Dictionary<string, int>> rewards = request.Object<List<Dictionary<string, int>>>("reward_currencies") ?? new List<Dictionary<string, int>>();
-			foreach (Dictionary<string, int> reward in rewards)
+			for (int i = 0; !paid && i < rewards.Count && i < match.players.Count; i++)
 			{
-				foreach (KeyValuePair<string, int> pair in reward)
+				ServerPlayer seat = store.PlayerById(match.players[i].id);
+				foreach (KeyValuePair<string, int> pair in rewards[i] ?? new Dictionary<string, int>())
 				{
-					if (ServerStore.CurrencyOf(pair.Key) == pair.Key && pair.Value > 0)
+					if (seat != null && ServerStore.CurrencyOf(pair.Key) == pair.Key && pair.Value > 0)
 					{
-						response.inventory_items.Add(store.Grant(player, pair.Key, pair.Value));
+						ItemVO granted = store.Grant(seat, pair.Key, pair.Value);
+						if (seat == player)
+						{
+							response.inventory_items.Add(granted);
+						}
 					}
 				}
 			}

@@ -292,7 +292,13 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo field in t.GetFields(Declared))
 				{
-					if (!IsSerialized(field) || field.FieldType.ContainsGenericParameters || field.GetValue(component) != null || empty != null && empty.Contains(field.Name) || path.Exists(on => field.FieldType.IsAssignableFrom(on)))
+					object value = IsSerialized(field) && !field.FieldType.ContainsGenericParameters ? field.GetValue(component) : null;
+					if (value != null && IsSerializableClass(field.FieldType) && !typeof(Object).IsAssignableFrom(field.FieldType) && field.FieldType != typeof(string))
+					{
+						// A serializable object the code made already: its own null values are left empty, as Unity's.
+						FillInner(component, value);
+					}
+					if (!IsSerialized(field) || field.FieldType.ContainsGenericParameters || value != null || empty != null && empty.Contains(field.Name) || path.Exists(on => field.FieldType.IsAssignableFrom(on)))
 					{
 						continue;
 					}
@@ -340,6 +346,22 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>A serializable object's own null serialized lists, arrays, strings and objects are left empty too, as Unity's.</summary>
+		private static void FillInner(Component owner, object instance)
+		{
+			Type type = instance.GetType();
+			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo inner in t.GetFields(Declared))
+				{
+					if (IsSerialized(inner) && inner.GetValue(instance) == null && inner.FieldType != type && !typeof(Object).IsAssignableFrom(inner.FieldType))
+					{
+						inner.SetValue(instance, BlankValue(owner, inner));
+					}
+				}
+			}
+		}
+
 		private static object BlankValue(Component owner, FieldInfo field)
 		{
 			Type type = field.FieldType;
@@ -379,17 +401,7 @@ namespace UnityEngine
 				try
 				{
 					object instance = Activator.CreateInstance(type);
-					// Its own null serialized lists, arrays, strings and objects are left empty too, as Unity's.
-					for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-					{
-						foreach (FieldInfo inner in t.GetFields(Declared))
-						{
-							if (IsSerialized(inner) && inner.GetValue(instance) == null && inner.FieldType != type && !typeof(Object).IsAssignableFrom(inner.FieldType))
-							{
-								inner.SetValue(instance, BlankValue(owner, inner));
-							}
-						}
-					}
+					FillInner(owner, instance);
 					return instance;
 				}
 				catch (Exception)

@@ -89,6 +89,7 @@ namespace RalveZa.Tests
 				Tap(4, 1);
 				GameSession.RunUntil(() => model.turnActions.GetTurnCommands(2).Any(command => command is AttackUnitPlayerCommand));
 				Assert.Equal(predicted, model.map.grid.GetTileAt(4, 1).unit.hp);
+
 			}
 		}
 
