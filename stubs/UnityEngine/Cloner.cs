@@ -292,7 +292,13 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo field in t.GetFields(Declared))
 				{
-					if (!IsSerialized(field) || field.FieldType.ContainsGenericParameters || field.GetValue(component) != null || empty != null && empty.Contains(field.Name) || path.Exists(on => field.FieldType.IsAssignableFrom(on)))
+					object value = IsSerialized(field) && !field.FieldType.ContainsGenericParameters ? field.GetValue(component) : null;
+					if (value != null && IsSerializableClass(field.FieldType) && !typeof(Object).IsAssignableFrom(field.FieldType) && field.FieldType != typeof(string))
+					{
+						// A serializable object the code made already: its own null values are left empty, as Unity's.
+						FillInner(component, value);
+					}
+					if (!IsSerialized(field) || field.FieldType.ContainsGenericParameters || value != null || empty != null && empty.Contains(field.Name) || path.Exists(on => field.FieldType.IsAssignableFrom(on)))
 					{
 						continue;
 					}
@@ -312,7 +318,45 @@ namespace UnityEngine
 								further.Add(on.GetType());
 							}
 						}
-						Fill(made, further, depth + 1);
+						// The components that RequireComponent gave the blank object are filled as well.
+						foreach (Component on in made.gameObject.GetComponents<Component>())
+						{
+							if (on.GetType().Assembly != engineAssembly)
+							{
+								Fill(on, further, depth + 1);
+							}
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>An asset's null serialized strings, arrays, lists and serializable objects get empty values, as Unity's.</summary>
+		internal static void FillEmptyValues(Object asset)
+		{
+			for (Type t = asset.GetType(); t != null && t.Assembly != engineAssembly; t = t.BaseType)
+			{
+				foreach (FieldInfo field in t.GetFields(Declared))
+				{
+					if (IsSerialized(field) && !field.FieldType.ContainsGenericParameters && field.GetValue(asset) == null && !typeof(Object).IsAssignableFrom(field.FieldType))
+					{
+						field.SetValue(asset, BlankValue(null, field));
+					}
+				}
+			}
+		}
+
+		/// <summary>A serializable object's own null serialized lists, arrays, strings and objects are left empty too, as Unity's.</summary>
+		private static void FillInner(Component owner, object instance)
+		{
+			Type type = instance.GetType();
+			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo inner in t.GetFields(Declared))
+				{
+					if (IsSerialized(inner) && inner.GetValue(instance) == null && inner.FieldType != type && !typeof(Object).IsAssignableFrom(inner.FieldType))
+					{
+						inner.SetValue(instance, BlankValue(owner, inner));
 					}
 				}
 			}
@@ -357,17 +401,7 @@ namespace UnityEngine
 				try
 				{
 					object instance = Activator.CreateInstance(type);
-					// Its own null serialized lists, arrays, strings and objects are left empty too, as Unity's.
-					for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-					{
-						foreach (FieldInfo inner in t.GetFields(Declared))
-						{
-							if (IsSerialized(inner) && inner.GetValue(instance) == null && inner.FieldType != type && !typeof(Object).IsAssignableFrom(inner.FieldType))
-							{
-								inner.SetValue(instance, BlankValue(owner, inner));
-							}
-						}
-					}
+					FillInner(owner, instance);
 					return instance;
 				}
 				catch (Exception)
