@@ -137,7 +137,7 @@ public static class HostInput
 		List<string> texts = new List<string>();
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (label.enabled && !string.IsNullOrEmpty(label.text))
-				texts.Add(label.text);
+				texts.Add(label.text.Replace("\n", " ").Trim());
 		output.WriteLine("look: text " + string.Join(" | ", texts));
 	}
 }
