@@ -2,6 +2,7 @@
 // completematch, deletematch, entermatchmaker).
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 
 namespace RalveZa.StandIn
 {
@@ -243,8 +244,9 @@ namespace RalveZa.StandIn
 		}
 
 		/// <summary>
-		/// The first player in a queue waits; the next one makes a pvp match with it. Each then has
-		/// a "matchmaker" item whose id is its matchmaker_txn_id and whose data is the match id.
+		/// The first player in a queue waits: its answer comes when the next one makes a pvp match with
+		/// it (the client takes the answer as a found match). Each then has a "matchmaker" item whose id
+		/// is its matchmaker_txn_id and whose data is the match id. Runs under the store's lock.
 		/// </summary>
 		public NetworkResponseVO EnterMatchmaker(ServerRequest request, ServerPlayer player)
 		{
@@ -263,11 +265,16 @@ namespace RalveZa.StandIn
 				}
 				store.CreateItem(waiting, MATCHMAKER_TAG, new List<string>() { MATCHMAKER_TAG }, 1, match.match_id);
 				response.matchmaker_txn_id = store.CreateItem(player, MATCHMAKER_TAG, new List<string>() { MATCHMAKER_TAG }, 1, match.match_id).item_id;
+				Monitor.PulseAll(store);
 			}
 			else
 			{
 				store.matchmakerQueues[queue] = player;
-				response.matchmaker_txn_id = ServerStore.NewId();
+				while (store.matchmakerQueues.TryGetValue(queue, out waiting) && waiting == player)
+				{
+					Monitor.Wait(store);
+				}
+				response.matchmaker_txn_id = player.items.Last(item => item.template_id == MATCHMAKER_TAG).item_id;
 			}
 			return response;
 		}

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using strange.extensions.context.impl;
 using Xunit;
@@ -47,61 +48,45 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
-		/// Quick match (LoadQuickMatchCommand): entering the matchmaker of a map where another player waits pairs the
-		/// two in a PVP match; the client reads the match id from its matchmaker item, deletes the item, gets the
-		/// match with the map's default settings and keeps it among the active matches, on the waiting player's turn.
+		/// Quick match (LoadQuickMatchCommand): the first player entering a map's matchmaker waits until another
+		/// enters it; the two are then paired in one PVP match. Each reads the match id
+		/// from its matchmaker item, deletes the item and gets the match, which the client keeps with the map's
+		/// default settings among its active matches.
 		/// </summary>
 		[Fact]
-		public void AQuickMatchPairsWithTheWaitingPlayerAndFetchesTheMatch()
+		public void TwoPlayersEnteringTheQuickMatchArePairedInOneMatch()
 		{
 			using (GameSession game = new GameSession())
 			{
 				game.Start();
 				game.OpenHQ();
 				IMatchService matches = game.Get<IMatchService>();
-				string opponentToken = LogInOtherPlayer(game, out string opponentId);
-				game.Request("entermatchmaker", "\"session_token\":\"" + opponentToken + "\",\"match_queue\":\"outpost\"");
 				bool found = false;
 				MatchVO match = null;
 				string error = null;
 
 				matches.EnterMatchmaking("outpost", () => found = true, created => match = created, message => error = message);
-				GameSession.RunUntil(() => match != null || error != null);
+				string opponentToken = LogInOtherPlayer(game, out string opponentId);
+				string session = "\"session_token\":\"" + opponentToken + "\"";
+				// The second client enters as the game's does, on a thread of its own: whichever enters first waits.
+				string opponentMatchId = null;
+				Task opponent = Task.Run(() =>
+				{
+					string txn = (string)game.Request("entermatchmaker", session + ",\"match_queue\":\"outpost\"")["matchmaker_txn_id"];
+					JToken item = game.Request("getitem", session + ",\"item_id\":[\"" + txn + "\"]")["items"][0];
+					game.Request("deleteitem", session + ",\"item_id\":\"" + item["item_id"] + "\"");
+					opponentMatchId = (string)game.Request("getmatch", session + ",\"match_id\":[\"" + item["data"] + "\"]")["matches"][0]["match_id"];
+				});
+				GameSession.RunUntil(() => opponent.IsCompleted && (match != null || error != null));
 
 				Assert.Null(error);
 				Assert.True(found);
+				Assert.Equal(opponentMatchId, match.match_id);
 				Assert.Equal("pvp", match.match_type);
-				Assert.Equal(new[] { opponentId, game.userId }, match.players.Select(player => player.id));
+				Assert.Equal(new[] { game.userId, opponentId }.OrderBy(id => id), match.players.Select(player => player.id).OrderBy(id => id));
 				Assert.Equal("pvp_default", (string)JObject.Parse(match.match_settings)["id"]);
-				Assert.Equal(new[] { match }, matches.PVPMatchesWithOpponentTurn());
-				Assert.Equal(opponentId, (string)GetMatch(game, match.match_id)["matches"][0]["current_turn_id"]);
-				GameSession.RunUntil(() => !game.Request("getitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"matchmaker\"]")["items"].Any());
-			}
-		}
-
-		/// <summary>
-		/// With nobody waiting in the map's queue the matchmaker's answer leads to no match item: the quick match
-		/// fails with the client's "Could not find match from matchmaker" (which LoadQuickMatchCommand shows as an
-		/// error) and keeps no match.
-		/// </summary>
-		[Fact]
-		public void AQuickMatchWithNobodyWaitingFailsWithoutAMatch()
-		{
-			using (GameSession game = new GameSession())
-			{
-				game.Start();
-				game.OpenHQ();
-				IMatchService matches = game.Get<IMatchService>();
-				MatchVO match = null;
-				string error = null;
-
-				matches.EnterMatchmaking("outpost", null, created => match = created, message => error = message);
-				GameSession.RunUntil(() => match != null || error != null);
-
-				Assert.Equal("Could not find match from matchmaker", error);
-				Assert.Null(match);
-				Assert.Empty(matches.PVPMatchesWithOpponentTurn());
-				Assert.Empty(matches.PVPMatchesWithYourTurn());
+				Assert.Equal(new[] { match }, matches.PVPMatchesWithYourTurn().Concat(matches.PVPMatchesWithOpponentTurn()));
+				GameSession.RunUntil(() => !game.ServerItems("matchmaker").Any());
 			}
 		}
 
