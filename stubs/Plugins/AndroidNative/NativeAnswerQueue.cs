@@ -1,4 +1,4 @@
-// Plain stand-in helper for Stan's Assets Android/iOS Native: the hidden component that hands the plug-in's answers (billing, sign-in, push registration, message boxes) to the game on the next frame, as the native side would answer later rather than inside the call.
+// Plain stand-in helper for Stan's Assets Android/iOS Native and the Facebook SDK: the hidden component that hands the plug-ins' answers (billing, sign-in, push registration, message boxes, Facebook's login) to the game on the next frame, as the native side would answer later rather than inside the call.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -42,7 +42,7 @@ public static class FB
 			return;
 		}
 		Debug.Log("FB.Login(" + scope + "): plain stand-in, Facebook sign-in is not available here");
-		FBAnswer.Post(delegate
+		NativeAnswerQueue.Post(delegate
 		{
 			answering = true;
 			try
