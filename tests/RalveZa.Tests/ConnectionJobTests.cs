@@ -21,12 +21,8 @@ namespace RalveZa.Tests
 		{
 			using (GameSession game = new GameSession())
 			{
-				IArmyLineSaveManager manager = OpenHQWithArmyLine(game);
 				int port = game.server.Port;
-				game.server.Stop();
-
-				SaveGruntSkin(manager, "grunt_military");
-				NetworkProgressView popup = WaitForPopup();
+				NetworkProgressView popup = SaveWhileTheServerIsDown(game);
 				Assert.Equal("NETWORK_DISCONNECTED", Key(popup.titleLabel));
 				Assert.Equal("RETRY", Key(popup.confirmLabel));
 				Assert.True(popup.confirmButtonContainer.activeSelf);
@@ -48,11 +44,8 @@ namespace RalveZa.Tests
 		{
 			using (GameSession game = new GameSession())
 			{
-				IArmyLineSaveManager manager = OpenHQWithArmyLine(game);
 				int port = game.server.Port;
-				game.server.Stop();
-				SaveGruntSkin(manager, "grunt_military");
-				NetworkProgressView popup = WaitForPopup();
+				NetworkProgressView popup = SaveWhileTheServerIsDown(game);
 
 				game.server.Start(port);
 				GameSession.Click("retry");
@@ -97,27 +90,21 @@ namespace RalveZa.Tests
 			}
 		}
 
-		/// <summary>Boots to HQ, the desert grunt skin owned, and waits for the account's army line on the server.</summary>
-		static IArmyLineSaveManager OpenHQWithArmyLine(GameSession game)
+		/// <summary>
+		/// Boots to HQ with the desert grunt skin owned and its army line on the server, stops the server, saves the
+		/// military grunt skin in the line, as the skins screen does, and runs frames until the network popup is up.
+		/// </summary>
+		static NetworkProgressView SaveWhileTheServerIsDown(GameSession game)
 		{
 			InventoryJobTests.Seed(game, "grunt_desert", 1);
 			game.Start();
 			game.OpenHQ();
 			GameSession.RunUntil(() => InventoryJobTests.ServerArmyLine(game) != null);
-			return game.Get<IArmyLineSaveManager>();
-		}
-
-		/// <summary>Chooses another grunt skin and saves the line, as the skins screen does.</summary>
-		static void SaveGruntSkin(IArmyLineSaveManager manager, string skin)
-		{
+			IArmyLineSaveManager manager = game.Get<IArmyLineSaveManager>();
+			game.server.Stop();
 			ArmyLine line = manager.LoadArmyLine();
-			line.AddUnitSkinId("GRUNT", skin);
+			line.AddUnitSkinId("GRUNT", "grunt_military");
 			manager.SaveArmyLine(line);
-		}
-
-		/// <summary>Runs frames until the network popup is up.</summary>
-		static NetworkProgressView WaitForPopup()
-		{
 			NetworkProgressView popup = null;
 			GameSession.RunUntil(() => (popup = UnityEngine.Object.FindObjectOfType<NetworkProgressView>()) != null);
 			return popup;
