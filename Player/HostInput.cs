@@ -4,7 +4,8 @@
 //   type NAME TEXT    the NGUI input field on or under that object gets the text, then its submit
 //   key KEY           Input.GetKeyUp sees the key released for one frame (Escape is Android's back key)
 //   tap X Y           a tap on the match map's tile X Y (X from the left, Y from the top row, as the map data counts them):
-//                     the pointer at the tile's centre under the match camera, on the map's input collider
+//                     the pointer at the tile's centre under the match camera, on the map's input collider, once the
+//                     game has the map's input on (its match input group is off while the map takes no tap)
 //   look              what the screen shows: each object a click reaches, by name, and each active label's text
 using System;
 using System.Collections.Generic;
@@ -56,7 +57,7 @@ public static class HostInput
 					output.WriteLine("tap X Y: the tile's column and row");
 					return true;
 				}
-				if (map == null || !Clickable(map.gameObject) || !SeenBefore(map.gameObject))
+				if (map == null || !Clickable(map.gameObject) || !map.GetComponent<RalveZa.InputDetectable>().enabled || !SeenBefore(map.gameObject))
 					return false;
 				RalveZa.MatchSceneRoot root = RalveZa.MatchSceneRoot.instance;
 				UICamera.Tap(map.gameObject, root.matchCameraService.matchCamera.WorldToScreenPoint(root.gridService.TileToWorld(x, y)));

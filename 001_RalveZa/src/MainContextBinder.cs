@@ -363,6 +363,7 @@ namespace RalveZa
 			context.commandBinder.Bind<AddCoreCamerasSignal>().To<AddCoreCamerasCommand>();
 			context.commandBinder.Bind<AddFpsSignal>().To<AddFpsCommand>();
 			context.commandBinder.Bind<CompleteFtueSignal>().To<CompleteFtueCommand>();
+			context.commandBinder.Bind<GoToUISceneSignal>().To<LoadInitialScreenCommand>();
 			context.commandBinder.Bind<LoginSignal>().To<LoginCommand>();
 			context.commandBinder.Bind<RegisterDeviceSignal>().To<RegisterDeviceCommand>();
 			context.commandBinder.Bind<PresentNotificationsSignal>().To<PresentNotificationsCommand>();

@@ -82,6 +82,8 @@ namespace RalveZa.StandIn
 			// A new account starts with its army line, without data: the client fills in its default
 			// line (ArmyLineSaveManager) before the garage and the skins read it.
 			CreateItem(player, "army_line_basic", new List<string>() { "army_line" }, 1, null);
+			// And its name item, without a name: the name screen saves the typed name on it.
+			CreateItem(player, "name_turbo_username", new List<string>() { "name_turbo_username" }, 1, null);
 			// It owns the level 0 of each unit and building and each unit's default skin: their upgrades
 			// cost nothing and need nothing, and the client grants none of them. The HQ comes first, so
 			// the units it deploys count as the HQ's.

@@ -13,10 +13,13 @@ namespace UnityEngine
 		private string stateName = "";
 		private readonly Dictionary<int, string> stateNames = new Dictionary<int, string>();
 		private float stateStartTime;
+		/// <summary>The normalized time of the current state up to which its clip's events have been sent.</summary>
+		private float eventsSentUpTo = -1f;
 
 		public float speed { get; set; } = 1f;
 
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		/// <summary>A field, as the serialized value that a prefab file sets.</summary>
+		public RuntimeAnimatorController runtimeAnimatorController;
 
 		public AnimatorCullingMode cullingMode { get; set; }
 
@@ -48,10 +51,52 @@ namespace UnityEngine
 			return floats.TryGetValue(name, out value) ? value : 0f;
 		}
 
-		/// <summary>Triggers are kept as bools that stay set (no state machine consumes them).</summary>
+		/// <summary>A trigger starts the state that the controller links it to; one that it does not link stays set as a bool.</summary>
 		public void SetTrigger(string name)
 		{
-			bools[name] = true;
+			AnimatorLink link = Link(c => c.triggers, name);
+			if (link != null)
+				Play(link.state);
+			else
+				bools[name] = true;
+		}
+
+		/// <summary>The controller's link from that trigger or state.</summary>
+		private AnimatorLink Link(Func<RuntimeAnimatorController, List<AnimatorLink>> links, string name)
+		{
+			RuntimeAnimatorController controller = Controller();
+			return controller == null ? null : links(controller).Find(link => link.name == name);
+		}
+
+		/// <summary>The controller that holds the states (an override controller's own one, when it names one).</summary>
+		private RuntimeAnimatorController Controller()
+		{
+			AnimatorOverrideController overrides = runtimeAnimatorController as AnimatorOverrideController;
+			return overrides != null && overrides.runtimeAnimatorController != null ? overrides.runtimeAnimatorController : runtimeAnimatorController;
+		}
+
+		/// <summary>
+		/// Each frame after Update, as Unity's: the current state's clip sends the events that its time has passed to the
+		/// object's components, and a state whose clip has ended goes on to the state that the controller links it to.
+		/// </summary>
+		internal void Advance()
+		{
+			RuntimeAnimatorController controller = Controller();
+			if (controller == null)
+				return;
+			string state = stateName;
+			float time = (Time.time - stateStartTime) * speed;
+			foreach (AnimatorClipEvent clipEvent in controller.events)
+			{
+				if (clipEvent.state == state && clipEvent.time > eventsSentUpTo && clipEvent.time <= time && stateName == state)
+					gameObject.SendMessage(clipEvent.function, SendMessageOptions.DontRequireReceiver);
+			}
+			if (stateName != state)
+				return;
+			eventsSentUpTo = time;
+			AnimatorLink exit = time >= 1f ? Link(c => c.exits, state) : null;
+			if (exit != null)
+				Play(exit.state);
 		}
 
 		public void SetLayerWeight(int layerIndex, float weight)
@@ -74,6 +119,7 @@ namespace UnityEngine
 			this.stateName = stateName ?? "";
 			stateNames[Animator.StringToHash(this.stateName)] = this.stateName;
 			stateStartTime = Time.time - (float.IsInfinity(normalizedTime) ? 0f : normalizedTime);
+			eventsSentUpTo = float.IsInfinity(normalizedTime) || normalizedTime <= 0f ? -1f : normalizedTime;
 		}
 
 		/// <summary>By the hash of a state name (AnimatorStateInfo.nameHash); a hash never played by name plays an unnamed state.</summary>

@@ -38,8 +38,33 @@ namespace UnityEngine
 		public float length { get; set; } = 1f;
 	}
 
-	public class RuntimeAnimatorController : Object
+	/// <summary>
+	/// An animator's state machine, art in Unity. A placeholder asset file (Assets/Resources/Animators) lists only what the
+	/// game's code waits on: the state that a trigger starts, the state that a state goes on to when its clip ends, and
+	/// the animation events that a state's clip sends to its object.
+	/// </summary>
+	public class RuntimeAnimatorController : ScriptableObject
 	{
+		public System.Collections.Generic.List<AnimatorLink> triggers = new System.Collections.Generic.List<AnimatorLink>();
+		public System.Collections.Generic.List<AnimatorLink> exits = new System.Collections.Generic.List<AnimatorLink>();
+		public System.Collections.Generic.List<AnimatorClipEvent> events = new System.Collections.Generic.List<AnimatorClipEvent>();
+	}
+
+	/// <summary>An animation event: the method that a state's clip calls on its object at that normalized time.</summary>
+	[Serializable]
+	public class AnimatorClipEvent
+	{
+		public string state;
+		public string function;
+		public float time;
+	}
+
+	/// <summary>From a trigger or a state (name) to a state.</summary>
+	[Serializable]
+	public class AnimatorLink
+	{
+		public string name;
+		public string state;
 	}
 
 	/// <summary>Emits from Play for its duration (for ever when looping) until Stop; alive while its last particles live (startLifetime); no particles exist.</summary>

@@ -63,6 +63,14 @@ namespace UnityEngine
 						Lifecycle.Send(b, "Update");
 					}
 				}
+				foreach (Component c in new List<Component>(components))
+				{
+					Animator animator = c as Animator;
+					if (animator != null && !animator.destroyed && animator.isActiveAndEnabled)
+					{
+						animator.Advance();
+					}
+				}
 				CoroutineScheduler.ResumeFrame();
 				// Behaviours made during Update or by coroutines start before LateUpdate, in the same frame.
 				RunStarts();

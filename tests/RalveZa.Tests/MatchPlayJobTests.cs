@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using RalveZa.StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +11,7 @@ namespace RalveZa.Tests
 	public class MatchPlayJobTests
 	{
 		/// <summary>
-		/// Match play, as far as it runs headless. From HQ the player accepts the outpost mission: the match is created
+		/// Match play and the tutorial mission. From HQ the player accepts the outpost mission: the match is created
 		/// on the server and becomes the campaign match; loading it on the player's first turn sends the match settings
 		/// (two players, the data-file hashes) to the server with updatematch; the match scene loads with the match as
 		/// the current match; its battle flow initialises that match for the device's user (the map from its bundle,
@@ -90,6 +91,30 @@ namespace RalveZa.Tests
 				GameSession.RunUntil(() => model.turnActions.GetTurnCommands(2).Any(command => command is AttackUnitPlayerCommand));
 				Assert.Equal(predicted, model.map.grid.GetTileAt(4, 1).unit.hp);
 
+				// The next turn's attack kills the grunt, the CPU's last infantry: the tutorial's objective is complete and
+				// the game is over. The server completes the match as a victory and pays the mission's reward (its product
+				// entry); the results show, and after a tap the tutorial asks for a name, saved on the account's name item,
+				// then grants its keycards (the name's, then CompleteFtueCommand's) and leaves the match for HQ's greeting.
+				GameSession.Click("EndTurnButton");
+				GameSession.RunUntil(() => model.state.currentTurn == 4 && flow.battleFlowStateMachine.currentState is BattleFlowPlayerTurnState);
+				Tap(3, 1);
+				Tap(4, 1);
+				Tap(4, 1);
+				GameSession.RunUntil(() => Object.FindObjectOfType<ResultsScreenView>() != null);
+				Assert.Equal("completed-victory", (string)game.Request("getmatch", "\"session_token\":\"" + game.sessionToken + "\",\"match_id\":[\"" + created.match_id + "\"]")["matches"][0]["state"]);
+				Assert.Equal(ServerStore.STARTING_SOFT + 250, game.ServerBalance("currency_soft"));
+				GameSession.Click("tap");
+				GameSession.RunUntil(() => HostInput.Run("type nameInput  Ralve Corp ", TextWriter.Null));
+				string nameItem = game.ServerItems("name_turbo_username")[0]["item_id"].ToString();
+				GameSession.RunUntil(() => game.ServerItem(nameItem)["data"] != null);
+				Assert.Equal("Ralve Corp", game.ServerItem(nameItem)["data"].ToString());
+				GameSession.Click("done");
+				GenericConfirmationDialogView greeting = null;
+				// (The session's account holds an ftue item already: GameSession starts it past the FTUE intro.)
+				GameSession.RunUntil(() => (greeting = Object.FindObjectOfType<GenericConfirmationDialogView>()) != null && game.ServerItems(Ftue.ftueKeycardTag).Count == 2);
+				Assert.Equal("Welcome, Ralve Corp!", greeting.titleLabel.label.text);
+				Assert.Single(game.ServerItems(Ftue.corpNameKeycardTag));
+				GameSession.RunUntil(() => current.currentMatch == null);
 			}
 		}
 

@@ -41,33 +41,6 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
-		/// Corp name entry: the name item the player holds is kept by the login; the name screen, pushed as the
-		/// GoToScreen trigger action pushes it, takes the typed name and saves it on that item, Done takes taps once
-		/// the server took it, and Done greets the player by that name.
-		/// </summary>
-		[Fact]
-		public void TheCorpNameIsSavedOnTheNameItemAndDoneGreetsThePlayer()
-		{
-			using (GameSession game = new GameSession())
-			{
-				string itemId = game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"name_turbo_username\"],\"quantity\":1")["items"][0]["item_id"].ToString();
-				game.Start();
-				game.OpenHQ();
-				Assert.Equal(itemId, game.Get<IUserModel>().turboUserNameItem.item_id);
-
-				game.Get<UINavigationSignal>().Dispatch(UINavigationOperationType.PUSH, ViewId.CREATE_USER_NAME, true);
-				GameSession.RunUntil(() => HostInput.Run("type nameInput  Ralve Corp ", System.IO.TextWriter.Null));
-				GameSession.RunUntil(() => game.ServerItem(itemId)["data"] != null);
-				Assert.Equal("Ralve Corp", game.ServerItem(itemId)["data"].ToString());
-
-				GameSession.Click("done");
-				GenericConfirmationDialogView greeting = null;
-				GameSession.RunUntil(() => (greeting = Object.FindObjectOfType<GenericConfirmationDialogView>()) != null);
-				Assert.Equal("Welcome, Ralve Corp!", greeting.titleLabel.label.text);
-			}
-		}
-
-		/// <summary>
 		/// Notifications: a quest_updated notification item put on the server is picked up by the poll, dispatched
 		/// to the game as a quest update and then deleted on the server.
 		/// </summary>
