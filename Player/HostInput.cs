@@ -1,6 +1,8 @@
 // The host's input: typed lines, as a player's fingers and keys would give them (shared/PLAN.md, Input).
 //   click NAME [N]    a tap on the active object of that name or path that a click reaches (it has an enabled collider);
 //                     with N, the Nth of those that `look` lists
+//   drag NAME DX DY   a finger put down on that object (as click finds it), moved DX, DY screen pixels (x right, y up) over
+//                     a third of a second, and lifted, as NGUI's UICamera sends a drag
 //   type NAME TEXT    the NGUI input field on or under that object gets the text, then its submit
 //   key KEY           Input.GetKeyUp sees the key released for one frame (Escape is Android's back key)
 //   tap X Y           a tap on the match map's tile X Y (X from the left, Y from the top row, as the map data counts them):
@@ -24,9 +26,19 @@ public static class HostInput
 	static GameObject seen;
 	static int seenSince;
 
+	/// <summary>How many frames a drag's move takes (a third of a second).</summary>
+	const int DragFrames = 10;
+
+	/// <summary>The object of the drag under way, its move each frame, and the moves made.</summary>
+	static GameObject dragged;
+	static Vector2 dragStep;
+	static int dragMoves;
+
 	/// <summary>Runs one typed line; false while the screen settles or the object that it names is not shown yet.</summary>
 	public static bool Run(string line, TextWriter output)
 	{
+		if (dragged != null)
+			return Dragging();
 		if (Time.frameCount - actedAt < SettleFrames)
 			return false;
 		bool acted = Act(line.Trim().Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries), line, output);
@@ -61,6 +73,22 @@ public static class HostInput
 				RalveZa.MatchSceneRoot root = RalveZa.MatchSceneRoot.instance;
 				UICamera.Tap(map.gameObject, root.matchCameraService.matchCamera.WorldToScreenPoint(root.gridService.TileToWorld(x, y)));
 				return true;
+			case "drag":
+				int dx, dy;
+				string[] move = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				if (move.Length < 4 || !int.TryParse(move[2], out dx) || !int.TryParse(move[3], out dy))
+				{
+					output.WriteLine("drag NAME DX DY: the object and the move in screen pixels");
+					return true;
+				}
+				GameObject pulled = Shown(move[1], go => Clickable(go));
+				if (!SeenBefore(pulled))
+					return false;
+				UICamera.Press(pulled);
+				dragged = pulled;
+				dragStep = new Vector2(dx, dy) / DragFrames;
+				dragMoves = 0;
+				return false;
 			case "type":
 				GameObject field = words.Length > 1 ? Shown(words[1], go => go.GetComponentInChildren<UIInput>() != null) : null;
 				if (!SeenBefore(field))
@@ -80,9 +108,23 @@ public static class HostInput
 				Look(output);
 				return true;
 			default:
-				output.WriteLine("unknown input: " + line + " (click NAME, tap X Y, type NAME TEXT, key KEY, look)");
+				output.WriteLine("unknown input: " + line + " (click NAME, tap X Y, drag NAME DX DY, type NAME TEXT, key KEY, look)");
 				return true;
 		}
+	}
+
+	/// <summary>One move of the drag under way each frame; then the finger lifts and the line has acted.</summary>
+	static bool Dragging()
+	{
+		if (dragMoves < DragFrames)
+		{
+			UICamera.Drag(dragged, dragStep, dragMoves++ == 0);
+			return false;
+		}
+		UICamera.Release(dragged);
+		dragged = null;
+		actedAt = Time.frameCount;
+		return true;
 	}
 
 	static bool SeenBefore(GameObject found)

@@ -120,6 +120,31 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
+		/// The gacha reveal through its screen: the bought capsule's reveal is pushed over the gacha page with the UI
+		/// scene's capsule, and a pull down on it (typed `drag`) past a tenth of the screen opens the capsule.
+		/// </summary>
+		[Fact]
+		public void APullOnTheGachaRevealOpensTheCapsule()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"currency_soft\"],\"quantity\":100");
+				game.Start();
+				game.OpenHQ();
+				GameSession.Click("shopButton");
+				GameSession.Click("gachaTab");
+				GameSession.Click("buy");
+				GachaRevealView reveal = null;
+				GameSession.RunUntil(() => (reveal = Object.FindObjectOfType<GachaRevealView>()) != null);
+				Assert.False(reveal.capsuleAnimView.openParticleEffect.gameObject.activeSelf);
+
+				GameSession.RunUntil(() => HostInput.Run("drag pull 0 -100", System.IO.TextWriter.Null));
+
+				Assert.True(reveal.capsuleAnimView.openParticleEffect.gameObject.activeSelf);
+			}
+		}
+
+		/// <summary>
 		/// A support ticket from the settings: CSSignal (bound in the UI context) runs SendCustomerSupportCommand, which
 		/// sends the ticket to the server (cs) and calls the settings back once it is accepted.
 		/// </summary>

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera: the static event hooks and input state the game sets and reads; the host's taps (Tap) are sent as a touch would send them.
+// Stand-in for NGUI's UICamera: the static event hooks and input state the game sets and reads; the host's taps (Tap) and drags (Press, Drag, Release) are sent as a touch would send them.
 using UnityEngine;
 
 /// <summary>
@@ -58,6 +58,12 @@ public class UICamera : MonoBehaviour
 	/// </summary>
 	public static void Tap(GameObject go)
 	{
+		Tap(go, ScreenPoint(go));
+	}
+
+	/// <summary>The object's screen point under the camera that draws its layer.</summary>
+	private static Vector3 ScreenPoint(GameObject go)
+	{
 		Camera camera = Camera.main;
 		foreach (Camera candidate in Object.FindObjectsOfType<Camera>())
 		{
@@ -66,7 +72,7 @@ public class UICamera : MonoBehaviour
 				camera = candidate;
 			}
 		}
-		Tap(go, camera != null ? camera.WorldToScreenPoint(go.transform.position) : go.transform.position);
+		return camera != null ? camera.WorldToScreenPoint(go.transform.position) : go.transform.position;
 	}
 
 	/// <summary>A tap on the object with the pointer at that screen point (e.g. a tile of the map that one collider covers).</summary>
@@ -85,6 +91,54 @@ public class UICamera : MonoBehaviour
 		{
 			onClick(go);
 		}
+	}
+
+	/// <summary>A finger put down on the object at its screen point, the start of a drag (Drag, then Release).</summary>
+	public static void Press(GameObject go)
+	{
+		Vector3 point = ScreenPoint(go);
+		Input.mousePosition = point;
+		lastTouchPosition = new Vector2(point.x, point.y);
+		hoveredObject = go;
+		Press(go, true);
+	}
+
+	/// <summary>The pressed finger moves by delta screen pixels: the pressed object gets OnDragStart on the first move, then OnDrag.</summary>
+	public static void Drag(GameObject go, Vector2 delta, bool first)
+	{
+		lastTouchPosition += delta;
+		Input.mousePosition = new Vector3(lastTouchPosition.x, lastTouchPosition.y, 0f);
+		if (!inputOverride)
+		{
+			if (first)
+			{
+				go.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+			}
+			go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+			return;
+		}
+		if (first && onDragStart != null)
+		{
+			onDragStart(go);
+		}
+		if (onDrag != null)
+		{
+			onDrag(go, delta);
+		}
+	}
+
+	/// <summary>The dragging finger lifts: OnDragEnd, then the release (a drag is no click).</summary>
+	public static void Release(GameObject go)
+	{
+		if (!inputOverride)
+		{
+			go.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+		}
+		else if (onDragEnd != null)
+		{
+			onDragEnd(go);
+		}
+		Press(go, false);
 	}
 
 	private static void Press(GameObject go, bool isDown)
