@@ -121,7 +121,7 @@ namespace RalveZa.Tests
 
 		/// <summary>
 		/// The gacha reveal through its screen: the bought capsule's reveal is pushed over the gacha page with the UI
-		/// scene's capsule, and a pull down on it (typed `drag`) past a tenth of the screen opens the capsule.
+		/// scene's capsule, a pull down on it (typed `drag`) past a tenth of the screen opens the capsule, and its rewards show.
 		/// </summary>
 		[Fact]
 		public void APullOnTheGachaRevealOpensTheCapsule()
@@ -141,6 +141,10 @@ namespace RalveZa.Tests
 				GameSession.RunUntil(() => HostInput.Run("drag pull 0 -100", System.IO.TextWriter.Null));
 
 				Assert.True(reveal.capsuleAnimView.openParticleEffect.gameObject.activeSelf);
+				// Once open (its controller's open state ends), the reveal hands the rewards to their popup; ok closes it.
+				GameSession.RunUntil(() => Object.FindObjectOfType<MultipleRewardsView>() != null && Object.FindObjectOfType<GachaRevealView>() == null);
+				GameSession.Click("ok");
+				GameSession.RunUntil(() => Object.FindObjectOfType<MultipleRewardsView>() == null);
 			}
 		}
 
