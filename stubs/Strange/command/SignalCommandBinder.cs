@@ -50,6 +50,16 @@ namespace strange.extensions.command.impl
 			}
 		}
 
+		/// <summary>Its context is gone: it stops listening to the signals it bound (a cross-context signal outlives it).</summary>
+		public virtual void OnRemove()
+		{
+			foreach (KeyValuePair<IBaseSignal, Action<IBaseSignal, object[]>> pair in listeners.Values)
+			{
+				pair.Key.RemoveListener(pair.Value);
+			}
+			listeners.Clear();
+		}
+
 		protected override IList<KeyValuePair<Type, object>> commandValues(ICommandBinding binding, object data)
 		{
 			List<KeyValuePair<Type, object>> values = new List<KeyValuePair<Type, object>>();

@@ -47,6 +47,17 @@ namespace strange.extensions.context.impl
 			mediationBinder = injectionBinder.GetInstance<IMediationBinder>();
 		}
 
+		/// <summary>The context goes with its scene, and its signal command bindings with it.</summary>
+		public override void OnRemove()
+		{
+			base.OnRemove();
+			SignalCommandBinder signalCommandBinder = commandBinder as SignalCommandBinder;
+			if (signalCommandBinder != null)
+			{
+				signalCommandBinder.OnRemove();
+			}
+		}
+
 		/// <summary>Injects and mediates the view (views reach a context once it has started: see View.bubbleToContext).</summary>
 		public override void AddView(object view)
 		{
