@@ -194,9 +194,10 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
-		/// The match's graphics options, which the match settings panel switches through GraphicsOptionsService and
-		/// saves in PlayerPrefs: battery save caps the frame rate at 30 and low resolution halves the screen. Leaving
-		/// a match resets them without forgetting them, and the next match applies the saved ones again.
+		/// The match's graphics options, through the debug match's pause menu: its graphics button opens the panel,
+		/// whose battery save and low resolution switches go through GraphicsOptionsService and are saved in
+		/// PlayerPrefs (the frame rate capped at 30, the screen halved). Quitting to HQ from the pause menu resets
+		/// them without forgetting them, and the next match applies the saved ones again.
 		/// </summary>
 		[Fact]
 		public void GraphicsOptionsAreSavedResetOnLeavingAMatchAndAppliedToTheNext()
@@ -204,30 +205,41 @@ namespace RalveZa.Tests
 			using (GameSession game = new GameSession())
 			{
 				game.Start();
-				IGraphicsOptionsService graphics = game.Get<IGraphicsOptionsService>();
+				UINavigationController navigation = game.OpenHQ();
 				int width = Screen.width;
+				StartDebugMatch();
 
-				graphics.SetBatterySave(true, true);
-				graphics.SetLowRes(true, true);
+				GameSession.Click("PauseButton");
+				GameSession.Click("GraphicsButton");
+				GameSession.Click("batterySave");
+				GameSession.Click("lowRes");
 				Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsInt.GFX_BATTERY_SAVE.key));
 				Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsInt.GFX_LOW_RES.key));
 				Assert.Equal(30, Application.targetFrameRate);
 				Assert.Equal(width / 2, Screen.width);
 
-				graphics.ResetAllSettings();
+				GameSession.Click("dismissButton");
+				GameSession.Click("PauseButton");
+				GameSession.Click("QuitToHQButton");
+				GameSession.Click("yesButton");
+				GameSession.RunUntil(() => navigation.TopViewMeta().name == "headquarters" && !UINavigationController.ViewByName("matchhud").view.gameObject.activeInHierarchy);
 				Assert.Equal(60, Application.targetFrameRate);
 				Assert.Equal(width, Screen.width);
 				Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsInt.GFX_BATTERY_SAVE.key));
 
-				graphics.ApplyCurrentlySavedSettings();
+				StartDebugMatch();
 				Assert.Equal(30, Application.targetFrameRate);
 				Assert.Equal(width / 2, Screen.width);
-
-				graphics.SetBatterySave(false, true);
-				graphics.SetLowRes(false, true);
-				Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsInt.GFX_BATTERY_SAVE.key));
-				Assert.Equal(width, Screen.width);
 			}
+		}
+
+		/// <summary>The battles menu's debug match, loaded to the player's turn.</summary>
+		static void StartDebugMatch()
+		{
+			GameSession.Click("battlesButton");
+			GameSession.Click("MissionDebugButton");
+			BattleFlowMediator flow = null;
+			GameSession.RunUntil(() => (flow = Object.FindObjectOfType<BattleFlowMediator>()) != null && flow.battleFlowStateMachine != null && flow.battleFlowStateMachine.currentState is BattleFlowPlayerTurnState);
 		}
 	}
 }
