@@ -5,7 +5,8 @@
 //   key KEY           Input.GetKeyUp sees the key released for one frame (Escape is Android's back key)
 //   tap X Y           a tap on the match map's tile X Y (X from the left, Y from the top row, as the map data counts them):
 //                     the pointer at the tile's centre under the match camera, on the map's input collider
-//   look              what the screen shows: each object a click reaches, by name, and each active label's text
+//   look              what the screen shows: each object a click reaches, by name, and each shown label's text (active,
+//                     enabled, not faded out)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -136,7 +137,7 @@ public static class HostInput
 		output.WriteLine("look: click " + string.Join(" | ", clicks));
 		List<string> texts = new List<string>();
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
-			if (label.enabled && !string.IsNullOrEmpty(label.text))
+			if (label.isVisible && !string.IsNullOrEmpty(label.text))
 				texts.Add(label.text.Replace("\n", " ").Trim());
 		output.WriteLine("look: text " + string.Join(" | ", texts));
 	}

@@ -436,7 +436,7 @@ public class UIWidget : UIRect
 		}
 	}
 
-	/// <summary>The alpha with the panels above multiplied in.</summary>
+	/// <summary>The alpha with the widgets and panels above multiplied in (a view fading its widget fades what it holds).</summary>
 	private float finalAlpha
 	{
 		get
@@ -444,10 +444,10 @@ public class UIWidget : UIRect
 			float a = alpha;
 			for (Transform t = cachedTransform.parent; t != null; t = t.parent)
 			{
-				UIPanel panel = t.GetComponent<UIPanel>();
-				if (panel != null)
+				UIRect rect = t.GetComponent<UIRect>();
+				if (rect != null)
 				{
-					a *= panel.alpha;
+					a *= rect.alpha;
 				}
 			}
 			return a;
