@@ -104,8 +104,13 @@ namespace RalveZa.Tests
 				Assert.Equal("completed-victory", (string)game.Request("getmatch", "\"session_token\":\"" + game.sessionToken + "\",\"match_id\":[\"" + created.match_id + "\"]")["matches"][0]["state"]);
 				Assert.Equal(ServerStore.STARTING_SOFT + 250, game.ServerBalance("currency_soft"));
 				GameSession.Click("tap");
-				GameSession.RunUntil(() => HostInput.Run("type nameInput  Ralve Corp ", TextWriter.Null));
+				// A blank name is refused by the screen's own check: nothing is sent and Done stays off.
+				GameSession.RunUntil(() => HostInput.Run("type nameInput   ", TextWriter.Null));
 				string nameItem = game.ServerItems("name_turbo_username")[0]["item_id"].ToString();
+				GameSession.RunUntil(() => HostInput.Run("look", TextWriter.Null));
+				Assert.Null(game.ServerItem(nameItem)["data"]);
+				Assert.False(Object.FindObjectOfType<CreateUserNameView>().doneInputDetectable.GetComponent<Collider>().enabled);
+				GameSession.RunUntil(() => HostInput.Run("type nameInput  Ralve Corp ", TextWriter.Null));
 				GameSession.RunUntil(() => game.ServerItem(nameItem)["data"] != null);
 				Assert.Equal("Ralve Corp", game.ServerItem(nameItem)["data"].ToString());
 				GameSession.Click("done");
