@@ -36,7 +36,7 @@ namespace RalveZa {
         private BuildingModel CreateBuildingModel(string terrain_id, string unitData, int x, int y, PlayerStateModel owner, int modelUid) {
             // The inner unit's UID is offset by 5000 from the building UID, so building UIDs of
             // 5000 or more can collide with ordinary unit UIDs.
-            UnitModel unit = UnitModelFactory.CreateUnitModel(unitData, null, x, y, owner, 5000 + modelUid);
+            UnitModel unit = UnitModelFactory.CreateUnitModel(unitData, string.Empty, x, y, owner, 5000 + modelUid);
             TerrainVO data = terrainData.GetItemData(terrain_id);
             BuildingModel model = new BuildingModel(data, unit);
             model.uid = modelUid;
