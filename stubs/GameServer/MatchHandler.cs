@@ -146,6 +146,12 @@ namespace RalveZa.StandIn
 				{
 					match.current_turn_id = request.String("next_player_id");
 					match.turns++;
+					// The invited player's first turn accepts a pvp match.
+					if (Seat(match, player).state == PlayerServerState.NORESPONSE.id)
+					{
+						Seat(match, player).state = PlayerServerState.ACCEPTED.id;
+						match.state = MatchServerState.INPROGRESS.id;
+					}
 				}
 			}
 			foreach (KeyValuePair<string, string> pair in request.Dictionary("add_metadata"))
@@ -157,6 +163,7 @@ namespace RalveZa.StandIn
 				match.metadata.Remove(key);
 			}
 			Touch(match);
+			Notify(match, player, ItemType.MATCH_UPDATED);
 
 			MatchResponseVO response = new MatchResponseVO();
 			response.matches = new List<MatchVO>() { match };
@@ -213,6 +220,7 @@ namespace RalveZa.StandIn
 				}
 			}
 			Touch(match);
+			Notify(match, player, ItemType.MATCH_COMPLETED);
 
 			response.matches = new List<MatchVO>() { match };
 			response.updated_inventory_items = new List<ItemVO>();
@@ -289,6 +297,14 @@ namespace RalveZa.StandIn
 			match.state = MatchServerState.INPROGRESS.id;
 			match.players = new List<PlayerVO>() { PlayerOf(creator), opponent };
 			match.current_turn_id = creator.id;
+			// A pvp match waits for the invited player (MatchCellView: creator, noresponse; the client loads
+			// an initiating match only on its own turn).
+			if (matchType == MatchType.PVP.id)
+			{
+				match.state = MatchServerState.INITIATING.id;
+				match.players[0].state = PlayerServerState.CREATOR.id;
+				match.players[1].state = PlayerServerState.NORESPONSE.id;
+			}
 			match.metadata = new Dictionary<string, string>();
 			match.date_updated = ServerStore.Now();
 			store.matches[match.match_id] = match;
@@ -304,6 +320,22 @@ namespace RalveZa.StandIn
 			seat.level = (int)player.level;
 			seat.state = MatchServerState.INPROGRESS.id;
 			return seat;
+		}
+
+		/// <summary>
+		/// The other players of the match get a notification item (tags notification and the kind, data the
+		/// match id, quantity its update_sequence), which their client's poll reads.
+		/// </summary>
+		private void Notify(MatchVO match, ServerPlayer player, ItemType kind)
+		{
+			foreach (PlayerVO seat in match.players.Where(seat => seat.id != player.id))
+			{
+				ServerPlayer other = store.PlayerById(seat.id);
+				if (other != null)
+				{
+					store.CreateItem(other, ItemType.NOTIFICATION.id, new List<string>() { ItemType.NOTIFICATION.id, kind.id }, match.update_sequence, match.match_id);
+				}
+			}
 		}
 
 		private static PlayerVO Seat(MatchVO match, ServerPlayer player)

@@ -13,6 +13,8 @@ namespace UnityEngine
 		private string stateName = "";
 		private readonly Dictionary<int, string> stateNames = new Dictionary<int, string>();
 		private float stateStartTime;
+		private bool playedFromStart;
+		private const string IdleState = "idle";
 
 		public float speed { get; set; } = 1f;
 
@@ -74,6 +76,7 @@ namespace UnityEngine
 			this.stateName = stateName ?? "";
 			stateNames[Animator.StringToHash(this.stateName)] = this.stateName;
 			stateStartTime = Time.time - (float.IsInfinity(normalizedTime) ? 0f : normalizedTime);
+			playedFromStart = normalizedTime == 0f;
 		}
 
 		/// <summary>By the hash of a state name (AnimatorStateInfo.nameHash); a hash never played by name plays an unnamed state.</summary>
@@ -104,9 +107,17 @@ namespace UnityEngine
 			stateStartTime = Time.time;
 		}
 
-		/// <summary>The current state; its normalizedTime runs as if every clip lasted one second.</summary>
+		/// <summary>The current state; its normalizedTime runs as if every clip lasted one second. A state played from
+		/// its start plays its clip once and then goes back to "idle", the state that the units' animators rest in
+		/// (UnitDeployOrUnloadView waits for it after "deploy"; UnitView and BuildingView wait for "damaged" to end).</summary>
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
+			if (playedFromStart && (Time.time - stateStartTime) * speed >= 1f)
+			{
+				stateName = IdleState;
+				stateStartTime += 1f / speed;
+				playedFromStart = false;
+			}
 			return new AnimatorStateInfo(stateName, (Time.time - stateStartTime) * speed);
 		}
 

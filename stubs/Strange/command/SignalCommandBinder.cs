@@ -50,6 +50,15 @@ namespace strange.extensions.command.impl
 			}
 		}
 
+		/// <summary>Stops listening to every signal that this binder bound (its context is removed).</summary>
+		public void UnbindAll()
+		{
+			foreach (object key in new List<object>(listeners.Keys))
+			{
+				Unbind(key);
+			}
+		}
+
 		protected override IList<KeyValuePair<Type, object>> commandValues(ICommandBinding binding, object data)
 		{
 			List<KeyValuePair<Type, object>> values = new List<KeyValuePair<Type, object>>();

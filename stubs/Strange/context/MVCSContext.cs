@@ -57,6 +57,18 @@ namespace strange.extensions.context.impl
 			}
 		}
 
+		/// <summary>A removed context's commands no longer answer the signals it bound: a cross-context signal outlives
+		/// the context (a match scene's InitMatchStateSignal is bound again by the next match scene's context).</summary>
+		public override void OnRemove()
+		{
+			base.OnRemove();
+			SignalCommandBinder signals = commandBinder as SignalCommandBinder;
+			if (signals != null)
+			{
+				signals.UnbindAll();
+			}
+		}
+
 		public override void RemoveView(object view)
 		{
 			IView mediated = view as IView;
