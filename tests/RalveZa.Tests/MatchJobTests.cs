@@ -91,6 +91,65 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
+		/// PvP turns: the creator of a PvP match plays its first turn (the Dravavik deployed from the HQ and moved, the
+		/// turn ended): the turn passes to the opponent on the server, which leaves the opponent a match_updated
+		/// notification, and the end-of-turn screen takes the player back to the battles menu. When the opponent's turn
+		/// comes back (its update, as its client sends it), the player's notification poll puts the match among its
+		/// my-turn matches; loading it replays the opponent's turn and gives the player its own.
+		/// </summary>
+		[Fact]
+		public void APvpTurnPassesToTheOpponentAndTheOpponentsTurnIsReplayedWhenTheMatchComesBack()
+		{
+			using (GameSession game = new GameSession())
+			{
+				string opponentToken = LogInOtherPlayer(game, out string opponentId);
+				game.Start();
+				game.OpenHQ();
+				IMatchService matches = game.Get<IMatchService>();
+				ICurrentMatchService current = game.Get<ICurrentMatchService>();
+				MatchVO created = null;
+				matches.CreatePVPMatch("outpost", opponentId, match => created = match, error => Assert.Fail(error));
+				GameSession.RunUntil(() => created != null);
+				current.LoadCurrentMatch(created);
+				GameSession.RunUntil(() => IsPlayersTurn());
+
+				MatchPlayJobTests.Tap(0, 0);
+				GameSession.Click("DeployCell");
+				MatchPlayJobTests.Tap(1, 0);
+				MatchPlayJobTests.Tap(1, 0);
+				GameSession.Click("EndTurnButton");
+				GameSession.RunUntil(() => (string)GetMatch(game, created.match_id)["matches"][0]["current_turn_id"] == opponentId);
+				string session = "\"session_token\":\"" + opponentToken + "\"";
+				JToken notification = game.Request("getitem", session + ",\"tag_ids\":[\"notification\"]")["items"].Last();
+				Assert.Contains("match_updated", notification["tag_ids"].Select(tag => (string)tag));
+				Assert.Equal(created.match_id, (string)notification["data"]);
+				GameSession.Click("tapToReveal");
+				GameSession.Click("goToBattles");
+
+				// The opponent's turn: its settings added, the state at its turn's start, its end of turn.
+				JObject onServer = (JObject)GetMatch(game, created.match_id)["matches"][0];
+				JObject settings = JObject.Parse((string)onServer["match_settings"]);
+				((JArray)settings["playerMatchSettings"]).Add(settings["playerMatchSettings"][0].DeepClone());
+				game.Request("updatematch", session + ",\"match_id\":\"" + created.match_id + "\",\"match_settings\":" + Newtonsoft.Json.JsonConvert.ToString(settings.ToString()) +
+					",\"previous_snapshot\":" + Newtonsoft.Json.JsonConvert.ToString((string)onServer["final_snapshot"]) +
+					",\"turn_actions\":" + Newtonsoft.Json.JsonConvert.ToString((string)onServer["turn_actions"] + "#[end,]") + ",\"next_player_id\":\"" + game.userId + "\"");
+				GameSession.RunUntil(() => matches.PVPMatchesWithYourTurn().Any(match => match.match_id == created.match_id));
+				current.LoadCurrentMatch(matches.MatchById(created.match_id));
+				GameSession.RunUntil(() => IsPlayersTurn() && current.currentMatch.state.currentTurn == 2);
+
+				Assert.Equal(new[] { "EndTurnPlayerCommand" }, current.currentMatch.turnActions.GetTurnCommands(1).Select(command => command.GetType().Name));
+				Assert.Equal(game.userId, current.currentMatch.state.currentPlayerState.id);
+				Assert.Equal("unit_dravavik_charge_0", current.currentMatch.map.grid.GetTileAt(1, 0).unit.id);
+			}
+		}
+
+		static bool IsPlayersTurn()
+		{
+			BattleFlowMediator flow = UnityEngine.Object.FindObjectOfType<BattleFlowMediator>();
+			return flow != null && flow.battleFlowStateMachine != null && flow.battleFlowStateMachine.currentState is BattleFlowPlayerTurnState;
+		}
+
+		/// <summary>
 		/// Pass and play (DebugPnpButtonView / MissionDebugButtonView): CreatePassAndPlayMatch creates a PNP match on
 		/// the server against "Player 2" with the map's default settings, on the player's turn, and
 		/// keeps it among the active matches.

@@ -94,7 +94,7 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>The player's typed `tap X Y`, as the Player takes it.</summary>
-		static void Tap(int x, int y)
+		internal static void Tap(int x, int y)
 		{
 			GameSession.RunUntil(() => HostInput.Run("tap " + x + " " + y, TextWriter.Null));
 		}
