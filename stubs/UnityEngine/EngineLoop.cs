@@ -499,11 +499,17 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			sceneLoaded = null;
-			foreach (GameObject go in LiveGameObjects())
+			// An object made while the others go (an OnDestroy asking for a plug-in's singleton) goes too.
+			for (bool destroyed = true; destroyed; )
 			{
-				if (!go.destroyed && go.transform.parent == null)
+				destroyed = false;
+				foreach (GameObject go in LiveGameObjects())
 				{
-					DestroyNow(go);
+					if (!go.destroyed && go.transform.parent == null)
+					{
+						DestroyNow(go);
+						destroyed = true;
+					}
 				}
 			}
 			gameObjects.Clear();
