@@ -9,8 +9,8 @@ namespace RalveZa.Tests
 		/// <summary>
 		/// The battles menu's debug button makes a pass-and-play match on the outpost map and loads it to the first
 		/// player's turn; the pause menu's surrender, confirmed, ends it: the server has it completed as a surrender
-		/// won by the other seat, and the results screen shows the defeat; its battles button goes back to the
-		/// battles menu.
+		/// won by the other seat, and the results screen shows the defeat and the match stats; its battles button goes
+		/// back to the battles menu.
 		/// </summary>
 		[Fact]
 		public void TheDebugButtonMakesAPassAndPlayMatchWhoseSurrenderEndsItOnTheResultsScreen()
@@ -37,6 +37,11 @@ namespace RalveZa.Tests
 				Assert.Equal(match.vo.players[1].id, (string)onServer["winner_id"]);
 				GameSession.RunUntil(() => results.winLossLabel.label.text == "DEFEAT");
 
+				// Its stats button pushes the match stats, a row a stat for both seats; their back button returns.
+				GameSession.Click("StatsButton");
+				GameSession.RunUntil(() => Object.FindObjectsOfType<MatchStatsTableEntryView>().Length == 7);
+				GameSession.Click("BackButton");
+				GameSession.RunUntil(() => navigation.TopViewMeta().name == "results");
 				GameSession.Click("BattlesButton");
 				GameSession.RunUntil(() => Object.FindObjectOfType<BattlesMenuView>() != null && Object.FindObjectOfType<BattlesMenuView>().gameObject.activeInHierarchy);
 			}
