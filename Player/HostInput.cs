@@ -63,9 +63,8 @@ public static class HostInput
 				return true;
 			case "tap":
 				int x, y;
-				string[] tile = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 				RalveZa.TileSelectionView map = UnityEngine.Object.FindObjectOfType<RalveZa.TileSelectionView>();
-				if (tile.Length < 3 || !int.TryParse(tile[1], out x) || !int.TryParse(tile[2], out y))
+				if (words.Length < 3 || !int.TryParse(words[1], out x) || !int.TryParse(words[2], out y))
 				{
 					output.WriteLine("tap X Y: the tile's column and row");
 					return true;

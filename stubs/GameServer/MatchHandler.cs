@@ -147,9 +147,10 @@ namespace RalveZa.StandIn
 					match.current_turn_id = request.String("next_player_id");
 					match.turns++;
 					// The invited player's first turn accepts a pvp match.
-					if (Seat(match, player).state == PlayerServerState.NORESPONSE.id)
+					PlayerVO seat = Seat(match, player);
+					if (seat.state == PlayerServerState.NORESPONSE.id)
 					{
-						Seat(match, player).state = PlayerServerState.ACCEPTED.id;
+						seat.state = PlayerServerState.ACCEPTED.id;
 						match.state = MatchServerState.INPROGRESS.id;
 					}
 				}

@@ -78,10 +78,7 @@ public class UICamera : MonoBehaviour
 	/// <summary>A tap on the object with the pointer at that screen point (e.g. a tile of the map that one collider covers).</summary>
 	public static void Tap(GameObject go, Vector3 point)
 	{
-		Input.mousePosition = point;
-		lastTouchPosition = new Vector2(point.x, point.y);
-		hoveredObject = go;
-		Press(go, true);
+		PutDown(go, point);
 		Press(go, false);
 		if (!inputOverride)
 		{
@@ -96,7 +93,12 @@ public class UICamera : MonoBehaviour
 	/// <summary>A finger put down on the object at its screen point, the start of a drag (Drag, then Release).</summary>
 	public static void Press(GameObject go)
 	{
-		Vector3 point = ScreenPoint(go);
+		PutDown(go, ScreenPoint(go));
+	}
+
+	/// <summary>The pointer goes to that screen point over the object, which is pressed.</summary>
+	private static void PutDown(GameObject go, Vector3 point)
+	{
 		Input.mousePosition = point;
 		lastTouchPosition = new Vector2(point.x, point.y);
 		hoveredObject = go;
