@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Application: player facts and folders (from EngineLoop), URL opening (printed), quitting, and legacy level loading through EngineLoop.
+// Stand-in for Unity's UnityEngine.Application: player facts (the platform is Android, the device the game's plug-ins serve) and folders (from EngineLoop), URL opening (printed), quitting, and legacy level loading through EngineLoop.
 using System;
 using System.IO;
 
@@ -21,18 +21,7 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform
 		{
-			get
-			{
-				if (OperatingSystem.IsWindows())
-				{
-					return RuntimePlatform.WindowsPlayer;
-				}
-				if (OperatingSystem.IsMacOS())
-				{
-					return RuntimePlatform.OSXPlayer;
-				}
-				return RuntimePlatform.LinuxPlayer;
-			}
+			get { return RuntimePlatform.Android; }
 		}
 
 		public static string dataPath

@@ -76,7 +76,7 @@ namespace RalveZa.Tests
 				try
 				{
 					Program.Boot();
-					GameSession.RunUntil(() => log.ToString().Contains("'FORCE_UPDATE_TITLE'") && log.ToString().Contains("App store links"));
+					GameSession.RunUntil(() => log.ToString().Contains("AndroidMessage: FORCE_UPDATE_TITLE") && log.ToString().Contains("OpenURL: market://"));
 					int frame = Time.frameCount;
 					GameSession.RunUntil(() => Time.frameCount > frame + 100);
 				}

@@ -11,7 +11,8 @@ namespace RalveZa.Tests
 		/// HQ's settings button: HomeMenuMediator pushes the settings modal through the navigation service, which
 		/// hides HQ and presents the settings view with its mediator. The back button (BackButtonClickedSignal, run
 		/// by BackButtonClickedCommand with the view's Back function) pops the modal and presents HQ again. A sound
-		/// setting switched there is saved in PlayerPrefs.
+		/// setting switched there is saved in PlayerPrefs. The back key on HQ asks to quit (QuitRequestCommand's
+		/// Android dialog, answered yes by its stand-in) and the application quits.
 		/// </summary>
 		[Fact]
 		public void TheSettingsButtonPushesTheSettingsAndTheBackButtonReturnsToHQ()
@@ -38,13 +39,16 @@ namespace RalveZa.Tests
 				GameSession.RunUntil(() => navigation.TopViewMeta().name == "headquarters" && hq.gameObject.activeInHierarchy);
 				Assert.False(settings.gameObject.activeSelf);
 				Assert.False(navigation.IsViewOnStack("gamesettings"));
+
+				GameSession.RunUntil(() => HostInput.Run("key Escape", System.IO.TextWriter.Null));
+				GameSession.RunUntil(() => Application.isQuitting);
 			}
 		}
 
 		/// <summary>
 		/// The settings' debug menu: a server host and a data branch typed into its fields are saved in PlayerPrefs
 		/// and the game's settings. Facebook connect takes the sign-in stand-in's error: the game's error path runs
-		/// once (its off-device dialog answers retry, and that login stays open) and the settings stay logged out.
+		/// once (the native dialog stand-in answers retry, and that login stays open) and the settings stay logged out.
 		/// </summary>
 		[Fact]
 		public void TheDebugMenuSavesHostAndBranchAndFacebookConnectTakesItsErrorOnce()

@@ -13,8 +13,8 @@ namespace RalveZa.Tests
 
 		/// <summary>
 		/// An in-app purchase (a store product listed by IAPService after login): PurchaseCommand hands it to Google
-		/// billing. Unpaid (the stand-in answers as if the player cancelled), no purchase is sent: the purchase completes as failed, nothing is
-		/// granted and no message is shown. Paid, the Google receipt goes to the server's purchase, which refuses it
+		/// billing. Unpaid (the stand-in's billing is unavailable), no purchase is sent: the purchase completes as failed, nothing is
+		/// granted, and the failure is the native message, not the game's. Paid, the Google receipt goes to the server's purchase, which refuses it
 		/// (payment_unpaid): the game shows the server's error, completes the purchase as failed, grants nothing, and
 		/// leaves the store purchase unconsumed, pending for IAPService's next start.
 		/// </summary>

@@ -1,4 +1,4 @@
-// Plain stand-in for Stan's Assets Android Native's AndroidInAppPurchaseManager (global namespace): billing is not rebuilt and answers UNPAID. loadStore and retrieveProducDetails succeed (the added products come back, priceless, with no purchases), nothing is owned, purchase(sku) answers "user cancelled" and consume(sku) "not owned"; only a test's own TestSetPurchase(sku) makes a purchase, which purchase(sku) then hands out and consume(sku) uses up. Every answer comes on the next frame.
+// Plain stand-in for Stan's Assets Android Native's AndroidInAppPurchaseManager (global namespace): billing is not rebuilt and answers UNPAID. loadStore and retrieveProducDetails succeed (the added products come back, priceless, with no purchases), nothing is owned, purchase(sku) answers "billing unavailable" and consume(sku) "not owned"; only a test's own TestSetPurchase(sku) makes a purchase, which purchase(sku) then hands out and consume(sku) uses up. Every answer comes on the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -6,7 +6,7 @@ using UnityEngine;
 public class AndroidInAppPurchaseManager
 {
 	internal const int RESPONSE_OK = 0;
-	private const int RESPONSE_USER_CANCELED = 1;
+	private const int RESPONSE_BILLING_UNAVAILABLE = 3;
 	private const int RESPONSE_ITEM_NOT_OWNED = 8;
 
 	/// <summary>Purchases set by tests, by SKU: the only purchases this stand-in knows.</summary>
@@ -104,7 +104,7 @@ public class AndroidInAppPurchaseManager
 		}
 		else
 		{
-			Answer(() => ActionProductPurchased, "purchase", new BillingResult(RESPONSE_USER_CANCELED, "User cancelled: billing is not available here (plain stand-in, nothing is paid)", null));
+			Answer(() => ActionProductPurchased, "purchase", new BillingResult(RESPONSE_BILLING_UNAVAILABLE, "Billing unavailable: there is no store here (plain stand-in, nothing is paid)", null));
 		}
 	}
 

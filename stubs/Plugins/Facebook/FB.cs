@@ -1,4 +1,4 @@
-// Plain stand-in for the Facebook SDK's FB (global namespace): sign-in is not rebuilt; Init calls back at once, nobody is ever logged in, and Login answers with an error on the next frame (as the SDK answers once its dialog closes, never inside Login) so the game's logged-out path runs once; a login asked from inside that answer (the game's retry) stays open, as a dialog nobody answers.
+// Plain stand-in for the Facebook SDK's FB (global namespace): sign-in is not rebuilt; Init calls back at once, nobody is ever logged in, and the first Login after Init answers with an error on the next frame (as the SDK answers once its dialog closes, never inside Login) so the game's logged-out path runs once; a later login (the game's retry) stays open, as a dialog nobody answers.
 using System;
 using UnityEngine;
 
@@ -25,36 +25,30 @@ public static class FB
 	/// <summary>Calls back at once: there is nothing to start.</summary>
 	public static void Init(Action onInitComplete)
 	{
+		answered = false;
 		if (onInitComplete != null)
 		{
 			onInitComplete();
 		}
 	}
 
-	private static bool answering;
+	private static bool answered;
 
-	/// <summary>Answers on the next frame with a result carrying an error; IsLoggedIn stays false.</summary>
+	/// <summary>The first time after Init, answers on the next frame with a result carrying an error; IsLoggedIn stays false.</summary>
 	public static void Login(string scope, Action<FBResult> callback)
 	{
-		if (answering)
+		if (answered)
 		{
 			Debug.Log("FB.Login(" + scope + "): plain stand-in, the login stays open: nobody signs in here");
 			return;
 		}
 		Debug.Log("FB.Login(" + scope + "): plain stand-in, Facebook sign-in is not available here");
+		answered = true;
 		NativeAnswerQueue.Post(delegate
 		{
-			answering = true;
-			try
+			if (callback != null)
 			{
-				if (callback != null)
-				{
-					callback(new FBResult(string.Empty, "Not logged in: Facebook sign-in is not available here (no access token)"));
-				}
-			}
-			finally
-			{
-				answering = false;
+				callback(new FBResult(string.Empty, "Not logged in: Facebook sign-in is not available here (no access token)"));
 			}
 		});
 	}

@@ -1,14 +1,14 @@
-// Plain stand-in for the Google Play OBB Downloader plug-in's GooglePlayDownloader (global namespace): this is never Android, so there is no expansion-file store; the path look-ups answer null and FetchOBB downloads nothing.
+// Plain stand-in for the Google Play OBB Downloader plug-in's GooglePlayDownloader (global namespace): it runs on the engine stand-in's Android, but there is no shared storage for expansion files; the path look-ups answer null and FetchOBB downloads nothing.
 using UnityEngine;
 
 public static class GooglePlayDownloader
 {
 	public static bool RunningOnAndroid()
 	{
-		return false;
+		return Application.platform == RuntimePlatform.Android;
 	}
 
-	/// <summary>The folder that would hold the expansion files: null, there is none off Android.</summary>
+	/// <summary>The folder that would hold the expansion files: null, there is no shared storage here.</summary>
 	public static string GetExpansionFilePath()
 	{
 		return null;
