@@ -35,6 +35,9 @@ namespace RalveZa
 
 		[Inject]
 		public IKeyedGameDataProvider<ExperienceVO> experienceData {get; set;}
+
+		[Inject]
+		public IKeyedGameDataProvider<FeatureUnlocksVO> unlocksData {get; set;}
 		
 		[Inject]
 		public IUpgradeDataProvider upgradeData {get; set;}
@@ -73,10 +76,10 @@ namespace RalveZa
 			Logger.Log("LoadPrimaryGameDataCommand");
 
 			execTime = Time.time;
-			// The ten completions are bundleService, bundledTexturesLibrary, seven data providers
+			// The eleven completions are bundleService, bundledTexturesLibrary, eight data providers
 			// and one from matchDataController. The count assumes matchDataController reports
 			// exactly once. If it reports a different number, Release fires early or never.
-			totalDataCompleteCount = 10;
+			totalDataCompleteCount = 11;
 
 			sendAppLoadAnalyticsSignal.Dispatch(AppLoadAnalyticsState.DATA_DOWNLOAD_INIT);
 
@@ -84,6 +87,7 @@ namespace RalveZa
 			achievementData.Init(GameDataType.FILE, (ok, status) => CheckCompleteStatus("achievementData", ok, status));
 			ceoBayDataProvider.Init(GameDataType.FILE, (ok, status) => CheckCompleteStatus("ceoBayDataProvider", ok, status));
 			experienceData.Init(GameDataType.FILE, (ok, status) => CheckCompleteStatus("experienceData", ok, status));
+			unlocksData.Init(GameDataType.FILE, (ok, status) => CheckCompleteStatus("unlocksData", ok, status));
 			productCatalogData.Init(GameDataType.FILE, (ok, status) => ProductCatalogDataComplete(ok, status));
 			tagCatalogData.Init(GameDataType.FILE, (ok, status) => TagCatalogDataComplete(ok, status));
 			unitSortingData.Init(GameDataType.FILE, (ok, status) => CheckCompleteStatus("unitSortingData", ok, status));

@@ -33,7 +33,7 @@ namespace RalveZa.StandIn
 		}
 
 		/// <summary>
-		/// Adds the experience; each level passed grants its reward entries and unlocks its features.
+		/// Adds the experience; each level passed grants its reward entries' products and unlocks its features.
 		/// </summary>
 		public NetworkResponseVO GrantXP(ServerRequest request, ServerPlayer player)
 		{
@@ -51,7 +51,8 @@ namespace RalveZa.StandIn
 			GrantXPResponseVO response = new GrantXPResponseVO();
 			response.xp = player.xp;
 			response.level = player.level;
-			response.inventory_items = designData.LevelRewards(before, player.level).Select(id => store.Grant(player, id, 1)).ToList();
+			response.inventory_items = designData.LevelRewards(before, player.level).SelectMany(id => store.productEntries.Where(entry => entry.id == id))
+				.SelectMany(entry => entry.product_records).Select(record => store.Grant(player, record.id, record.quantity)).ToList();
 			response.updated_inventory_items = new List<ItemVO>();
 			response.currency_balance = store.CurrencyBalance(player);
 			return response;

@@ -23,10 +23,14 @@ namespace UnityEngine
 
 		public AnimatorCullingMode cullingMode { get; set; }
 
-		/// <summary>As in Unity, an animator that becomes active starts its state from the beginning.</summary>
+		/// <summary>As in Unity, an animator that becomes active starts its state from the beginning, or its controller's default state where that names one.</summary>
 		internal override void OnActivated()
 		{
-			stateStartTime = Time.time;
+			RuntimeAnimatorController controller = Controller();
+			if (controller != null && !string.IsNullOrEmpty(controller.defaultState))
+				Play(controller.defaultState);
+			else
+				stateStartTime = Time.time;
 		}
 
 		public void SetBool(string name, bool value)

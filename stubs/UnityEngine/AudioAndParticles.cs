@@ -45,6 +45,8 @@ namespace UnityEngine
 	/// </summary>
 	public class RuntimeAnimatorController : ScriptableObject
 	{
+		/// <summary>The state an animator starts when it becomes active (a clip that plays when its view shows).</summary>
+		public string defaultState;
 		public System.Collections.Generic.List<AnimatorLink> triggers = new System.Collections.Generic.List<AnimatorLink>();
 		public System.Collections.Generic.List<AnimatorLink> exits = new System.Collections.Generic.List<AnimatorLink>();
 		public System.Collections.Generic.List<AnimatorClipEvent> events = new System.Collections.Generic.List<AnimatorClipEvent>();

@@ -127,7 +127,8 @@ namespace RalveZa.Tests
 		/// <summary>
 		/// XP: the experience signal (as the end-turn and results screens dispatch it) grants the xp on the
 		/// server; the user model takes the server's xp and, past the experience table's threshold, its new level,
-		/// and the level's reward entry reaches the inventory cache.
+		/// and the level's reward entry is paid. The visual update (as the XP trail sends it on arrival) pushes the
+		/// level-up popup: the new level, its unlocked feature and reward, the next level's; OK closes it.
 		/// </summary>
 		[Fact]
 		public void GrantedExperienceRaisesXPAndLevelAndBringsTheLevelReward()
@@ -147,7 +148,16 @@ namespace RalveZa.Tests
 				Assert.Equal(120, granted);
 				Assert.Equal(120, user.xp);
 				Assert.Equal(2, user.level);
-				Assert.Single(game.Get<IInventoryService>().GetItemsByTemplateId("reward_level_up"));
+				Assert.Equal(ServerStore.STARTING_SOFT + 100, game.ServerBalance("currency_soft"));
+
+				game.Get<UpdateExperienceVisualSignal>().Dispatch(new UpdateExperienceVisualParam());
+				UINavigationController navigation = UnityEngine.Object.FindObjectOfType<UINavigationController>();
+				GameSession.RunUntil(() => navigation.TopViewMeta().name == "levelup");
+				LevelUpView popup = navigation.TopView().GetComponent<LevelUpView>();
+				GameSession.RunUntil(() => popup.levelNumber.localizedText == "2" && popup.nextRewardsGrid.transform.childCount == 3);
+				Assert.Equal(new[] { "SHOP", "100" }, popup.rewardsGrid.GetComponentsInChildren<LevelUpRewardCell>().Select(cell => cell.rewardLabel.GetComponent<TurboLocalize>().key));
+				GameSession.Click("ok");
+				GameSession.RunUntil(() => navigation.TopViewMeta().name == "headquarters");
 			}
 		}
 
