@@ -330,6 +330,8 @@ namespace RalveZa
                 // ';' throws on index 1.
                 var id = hash.Split(';')[0];
                 var localHash = hash.Split(';')[1];
+                // Recorded as Init records its manifests, so AddHashes reports what was loaded.
+                loadedManifests[hash] = new ManifestFileVO() { id = id, hash = localHash };
                 manifestFileData.GetManifestByHash(id, localHash,
                     delegate (string data)
                     {

@@ -181,7 +181,8 @@ namespace RalveZa.Tests
 		/// <summary>
 		/// A rematch from a PvP match's results (RematchMatchSignal, bound in the UI scene): RematchMatchCommand asks
 		/// for a new PvP match on the same map against the same opponent and leaves the finished one; the new match
-		/// is created on the server and becomes the current match.
+		/// is created on the server, becomes the current match, and loads (with the data the finished match was loaded
+		/// from) up to the player's turn.
 		/// </summary>
 		[Fact]
 		public void ARematchCreatesANewPvpMatchAgainstTheSameOpponentAndLoadsIt()
@@ -196,16 +197,23 @@ namespace RalveZa.Tests
 				game.Get<IMatchService>().CreatePVPMatch("outpost", opponentId, match => first = match, error => Assert.Fail(error));
 				GameSession.RunUntil(() => first != null);
 				current.LoadCurrentMatch(first);
-				GameSession.RunUntil(() => current.currentMatch != null);
+				GameSession.RunUntil(() => PlayersTurn(current, first.match_id));
 
 				((MVCSContext)UnityEngine.Object.FindObjectOfType<UISceneRoot>().context).injectionBinder.GetInstance<RematchMatchSignal>().Dispatch();
-				GameSession.RunUntil(() => current.currentMatch != null && current.currentMatch.id != first.match_id);
+				GameSession.RunUntil(() => current.currentMatch != null && current.currentMatch.id != first.match_id && PlayersTurn(current, current.currentMatch.id));
 
 				JObject rematch = (JObject)GetMatch(game, current.currentMatch.id)["matches"][0];
 				Assert.Equal(MatchType.PVP.id, (string)rematch["match_type"]);
 				Assert.Equal("outpost", (string)rematch["map_id"]);
 				Assert.Equal(new[] { game.userId, opponentId }, rematch["players"].Select(player => (string)player["id"]));
 			}
+		}
+
+		/// <summary>The match is loaded and its battle flow waits for the player's turn.</summary>
+		static bool PlayersTurn(ICurrentMatchService current, string matchId)
+		{
+			BattleFlowMediator flow = UnityEngine.Object.FindObjectOfType<BattleFlowMediator>();
+			return current.currentMatch != null && current.currentMatch.id == matchId && flow != null && flow.battleFlowStateMachine != null && flow.battleFlowStateMachine.currentState is BattleFlowPlayerTurnState;
 		}
 
 		static JObject GetMatch(GameSession game, string matchId)
