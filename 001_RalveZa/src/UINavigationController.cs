@@ -415,6 +415,11 @@ namespace RalveZa
                     presentableStateChangeSignal.Dispatch(PresentState.Hidden, mData.presentable);
                 }
 
+                // A view still hiding from a PopView is switched off before its hide ends, so the input
+                // that PopView turned off until then is turned on here.
+                if (mData.presentable != null && mData.presentable.state == PresentState.Hiding)
+                    inputService.SetInputState(true);
+
                 mData.view.gameObject.SetActive(false);
                 controllerMetaDictionary.Remove(mData.name);
                 controllerMetaList.RemoveAt(i);

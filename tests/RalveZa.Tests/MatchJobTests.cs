@@ -179,10 +179,10 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
-		/// A rematch from a PvP match's results (RematchMatchSignal, bound in the UI scene): RematchMatchCommand asks
-		/// for a new PvP match on the same map against the same opponent and leaves the finished one; the new match
-		/// is created on the server, becomes the current match, and loads (with the data the finished match was loaded
-		/// from) up to the player's turn.
+		/// A rematch from a PvP match's results: surrendered from the pause menu, the results' rematch button
+		/// (RematchMatchCommand) asks for a new PvP match on the same map against the same opponent and leaves the
+		/// finished one; the new match is created on the server, becomes the current match and loads (with the data the
+		/// finished match was loaded from) up to the player's turn, where its pause menu opens.
 		/// </summary>
 		[Fact]
 		public void ARematchCreatesANewPvpMatchAgainstTheSameOpponentAndLoadsIt()
@@ -198,14 +198,17 @@ namespace RalveZa.Tests
 				GameSession.RunUntil(() => first != null);
 				current.LoadCurrentMatch(first);
 				GameSession.RunUntil(() => PlayersTurn(current, first.match_id));
+				foreach (string button in new[] { "TileSelection", "PauseButton", "SurrenderButton", "yesButton", "RematchButton" })
+					GameSession.Click(button);
 
-				((MVCSContext)UnityEngine.Object.FindObjectOfType<UISceneRoot>().context).injectionBinder.GetInstance<RematchMatchSignal>().Dispatch();
 				GameSession.RunUntil(() => current.currentMatch != null && current.currentMatch.id != first.match_id && PlayersTurn(current, current.currentMatch.id));
-
 				JObject rematch = (JObject)GetMatch(game, current.currentMatch.id)["matches"][0];
 				Assert.Equal(MatchType.PVP.id, (string)rematch["match_type"]);
 				Assert.Equal("outpost", (string)rematch["map_id"]);
 				Assert.Equal(new[] { game.userId, opponentId }, rematch["players"].Select(player => (string)player["id"]));
+				GameSession.Click("TileSelection");
+				GameSession.Click("PauseButton");
+				GameSession.RunUntil(() => UnityEngine.Object.FindObjectOfType<PauseMenuView>().isOpen);
 			}
 		}
 
