@@ -397,7 +397,8 @@ namespace RalveZa
         {
             if (view.xpAmount > 0)
             {
-                trailsService.PlayProfileTrail(view.xpTrailObject, TrailType.XP);
+                // A copy flies: the trail destroys what it carries, and the view's own object is shown again by the next results.
+                trailsService.PlayProfileTrail(view.xpTrailObject, TrailType.XP, null, null, true);
 
             }
             if (matchService.IsMatchCompleted(match.vo))
