@@ -418,7 +418,9 @@ namespace RalveZa
                 // A view still hiding from a PopView is switched off before its hide ends, so the input
                 // that PopView turned off until then is turned on here.
                 if (mData.presentable != null && mData.presentable.state == PresentState.Hiding)
+                {
                     inputService.SetInputState(true);
+                }
 
                 mData.view.gameObject.SetActive(false);
                 controllerMetaDictionary.Remove(mData.name);
