@@ -52,7 +52,7 @@ namespace RalveZa.StandIn
 			response.xp = player.xp;
 			response.level = player.level;
 			response.inventory_items = designData.LevelRewards(before, player.level).SelectMany(id => store.productEntries.Where(entry => entry.id == id))
-				.SelectMany(entry => entry.product_records).Select(record => store.Grant(player, record.id, record.quantity)).ToList();
+				.SelectMany(entry => store.GrantEntry(player, entry, 1)).ToList();
 			response.updated_inventory_items = new List<ItemVO>();
 			response.currency_balance = store.CurrencyBalance(player);
 			return response;

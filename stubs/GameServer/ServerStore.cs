@@ -256,6 +256,12 @@ namespace RalveZa.StandIn
 			string data = designData.ProductTags(productId).Contains(InventoryCategory.CURRENCY_ACCELERATOR.id) ? ACCELERATOR_PERCENT : null;
 			return CreateItem(player, productId, new List<string>(), quantity, data);
 		}
+
+		/// <summary>Grants a product entry's products, each record's quantity times the count.</summary>
+		public List<ItemVO> GrantEntry(ServerPlayer player, ProductEntryVO entry, long count)
+		{
+			return entry.product_records.Select(record => Grant(player, record.id, record.quantity * count)).ToList();
+		}
 		#endregion
 	}
 }

@@ -87,7 +87,7 @@ namespace RalveZa.StandIn
 			}
 
 			PurchaseResponseVO response = new PurchaseResponseVO();
-			response.inventory_items = entry.product_records.Select(record => store.Grant(player, record.id, record.quantity * quantity)).ToList();
+			response.inventory_items = store.GrantEntry(player, entry, quantity);
 			response.updated_inventory_items = new List<ItemVO>();
 			response.currency_balance = store.CurrencyBalance(player);
 			return response;
