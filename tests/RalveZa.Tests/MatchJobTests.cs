@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
-using strange.extensions.context.impl;
 using Xunit;
 
 namespace RalveZa.Tests
@@ -149,6 +148,12 @@ namespace RalveZa.Tests
 			return flow != null && flow.battleFlowStateMachine != null && flow.battleFlowStateMachine.currentState is BattleFlowPlayerTurnState;
 		}
 
+		/// <summary>That match is the current one and its battle flow waits for the player's turn.</summary>
+		static bool PlayersTurn(ICurrentMatchService current, string matchId)
+		{
+			return current.currentMatch != null && current.currentMatch.id == matchId && IsPlayersTurn();
+		}
+
 		/// <summary>
 		/// Pass and play (DebugPnpButtonView / MissionDebugButtonView): CreatePassAndPlayMatch creates a PNP match on
 		/// the server against "Player 2" with the map's default settings, on the player's turn, and
@@ -210,13 +215,6 @@ namespace RalveZa.Tests
 				GameSession.Click("PauseButton");
 				GameSession.RunUntil(() => UnityEngine.Object.FindObjectOfType<PauseMenuView>().isOpen);
 			}
-		}
-
-		/// <summary>The match is loaded and its battle flow waits for the player's turn.</summary>
-		static bool PlayersTurn(ICurrentMatchService current, string matchId)
-		{
-			BattleFlowMediator flow = UnityEngine.Object.FindObjectOfType<BattleFlowMediator>();
-			return current.currentMatch != null && current.currentMatch.id == matchId && flow != null && flow.battleFlowStateMachine != null && flow.battleFlowStateMachine.currentState is BattleFlowPlayerTurnState;
 		}
 
 		static JObject GetMatch(GameSession game, string matchId)
