@@ -41,8 +41,8 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
-		/// A purchase the balance cannot cover is not sent: the boost page's accelerator costs 20 hard, and with the
-		/// 10 left of the new account's 30 after one bought, PurchaseCommand turns the shop to its currency page
+		/// A purchase the balance cannot cover is not sent: the boost page's 7-day accelerator costs 20 hard, and with
+		/// the 10 left of the new account's 30 after one bought, PurchaseCommand turns the shop to its currency page
 		/// instead; the balances stay as they were.
 		/// </summary>
 		[Fact]
@@ -50,7 +50,7 @@ namespace RalveZa.Tests
 		{
 			using (GameSession game = new GameSession())
 			{
-				game.Request("purchase", "\"session_token\":\"" + game.sessionToken + "\",\"shop_entry_id\":\"shop_accelerator_credits\",\"payment\":{\"currency_hard\":\"20\"}");
+				game.Request("purchase", "\"session_token\":\"" + game.sessionToken + "\",\"shop_entry_id\":\"boost_currency_50p_7d_shop\",\"payment\":{\"currency_hard\":\"20\"}");
 				game.Start();
 				UINavigationController navigation = game.OpenHQ();
 				IUserModel user = game.Get<IUserModel>();
@@ -60,7 +60,7 @@ namespace RalveZa.Tests
 				GameSession.Click("shopButton");
 				ShopMenuView shop = navigation.TopView().GetComponent<ShopMenuView>();
 				GameSession.Click("boostTab");
-				GameSession.Click("buy");
+				GameSession.Click("buy 1");
 				GameSession.RunUntil(() => shop.currencyPage.activeSelf);
 
 				Assert.Equal("shop", navigation.TopViewMeta().name);
@@ -71,8 +71,10 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
-		/// A boost bought on the shop's boost page for 20 hard currency: the server grants the accelerator with its
-		/// boost, the page's mediator activates it, and the game's boosts then hold the 50 % soft currency modifier.
+		/// A boost bought on the shop's boost page, opened a second time, for 20 hard currency: the page lists its three
+		/// credit packs between the two accelerators (7 days first, 1 day last), the server grants the 7-day accelerator
+		/// with its boost, the page's mediator activates it, and the game's boosts then hold the 50 % soft currency
+		/// modifier for 7 days.
 		/// </summary>
 		[Fact]
 		public void ABoostBoughtInTheShopIsActivated()
@@ -81,15 +83,20 @@ namespace RalveZa.Tests
 			{
 				game.Request("createitem", "\"session_token\":\"" + game.sessionToken + "\",\"tag_ids\":[\"currency_hard\"],\"quantity\":50");
 				game.Start();
-				game.OpenHQ();
+				UINavigationController navigation = game.OpenHQ();
 				IAcceleratorService boosts = game.Get<IAcceleratorService>();
 
 				GameSession.Click("shopButton");
+				ShopMenuView shop = navigation.TopView().GetComponent<ShopMenuView>();
 				GameSession.Click("boostTab");
-				GameSession.Click("buy");
+				GameSession.Click("featuredTab");
+				GameSession.Click("boostTab");
+				GameSession.Click("buy 1");
+				Assert.Equal(5, shop.boostPage.GetComponentsInChildren<ShopCurrencyCellView>().Length);
 				GameSession.RunUntil(() => boosts.IsActive(EAcceleratorType.SoftCurrency));
 
 				Assert.Equal(0.5f, boosts.GetModifier(EAcceleratorType.SoftCurrency), 3);
+				Assert.InRange(boosts.GetLongestTimeLeft(EAcceleratorType.SoftCurrency), 7 * 86400000L - 10000, 7 * 86400000L + 10000);
 				Assert.Equal(ServerStore.STARTING_HARD + 30, game.ServerBalance("currency_hard"));
 				Assert.Single(game.ServerItems("currency_booster_item"));
 			}
