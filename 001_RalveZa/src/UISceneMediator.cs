@@ -350,7 +350,8 @@ namespace RalveZa
 
         /// <summary>
         /// Pushes REWARDS only when it is missing or inactive, then waits a frame for its mediator
-        /// to exist. Each further reward is added to the same window.
+        /// to exist (also for a further reward of the same frame). Each further reward is added to
+        /// the same window.
         /// </summary>
         IEnumerator ShowRewardScreenCoroutine(string id, long quantity)
         {
@@ -359,8 +360,8 @@ namespace RalveZa
             if (existingWindow.view == null || !existingWindow.view.active)
             {
                 navigationService.PerformNavigationOperation <MultipleRewardsView>(new UINavigationInfo( UINavigationOperationType.PUSH , ViewId.REWARDS , animated : true , parentViewId: ViewId.INVALID ) );
-                yield return null;
             }
+            yield return null;
             
 
             MultipleRewardsMediator rewardsMediator = UINavigationController.ViewByViewId (ViewId.REWARDS).view.GetComponent<MultipleRewardsMediator>();
