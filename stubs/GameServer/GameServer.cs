@@ -129,8 +129,8 @@ namespace RalveZa.StandIn
 			Map("updateitem", true, (request, player) => ItemHandler().UpdateItem(request, player));
 			Map("deleteitem", true, (request, player) => ItemHandler().DeleteItem(request, player));
 			Map("activateitem", true, (request, player) => ItemHandler().ActivateItem(request, player));
-			Map("getmatch", true, (request, player) => new MatchHandler(store).GetMatch(request, player));
-			Map("creatematch", true, (request, player) => new MatchHandler(store).CreateMatch(request, player));
+			Map("getmatch", true, (request, player) => new PracticeHandler(store, designData).GetMatch(request, player));
+			Map("creatematch", true, (request, player) => new PracticeHandler(store, designData).CreateMatch(request, player));
 			Map("updatematch", true, (request, player) => new MatchHandler(store).UpdateMatch(request, player));
 			Map("completematch", true, (request, player) => new MatchHandler(store).CompleteMatch(request, player));
 			Map("deletematch", true, (request, player) => new MatchHandler(store).DeleteMatch(request, player));

@@ -19,6 +19,8 @@ namespace RalveZa.Tests
 			{
 				game.Start();
 				game.OpenHQ();
+				// As a mission's results leave it (ObjectivesService): the login took the server's practice match for the campaign match.
+				game.Get<IUserModel>().currentCampaignMatch = null;
 				game.Get<GoToCampaignSignal>().Dispatch();
 
 				GameSession.Click("mission_outpost");

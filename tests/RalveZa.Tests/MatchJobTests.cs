@@ -10,8 +10,8 @@ namespace RalveZa.Tests
 		/// <summary>
 		/// Accepting a campaign mission (PveMapDetailsView.OnAccept) creates a PVE match on the server with the
 		/// mission as its template and the mission's match settings; it becomes the campaign match, on the player's
-		/// turn. Surrendering it (OnSurrenderButton) archives it and completes it on the server as a
-		/// surrender won by the CPU.
+		/// turn (beside the practice match the server made). Surrendering it (OnSurrenderButton) archives it and
+		/// completes it on the server as a surrender won by the CPU.
 		/// </summary>
 		[Fact]
 		public void AMissionMatchIsCreatedFromTheMissionAndItsSurrenderCompletesIt()
@@ -31,7 +31,7 @@ namespace RalveZa.Tests
 
 				Assert.Null(error);
 				Assert.Same(created, user.currentCampaignMatch);
-				Assert.Equal(new[] { created }, matches.MatchesOfTypeWithYourTurn(MatchType.PVE.id));
+				Assert.Equal(new[] { created }, matches.MatchesOfTypeWithYourTurn(MatchType.PVE.id).Except(matches.PracticeMatches()));
 				JObject onServer = (JObject)GetMatch(game, created.match_id)["matches"][0];
 				Assert.Equal("pve", (string)onServer["match_type"]);
 				Assert.Equal("mission_outpost", (string)onServer["match_template_id"]);
@@ -40,7 +40,7 @@ namespace RalveZa.Tests
 				Assert.Equal("mission_outpost", (string)JObject.Parse((string)onServer["match_settings"])["id"]);
 
 				matches.SurrenderMatch(user.currentCampaignMatch);
-				Assert.Empty(matches.MatchesOfTypeWithYourTurn(MatchType.PVE.id));
+				Assert.Empty(matches.MatchesOfTypeWithYourTurn(MatchType.PVE.id).Except(matches.PracticeMatches()));
 				GameSession.RunUntil(() => (string)GetMatch(game, created.match_id)["matches"][0]["state"] == MatchServerState.COMPLETED_SURRENDER.id);
 				Assert.Equal("CPU", (string)GetMatch(game, created.match_id)["matches"][0]["winner_id"]);
 			}
@@ -214,6 +214,34 @@ namespace RalveZa.Tests
 				GameSession.Click("TileSelection");
 				GameSession.Click("PauseButton");
 				GameSession.RunUntil(() => UnityEngine.Object.FindObjectOfType<PauseMenuView>().isOpen);
+			}
+		}
+
+		/// <summary>
+		/// The invasion menu, from the battles menu's invasion entry, lists the practice match that the server made of the
+		/// design data's first mission; a tap on its cell loads it to the player's turn. Surrendered, its results' rematch
+		/// (RematchMatchCommand, CreateDailyInvasionMatch) makes the next practice match of that mission and loads it.
+		/// </summary>
+		[Fact]
+		public void TheInvasionMenuLoadsThePracticeMatchWhoseRematchMakesTheNext()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				ICurrentMatchService current = game.Get<ICurrentMatchService>();
+				string practiceId = game.Get<IMatchService>().PracticeMatches().Single().match_id;
+				foreach (string button in new[] { "battlesButton", "invasionButton", "invasionMatch" })
+					GameSession.Click(button);
+				GameSession.RunUntil(() => PlayersTurn(current, practiceId));
+				Assert.Equal("mission_outpost", current.currentMatch.vo.match_template_id);
+
+				foreach (string button in new[] { "TileSelection", "PauseButton", "SurrenderButton", "yesButton", "RematchButton" })
+					GameSession.Click(button);
+				GameSession.RunUntil(() => current.currentMatch != null && current.currentMatch.id != practiceId && PlayersTurn(current, current.currentMatch.id));
+				JObject next = (JObject)GetMatch(game, current.currentMatch.id)["matches"][0];
+				Assert.Equal("mission_outpost", (string)next["match_template_id"]);
+				Assert.NotNull(next["metadata"][MatchService.PRACTICE_MODE_META_KEY]);
 			}
 		}
 
