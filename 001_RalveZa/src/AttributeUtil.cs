@@ -597,6 +597,7 @@ namespace RalveZa {
       result[typeof(TriggerEventAttribute)].Add(typeof(RalveZa.TriggerSystem.Impl.Events.OnUsernamePresentedEvent));
       result[typeof(TriggerEventAttribute)].Add(typeof(RalveZa.TriggerSystem.Impl.Events.PlayerCommandExecutedTriggerEvent));
       result[typeof(TriggerEventAttribute)].Add(typeof(RalveZa.TriggerSystem.Impl.Events.PlayerTurnStartedTriggerEvent));
+      result[typeof(TriggerEventAttribute)].Add(typeof(RalveZa.TriggerSystem.Impl.Events.PlayerTurnStateEnteredTriggerEvent));
       result[typeof(TriggerEventAttribute)].Add(typeof(RalveZa.TriggerSystem.Impl.Events.StartFtueTriggerEvent));
       result[typeof(TriggerEventAttribute)].Add(typeof(RalveZa.TriggerSystem.Impl.Events.TileRangeTappedTriggerEvent));
       result[typeof(TriggerEventAttribute)].Add(typeof(RalveZa.TriggerSystem.Impl.Events.TileTappedTriggerEvent));

@@ -346,7 +346,8 @@ namespace RalveZa
 				matchSettings = new MatchSettingsVO(settings);
 			}
 			
-			if (matchSettings.playerMatchSettings == null)
+			// Both seats of a pass-and-play match play on this device, so both get this player's settings here.
+			if (matchSettings.playerMatchSettings == null || matchType == MatchType.PNP)
 			{
 				matchSettings.playerMatchSettings = new List<PlayerMatchSettingsVO>() { CreatePlayerMatchSettings(), CreatePlayerMatchSettings()};
 			}
