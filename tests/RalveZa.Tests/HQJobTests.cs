@@ -99,6 +99,24 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
+		/// The portal's cancel button closes it (MessagePortalMediator's GoToHQ): HQ is on top again.
+		/// </summary>
+		[Fact]
+		public void ThePortalsCancelClosesItBackToHQ()
+		{
+			using (GameSession game = new GameSession())
+			{
+				SeedNews(game, "\"keycard\",\"news_enabled\"");
+				game.Start();
+				UINavigationController navigation = game.OpenHQ();
+				GameSession.RunUntil(() => navigation.TopViewMeta().name == "messageportal" && navigation.TopView().GetComponent<MessagePortalMediator>() != null);
+
+				GameSession.Click("cancel");
+				GameSession.RunUntil(() => navigation.TopViewMeta().name == "headquarters" && !navigation.IsViewOnStack("messageportal"));
+			}
+		}
+
+		/// <summary>
 		/// The news gate: without a keycard tagged news_enabled, HQ settles past the portal's delay and stays on top,
 		/// and the news item's view counter on the server is left as it was.
 		/// </summary>
