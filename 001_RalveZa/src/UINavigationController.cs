@@ -138,6 +138,13 @@ namespace RalveZa
                 
             if (meta.presentable != null)
             {
+                // A view still hiding from a PopView is presented again before its hide ends, so the input that
+                // PopView turned off until then is turned on here.
+                if (meta.presentable.state == PresentState.Hiding)
+                {
+                    inputService.SetInputState(true);
+                }
+
 				// The entry goes on the stack at once, so TopViewMeta sees it during the
 				// animation. It is indexed by name only when the present animation completes.
 				AddMetaData (meta, false, true, modalContainer);
@@ -300,7 +307,8 @@ namespace RalveZa
 
             DebugNavAction ("pop view " + topMeta.name);
 
-            if (topMeta.presentable != null && animated == true)
+            // A view already switched off (by a PopToView) has no hide to play and is popped at once.
+            if (topMeta.presentable != null && animated == true && topMeta.view.gameObject.activeInHierarchy)
             {
                 // Input is blocked for the whole hide animation and restored in the callback.
                 inputService.SetInputState(false);
