@@ -138,12 +138,8 @@ namespace RalveZa
                 
             if (meta.presentable != null)
             {
-                // A view still hiding from a PopView is presented again before its hide ends, so the input that
-                // PopView turned off until then is turned on here.
-                if (meta.presentable.state == PresentState.Hiding)
-                {
-                    inputService.SetInputState(true);
-                }
+                // A view presented again while still hiding.
+                GiveBackInputOfCutShortHide(meta);
 
 				// The entry goes on the stack at once, so TopViewMeta sees it during the
 				// animation. It is indexed by name only when the present animation completes.
@@ -355,6 +351,18 @@ namespace RalveZa
         }
 
         /// <summary>
+        /// A view still hiding from a PopView that is presented again or switched off before its hide ends may never
+        /// see that hide call back, so the input that PopView turned off until then is turned on here.
+        /// </summary>
+        private void GiveBackInputOfCutShortHide(UIViewControllerMetaData meta)
+        {
+            if (meta.presentable != null && meta.presentable.state == PresentState.Hiding)
+            {
+                inputService.SetInputState(true);
+            }
+        }
+
+        /// <summary>
         /// Remove UIViewControllerMetaData from data
         /// </summary>
         /// <param name="meta">Meta.</param>
@@ -423,12 +431,8 @@ namespace RalveZa
                     presentableStateChangeSignal.Dispatch(PresentState.Hidden, mData.presentable);
                 }
 
-                // A view still hiding from a PopView is switched off before its hide ends, so the input
-                // that PopView turned off until then is turned on here.
-                if (mData.presentable != null && mData.presentable.state == PresentState.Hiding)
-                {
-                    inputService.SetInputState(true);
-                }
+                // A view switched off while still hiding.
+                GiveBackInputOfCutShortHide(mData);
 
                 mData.view.gameObject.SetActive(false);
                 controllerMetaDictionary.Remove(mData.name);
