@@ -84,6 +84,8 @@ namespace RalveZa
         protected Action<bool, string> allCompleteCallback;
 
         protected int currentDataCompleteCount;
+        private bool allDataOk = true;
+        private string failedStatus;
         protected Dictionary<string, TItemData> keyedData;
 
         protected abstract DataLoadMethod GetDataLoadMethod();
@@ -93,6 +95,9 @@ namespace RalveZa
            
             parsedData = new List<TItemData>();
             keyedData = null;
+            currentDataCompleteCount = 0;
+            allDataOk = true;
+            failedStatus = null;
             Action<bool, string> finalCallback = completeCallback;
 
             // With several manifests, every file completion is counted by CheckCompleteStatus. The
@@ -121,9 +126,13 @@ namespace RalveZa
                 GetDataLoadMethod() == DataLoadMethod.MultipleItemsPerManifest)
             {
                 // totalDataCompleteCount is the number of manifests. With zero manifests nothing
-                // loads and the completion callback never fires.
+                // loads, so completion is reported at once.
                 var manifests = manifestFileData.GetLatestManifests(GetDataId());
                 totalDataCompleteCount = manifests.Count;
+                if (totalDataCompleteCount == 0)
+                {
+                    OnAllDataDownloaded(true, "ok");
+                }
                 foreach (var manifest in manifests)
                 {
                     LoadManifestFile(dataLoadedCallback, manifest);
@@ -132,15 +141,20 @@ namespace RalveZa
         }
 
         /// <summary>
-        /// Counts failures as well as successes, and passes on only the last status.
-        /// currentDataCompleteCount is never reset in Init.
+        /// Counts failures as well as successes; if any file failed, the last failing status is passed on.
+        /// currentDataCompleteCount is reset in Init.
         /// </summary>
         protected virtual void CheckCompleteStatus(bool ok, string status)
         {
             currentDataCompleteCount++;
+            if (!ok)
+            {
+                allDataOk = false;
+                failedStatus = status;
+            }
             if (currentDataCompleteCount >= totalDataCompleteCount)
             {
-                OnAllDataDownloaded(ok, status);
+                OnAllDataDownloaded(allDataOk, allDataOk ? status : failedStatus);
             }
         }
 
@@ -324,6 +338,10 @@ namespace RalveZa
         protected void LoadHashes(List<string> hashes)
         {
             numHashesLoaded = 0;
+            if (hashes.Count == 0)
+            {
+                OnAllDataDownloaded(true, "ok");
+            }
             foreach (var hash in hashes)
             {
                 // Each entry has the form "id;hash", e.g. "attachment-2;ab12". An entry without
