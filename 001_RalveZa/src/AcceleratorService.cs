@@ -115,6 +115,7 @@ namespace RalveZa
 						minSoft = 0;
 
 						ProductEntryVO cheapestProduct = productResponse.items[0];
+						acceleratorProducts.Add(cheapestProduct);
 						// A missing currency leaves the price at 0, so a product with no hard
 						// price ranks as the cheapest.
 						cheapestProduct.price.TryGetValue((string)CurrencyType.CURRENCY_HARD, out minHard);
