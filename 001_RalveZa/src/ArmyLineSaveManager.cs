@@ -253,7 +253,7 @@ namespace RalveZa
         {
             // Always exactly one entry, since only one army line is kept.
             var armyLinesStrings = new List<string>();
-            var savedArmyLine = LoadArmyLine();
+            var savedArmyLine = LoadArmyLine() ?? new ArmyLine();
             armyLinesStrings.Add(GetArmyFilteredByOwned(savedArmyLine).GenerateSerializedArmyLineString());
             return armyLinesStrings;
         }
