@@ -347,8 +347,8 @@ namespace RalveZa
 							}
 
 							UnitGroupMovementCostVO cost = movementCostData.GetCost (checkTile.terrain.id, targetUnit.movementType);
-							bool isOccupied = checkTile.unit != null && targetUnit.owner.IsTileVisible(checkTile);
-							// The push stops before impassable terrain (cost -1), a visible
+							bool isOccupied = checkTile.unit != null;
+							// The push stops before impassable terrain (cost -1), an
 							// occupied tile, or the grid edge; the unit ends on the last free
 							// tile, or stays put.
 							if(cost.movementCost == -1 || isOccupied){
