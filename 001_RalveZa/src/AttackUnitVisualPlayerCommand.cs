@@ -60,7 +60,7 @@ namespace RalveZa
 
         /// <summary>
         /// Caches per-attack state in fields so the impact callbacks can read it later. When there
-        /// are no affected targets, nothing plays at all.
+        /// are no affected targets, only an area attack over its affected tiles is played.
         /// </summary>
         protected override IEnumerator Play(AttackUnitCommandResult result, PlayerCommandVisualMode visualMode)
         {
@@ -70,6 +70,14 @@ namespace RalveZa
             numTargets = commandResult.affectedTargets.Count;
             if (numTargets == 0)
             {
+                if (isAoeAttack && commandResult.affectedTiles != null && commandResult.affectedTiles.Count > 0)
+                {
+                    attackerUnit = commandResult.unit;
+                    attackerGameObject = unitGameObjectService.GetGameObject(attackerUnit);
+                    attackerUnitView = attackerGameObject.GetComponent<UnitView>();
+                    affectedTiles = commandResult.affectedTiles;
+                    yield return StartCoroutine(NoAffectedTargetsAoeAttack());
+                }
                 yield break;
             }
 
