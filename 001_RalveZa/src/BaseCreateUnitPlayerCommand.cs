@@ -142,7 +142,7 @@ namespace RalveZa
             commandResult.auraVisualDeltas.Add(auraService.KillUnit(unit));
 
             //Re-add total funds spent.
-            PlayerStateModel currentPlayer = match.state.currentPlayerState;
+            PlayerStateModel currentPlayer = commandResult.affectedPlayerState;
             if (unit.isDravavik || unit.isChief)
             {
                 currentPlayer.hqDeployedUnits.Remove(unit.id);
@@ -152,12 +152,18 @@ namespace RalveZa
                 }
             }
 
-            currentPlayer.stats.FundsSpent(-unit.deployCost);
+            if (!unit.isDravavik)
+            {
+                currentPlayer.stats.FundsSpent(-unit.deployCost);
+            }
             currentPlayer.stats.UndoUnitCostruction();
 
             commandResult.warFundsInitialValue = currentPlayer.funds;
             // E.g. funds 300 and cost 200 give 300 initial and 500 final.
-            currentPlayer.funds += unit.deployCost;
+            if (!unit.isDravavik)
+            {
+                currentPlayer.funds += unit.deployCost;
+            }
             commandResult.warFundsFinalValue = currentPlayer.funds;
 
             return commandResult;
