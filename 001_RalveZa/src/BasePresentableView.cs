@@ -52,6 +52,7 @@ namespace RalveZa
 
 		protected virtual void OnEnable()
 		{
+			disableCoroutine = null;
 			if (autoPresent)
 			{
 				PresentView(true);
@@ -85,7 +86,9 @@ namespace RalveZa
 			EnsureCoroutinesAreNotRunning (presentCoroutine, hideCoroutine, disableCoroutine);
 			// The wrapper clears presentCoroutine before the caller's callback, so a callback that
 			// presents again starts fresh.
-			presentCoroutine = StartCoroutine (InternalPresentViewCoroutine (animate, () => { presentCoroutine = null; if (onComplete != null) { onComplete(); } }));
+			bool presentDone = false;
+			Coroutine startedPresent = StartCoroutine (InternalPresentViewCoroutine (animate, () => { presentDone = true; presentCoroutine = null; if (onComplete != null) { onComplete(); } }));
+			if (!presentDone) { presentCoroutine = startedPresent; }
 		}
 
 		public void HideView (bool animate = true, Action onComplete = null)
@@ -112,7 +115,9 @@ namespace RalveZa
 			}
 
 			EnsureCoroutinesAreNotRunning (presentCoroutine, hideCoroutine, disableCoroutine);
-			hideCoroutine = StartCoroutine (InternalHideViewCoroutine (animate, () => { hideCoroutine = null; if (onComplete != null) { onComplete(); } }));
+			bool hideDone = false;
+			Coroutine startedHide = StartCoroutine (InternalHideViewCoroutine (animate, () => { hideDone = true; hideCoroutine = null; if (onComplete != null) { onComplete(); } }));
+			if (!hideDone) { hideCoroutine = startedHide; }
 		}
 
 		public void DisableView ()
@@ -153,7 +158,9 @@ namespace RalveZa
 			gameObject.SetActive(true);
 			// presentCoroutine is left out here because it was just checked to be null.
 			EnsureCoroutinesAreNotRunning (hideCoroutine, disableCoroutine);
-			presentCoroutine = StartCoroutine (InternalPresentViewCoroutine (animate, () => { presentCoroutine = null; if (onComplete != null) { onComplete(); } }));
+			bool presentDone = false;
+			Coroutine startedPresent = StartCoroutine (InternalPresentViewCoroutine (animate, () => { presentDone = true; presentCoroutine = null; if (onComplete != null) { onComplete(); } }));
+			if (!presentDone) { presentCoroutine = startedPresent; }
 			yield return presentCoroutine;
 		}
 
@@ -180,7 +187,9 @@ namespace RalveZa
 			}
 
 			EnsureCoroutinesAreNotRunning (presentCoroutine, disableCoroutine);
-			hideCoroutine = StartCoroutine (InternalHideViewCoroutine (animate, () => { hideCoroutine = null; if (onComplete != null) { onComplete(); } }));
+			bool hideDone = false;
+			Coroutine startedHide = StartCoroutine (InternalHideViewCoroutine (animate, () => { hideDone = true; hideCoroutine = null; if (onComplete != null) { onComplete(); } }));
+			if (!hideDone) { hideCoroutine = startedHide; }
 			yield return hideCoroutine;
 		}
 
