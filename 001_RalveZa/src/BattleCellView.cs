@@ -75,9 +75,9 @@ namespace RalveZa
 				}
 			}
 
-			if (info.isCompleted && completedIndicator != null)
+			if (completedIndicator != null)
 			{
-				completedIndicator.SetActive(true);
+				completedIndicator.SetActive(info.isCompleted);
 			}
 		}
 
