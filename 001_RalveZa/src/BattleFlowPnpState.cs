@@ -76,7 +76,14 @@ namespace RalveZa
     {
       if (dialogResult == DialogResult.Yes)
       {
-        currentMatchService.UpdateCurrentMatch(data.previousSnapshot, OnUpdateSuccess, OnUpdateFailed);
+        if (GameProperties.skipReplay)
+        {
+          currentMatchService.UpdateCurrentMatch(data.previousSnapshot, OnUpdateSuccessSkipReplay, OnUpdateFailed);
+        }
+        else
+        {
+          currentMatchService.UpdateCurrentMatch(data.previousSnapshot, OnUpdateSuccess, OnUpdateFailed);
+        }
       }
       else
       {
