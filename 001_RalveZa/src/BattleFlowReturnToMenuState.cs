@@ -45,6 +45,7 @@ namespace RalveZa
     {
       base.OnEnter(transitionData);
       inputService.SetInputState(true, "MATCH_INPUT_GROUP");
+      presentableStateChangeSignal.AddListener(OnPresentableChanged);
       // The end-turn view is added under the match HUD so it shows over the match.
       GameObject go = NGUITools.AddChild(matchHudView, UINavigationController.ViewByViewId(ViewId.END_TURN_VIEW).viewPrefab.gameObject);
       currentPresentable = go.GetComponent<DefaultPresentableView>();
@@ -56,6 +57,7 @@ namespace RalveZa
 
     public override void OnExit(StateTransitionData transitionData)
     {
+      presentableStateChangeSignal.RemoveListener(OnPresentableChanged);
       base.OnExit(transitionData);
     }
 
