@@ -53,9 +53,12 @@ namespace RalveZa
 
             yield return StartCoroutine(mediator.Init(request.modelInstance));
             UnitIndicator unitIndicator = mediator.view.unitIndicator;
-            unitIndicator.UpdateAllIndicators(request.modelInstance.associatedUnitBuilding.hp);
-            unitIndicator.UpdateVipIndicator(request.modelInstance.associatedUnitBuilding.isVip, request.isCurrentPlayer);
-            unitIndicator.SetUnitIndicatorVisible(request.initialVisibility);
+            if (unitIndicator != null)
+            {
+                unitIndicator.UpdateAllIndicators(request.modelInstance.associatedUnitBuilding.hp);
+                unitIndicator.UpdateVipIndicator(request.modelInstance.associatedUnitBuilding.isVip, request.isCurrentPlayer);
+                unitIndicator.SetUnitIndicatorVisible(request.initialVisibility);
+            }
             request.createdGameObject = AddGameObject(request.modelInstance, buildingGO);
             playerColorService.UpdatePlayerColor(mediator.view);
             mediator.view.animator.enabled = true;
