@@ -27,8 +27,8 @@ namespace RalveZa.BundlePipeline {
 		}
 
         /// <summary>
-        /// Keyed by guid: an entry is added when a load starts and removed once a loaded bundle's
-        /// callbacks have run.
+        /// Keyed by guid: an entry is added when a load starts and removed once its callbacks
+        /// have run.
         /// </summary>
         private Dictionary<string, BundleLoadData> currentLoadData;
 
@@ -83,6 +83,18 @@ namespace RalveZa.BundlePipeline {
                     else
                     {
                         Logger.Error(string.Format("Failed to load from remote bundle: {0}\nError:{1}", url, www.error));
+                        BundleLoadData failedLoadData;
+                        if (currentLoadData.TryGetValue(guid, out failedLoadData))
+                        {
+                            currentLoadData.Remove(guid);
+                            foreach (var failedCallback in failedLoadData.onLoadCompleteCallbacks) {
+                                try {
+                                    failedCallback(null);
+                                } catch (Exception e) {
+                                    Debug.LogException(e);
+                                }
+                            }
+                        }
                     }
                 }
                 else
@@ -122,7 +134,8 @@ namespace RalveZa.BundlePipeline {
 
         private string GetLocalUrl(string guid)
         {
-            return GetLocalBundlePath(guid);
+            var path = GetLocalBundlePath(guid);
+            return path.Contains("://") ? path : "file://" + path;
         }
 
         private string GetRemoteUrl(string guid)
