@@ -77,10 +77,11 @@ namespace RalveZa {
 				}
 
 				foreach (var prop in m.materialProperties) {
-					// Range has no case, so properties of that type are never applied.
+					// Range properties are stored as floats and applied like Float.
 					switch(prop.type) {
 					case BundledPrefabMaterialSettings.PropType.Color: mat.SetColor(prop.name, prop.colorValue); break;
 					case BundledPrefabMaterialSettings.PropType.Float: mat.SetFloat(prop.name, prop.floatValue); break;
+					case BundledPrefabMaterialSettings.PropType.Range: mat.SetFloat(prop.name, prop.floatValue); break;
 					case BundledPrefabMaterialSettings.PropType.Texture: mat.SetTexture(prop.name, prop.textureValue); break;
 					case BundledPrefabMaterialSettings.PropType.TextureOffset: mat.SetTextureOffset(prop.name, prop.vectorValue); break;
 					case BundledPrefabMaterialSettings.PropType.TextureScale: mat.SetTextureScale(prop.name, prop.vectorValue); break;
