@@ -34,8 +34,9 @@ namespace RalveZa
             // need to wait for Destroy to do its thing
             yield return null;
 			listViewDataSource.ConfigureList(grid.gameObject);
-			// Added on every Display but removed only in OnDisable, so repeated displays stack
-			// handlers.
+			// Removed before adding so repeated displays keep a single handler; also removed in
+			// OnDisable.
+			centerOnChild.onCenter -= OnCenter;
 			centerOnChild.onCenter += OnCenter;
 			
 			
