@@ -174,11 +174,18 @@ namespace RalveZa
 		/// </summary>
 		public void ClearTable()
 		{
+			List<Transform> children = new List<Transform>();
 			foreach (Transform child in transform)
+			{
+				children.Add(child);
+			}
+			foreach (Transform child in children)
 			{
 				child.transform.parent = null;
 				Destroy(child.gameObject);
 			}
+			sectionByType.Clear();
+			sectionByTitle.Clear();
 		}
 
 		private float GetTotalWidth()
