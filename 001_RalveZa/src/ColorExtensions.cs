@@ -41,7 +41,7 @@ public static class ColorExtensions
 	{
 		c.r = ColorLevels(c.r, inBlack, inGamma, inWhite, outBlack, outWhite);
 		c.g = ColorLevels(c.g, inBlack, inGamma, inWhite, outBlack, outWhite);
-		c.g = ColorLevels(c.g, inBlack, inGamma, inWhite, outBlack, outWhite);
+		c.b = ColorLevels(c.b, inBlack, inGamma, inWhite, outBlack, outWhite);
 	}
 	
 	/// <summary>
