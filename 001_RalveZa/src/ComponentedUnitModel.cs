@@ -341,16 +341,19 @@ namespace RalveZa {
 		}
 
 		/// <summary>
-		/// Only the slot part and the component part of the key are used. The slot is found by
-		/// type, so the first slot of that type is taken.
+		/// The slot is found by type and by the attachment it holds, so of two slots of one type
+		/// that hold the same attachment the first is taken.
 		/// </summary>
 		ComponentModel FindComponentByStateIdentifier(string componentIdentifier) {
 			string[] splitIdentifiers = componentIdentifier.Split(new char[]{'|'}, System.StringSplitOptions.RemoveEmptyEntries);
 			string slotSearchString = splitIdentifiers[0];
 			string componentSearchString = splitIdentifiers[2];
 
-			AttachmentSlot search = attachmentSlots.Find(item => { return item.slotType == AttachmentSlotType.StringToSlotType(slotSearchString); });
-			if (search.attachment != null) {
+			string attachmentSearchString = splitIdentifiers[1];
+
+			AttachmentSlot search = attachmentSlots.Find(item => { return item.slotType == AttachmentSlotType.StringToSlotType(slotSearchString)
+				&& item.attachment != null && item.attachment.vo.id == attachmentSearchString; });
+			if (search != null && search.attachment != null) {
 				ComponentModel foundComponent = search.attachment.components.Find(item => {
 					return item.id == componentSearchString;
 				});
