@@ -159,7 +159,7 @@ namespace RalveZa {
 				{
 					settings.playerMatchSettings.Add(matchService.CreatePlayerMatchSettings());
 
-					if (matchVO.match_template_id == null)
+					if (string.IsNullOrEmpty(matchVO.match_template_id))
 					{
 						Logger.Error ("PVE match with empty template_id, bo reward will be given for this match!");
 						matchVO.match_settings = JsonConvert.SerializeObject (settings);
