@@ -145,8 +145,8 @@ namespace RalveZa
 			foreach (List<ProductRecordVO> rewardList in rewardRecords) {
 				ProductRecordVO reward = rewardList [0];
 
-				// AddProduct returns null for unknown or non-currency products, and later code
-				// reads the entries without checking for null.
+				// AddProduct returns null for unknown or non-currency products, and the reveal
+				// sequences skip those entries.
 				rewards.Add (AddProduct (reward.id, reward.quantity, view.rewardStorage));
 			}
 
@@ -222,17 +222,21 @@ namespace RalveZa
 			foreach(DailyLoginRewardItemRevealView item in view.rewardItems){
 				if (item.inputDetectable == input) {
 					rewardItem = item;
-					rewards [0].transform.parent = item.revealedItemParent.transform;
-					rewards [0].transform.localPosition = Vector3.zero;
-					rewards [0].transform.localScale = Vector3.one;
+					if (rewards [0] != null) {
+						rewards [0].transform.parent = item.revealedItemParent.transform;
+						rewards [0].transform.localPosition = Vector3.zero;
+						rewards [0].transform.localScale = Vector3.one;
+					}
 
 					// Hidden here and switched back on by RevealItem, so the prize cannot be seen
 					// before the animation.
 					item.revealedItemParent.SetActive (false);
 				}else{
-					rewards [otherRewardIndex].transform.parent = item.revealedItemParent.transform;
-					rewards [otherRewardIndex].transform.localPosition = Vector3.zero;
-					rewards [otherRewardIndex].transform.localScale = Vector3.one;
+					if (rewards [otherRewardIndex] != null) {
+						rewards [otherRewardIndex].transform.parent = item.revealedItemParent.transform;
+						rewards [otherRewardIndex].transform.localPosition = Vector3.zero;
+						rewards [otherRewardIndex].transform.localScale = Vector3.one;
+					}
 					
 					item.revealedItemParent.SetActive (false);
 
@@ -257,7 +261,9 @@ namespace RalveZa
 					GachaRewardView rewardView = item.GetComponentInChildren<GachaRewardView>();
 					// The other prizes are not being awarded, so they must not fire a currency
 					// trail.
-					rewardView.shootsTrail = false;
+					if (rewardView != null) {
+						rewardView.shootsTrail = false;
+					}
 				}
 			}
 
@@ -337,9 +343,11 @@ namespace RalveZa
 			foreach(DailyLoginRewardItemRevealView item in view.rewardItems){
 
 				item.SetAsChosen ();
-				rewards [rewardIndex].transform.parent = item.revealedItemParent.transform;
-				rewards [rewardIndex].transform.localPosition = Vector3.zero;
-				rewards [rewardIndex].transform.localScale = Vector3.one;
+				if (rewards [rewardIndex] != null) {
+					rewards [rewardIndex].transform.parent = item.revealedItemParent.transform;
+					rewards [rewardIndex].transform.localPosition = Vector3.zero;
+					rewards [rewardIndex].transform.localScale = Vector3.one;
+				}
 				item.revealedItemParent.SetActive (false);
 
 				rewardIndex++;
