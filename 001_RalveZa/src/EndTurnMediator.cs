@@ -105,8 +105,7 @@ namespace RalveZa {
             yield return null;
 
             UserProfileView userProfileView = UINavigationController.ViewByViewId(ViewId.USER_PROFILE).view.GetComponent<UserProfileView>();
-            // With zero XP no trail plays, so ShowRewards is never called and the screen stays on
-            // the XP panel.
+            // With zero XP no trail plays, so the rewards are shown straight away.
             if(xpAmount > 0) {
                 UIRoot root = userProfileView.GetComponentInParent<UIRoot>();
                 view.trailSource.SetActive(true);
@@ -116,6 +115,8 @@ namespace RalveZa {
                     TrailType.Generic,
                     UpdateVisualXP,
                     ShowRewards, false, root);
+            } else {
+                ShowRewards();
             }
         }
 
