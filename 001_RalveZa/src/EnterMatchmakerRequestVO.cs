@@ -16,6 +16,7 @@ namespace RalveZa {
 
 		public EnterMatchmakerRequestVO(MatchType matchType, string matchQueue, string opponentId, Dictionary<string, string> metadata) {
 			this.match_queue = Escape(matchQueue);
+			this.metadata = metadata;
 			this.opponent_id = opponentId;
 
 			// Same opponent rules as match creation: PVP keeps or forces the id, pass and play
