@@ -91,9 +91,9 @@ namespace RalveZa.EntitySelectionSystem
             normalAttackAction = new AttackUnitAction(null);
             normalAttackAction.associatedComponent = associatedComponent;
 
-            // The menu entry is added only for AoE components that cannot move and act, since
-            // those choose their target through the AoE sub-menu.
-            if (!associatedComponent.canMoveAndAct && associatedComponent.IsAoeAttack())
+            // The menu entry is added for components that cannot move and act or that are AoE;
+            // AoE ones choose their target through the AoE sub-menu.
+            if (!associatedComponent.canMoveAndAct || associatedComponent.IsAoeAttack())
             {
                 blackboard.actionMenuManager.AddAction(normalAttackAction, OnAttackActionClicked);
             }
