@@ -95,6 +95,8 @@ namespace RalveZa.EntitySelectionSystem
             }
 
             // When no firing tile is found, movePath is null.
+            if (movePath == null)
+                return false;
             return StoreIfValidPath(unit, movePath, upcastResult);
         }
 
