@@ -17,11 +17,15 @@ namespace RalveZa
 		
 		private void Init()
 		{
-			// If the SDK was already initialized, no callback arrives, and the machine stays in
-			// this state.
+			// If the SDK was already initialized, no callback arrives, so the handler is called
+			// directly.
 			if(!data.initialized)
 			{
 				FB.Init(OnInitialized);
+			}
+			else
+			{
+				OnInitialized();
 			}
 		}
 		
