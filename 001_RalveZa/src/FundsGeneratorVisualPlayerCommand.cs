@@ -56,6 +56,8 @@ namespace RalveZa
         /// </summary>
         private void OnStop()
         {
+            unitView.animationEventSignals.onAttackEffectEmit.RemoveListener(OnGroundImpact);
+            unitView.animationEventSignals.onAttackEffectStop.RemoveListener(OnStop);
             Destroy(effectGo);
         }
     }
