@@ -85,6 +85,14 @@ namespace RalveZa
 			pullInput.inputDragSignal.RemoveListener (OnDrag);
 			pullInput.inputReleaseSignal.RemoveListener (OnDragEnded);
 
+			// Deactivation ends an open sequence that is still playing, so its input block is
+			// lifted here.
+			if (openPercentage >= 1f)
+			{
+				openPercentage = 0;
+				waitingForRelease = false;
+			}
+
 			gachaSceneView.gameObject.SetActive (false);
 		}
 
@@ -145,6 +153,12 @@ namespace RalveZa
 
 		private void OnDragEnded(InputDetectable input)
 		{
+			// While the open sequence plays, input stays blocked until the coroutine resets it.
+			if (openPercentage >= 1f)
+			{
+				return;
+			}
+
 			waitingForRelease = false;
             isDragging = false;
 
