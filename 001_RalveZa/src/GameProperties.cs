@@ -2,6 +2,7 @@ using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Globalization;
 using System;
 using com.adjust.sdk;
 
@@ -380,7 +381,7 @@ namespace RalveZa {
 
 			// connection
 
-			connectionSlowStateThreshold		= double.Parse	(properties["connection.slowConnectionThreshold"]);
+			connectionSlowStateThreshold		= double.Parse	(properties["connection.slowConnectionThreshold"], CultureInfo.InvariantCulture);
 			connectionNumNormalCallDurations	= int.Parse		(properties["connection.numCountNormalCallDurations"]);
 			connectionNumSlowCallDurations		= int.Parse		(properties["connection.numCountSlowCallDurations"]);
 			connectionHeartbeatFrequency		= int.Parse		(properties["connection.heartbeatFrequency"]);
@@ -411,8 +412,8 @@ namespace RalveZa {
 			Logger.showDateTime								= bool.Parse(properties["logger.showDateTime"]);
 			Logger.dateTimeFormat							= properties["logger.dateTimeFormat"];
 			
-			messageDuration								= float.Parse(properties["message.duration"]);
-			matchLoadingScreenAutoHideDelay					= float.Parse(properties["matchLoadingScreen.autoHideDelay"]);
+			messageDuration								= float.Parse(properties["message.duration"], CultureInfo.InvariantCulture);
+			matchLoadingScreenAutoHideDelay					= float.Parse(properties["matchLoadingScreen.autoHideDelay"], CultureInfo.InvariantCulture);
 
 			dailyQuestLimit									= int.Parse(properties["dailyquest.limit"]);
 
