@@ -60,17 +60,31 @@ namespace RalveZa
 			dragEnded = false;
 
 			float amount = curveConstraint.curvePosition;
-			// Drag input is ignored once the camera sits at or beyond either end of curvePortion.
-			if (amount <= curvePortion.x || amount >= curvePortion.y)
-			{
-				return;
-			}
 			// Normalising by screen width makes a full-width swipe a delta of 1 on every device.
 			float delta = dragDelta.x / Screen.width;
 
 			if (invertDirection)
 			{
 				delta *= -1f;
+			}
+
+			// At either end of curvePortion, velocity and drag input pointing further outward are dropped.
+			float push = delta * -dragPower;
+			if (amount <= curvePortion.x)
+			{
+				currentVelocity = Mathf.Max(currentVelocity, 0f);
+				if (push < 0f)
+				{
+					return;
+				}
+			}
+			if (amount >= curvePortion.y)
+			{
+				currentVelocity = Mathf.Min(currentVelocity, 0f);
+				if (push > 0f)
+				{
+					return;
+				}
 			}
 
 			// The velocity is clamped to maxVelocity, so a fast swipe cannot push beyond it.
