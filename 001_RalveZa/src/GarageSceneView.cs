@@ -69,6 +69,12 @@ namespace RalveZa
         {
             isVisible = true;
 
+            // Deactivation ends a load that is still running, so it is started again here.
+            if (setCurrentDravavikCoroutineInstance != null)
+            {
+                setCurrentDravavikCoroutineInstance = StartCoroutine(SetCurrentDravavikCoroutine(currentDravavikUnit));
+            }
+
             if (!shadersInitialized)
             {
                 var materialSettings = GetComponent<BundledPrefabMaterialSettings>();
@@ -221,6 +227,7 @@ namespace RalveZa
             }
 
             playerColorService.UpdatePlayerColor(currentDravavikInstance);
+            setCurrentDravavikCoroutineInstance = null;
         }
 
         public void PlayUpgradeEffectParticles()
