@@ -97,15 +97,15 @@ namespace RalveZa
 		}
 		
 		/// <summary>
-		/// Uid counters start at the count of each list, so two buildings give a nextBuildingUid of
-		/// 2. Players are built last because their HQ lists read the finished unit states.
+		/// Uid counters start at the count of each list, except buildings, which start after the
+		/// highest building uid. Players are built last because their HQ lists read the finished unit states.
 		/// </summary>
 		private MatchStateVO CreateNewMatchStateVO(MatchModel match)
 		{
 			MatchStateVO matchStateVO = new MatchStateVO();
 			
 			matchStateVO.buildingStates = InitBuildingModels(match.map.vo.terrain_locations);
-			matchStateVO.nextBuildingUid = matchStateVO.buildingStates.Count;
+			matchStateVO.nextBuildingUid = matchStateVO.buildingStates.Count > 0 ? matchStateVO.buildingStates.Max(b => b.uid) + 1 : 0;
 			// Read before anything fills tileOverrides, so this reflects only the overrides a new
 			// state starts with.
 			matchStateVO.nextTerrainUid = matchStateVO.tileOverrides.Count;
@@ -234,7 +234,10 @@ namespace RalveZa
 				{
 					UnitLocationVO unitVO = unitLocations[i];
 					 UnitStateVO unitState = CreateNewUnit(unitVO.id, unitVO.skin, unitVO.level, unitVO.uid, unitVO.x, unitVO.y, unitVO.owner, false);
-					unitStates.Add(unitState);
+					if (unitState != null)
+					{
+						unitStates.Add(unitState);
+					}
 				}
 			}
 
@@ -244,7 +247,7 @@ namespace RalveZa
 		/// <summary>
 		/// Owned units with a negative level resolve their id through the owner's class-to-data
 		/// map; all others resolve by class and level. A missing mapping logs and returns null, and
-		/// that null is added to the list.
+		/// that null is left out of the list.
 		/// </summary>
 		private UnitStateVO CreateNewUnit(string unitClass, string skin, int level, int uid, int x, int y, int owner, bool isBuilding)
 		{
