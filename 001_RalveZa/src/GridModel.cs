@@ -111,9 +111,8 @@ namespace RalveZa
 				for (int j = min.y; j <= max.y; j++)
 				{
 					TileModel tileInRange = GetTileAt(i, j);
-					// Every cell in the window must hold a tile, because the tile's position is
-					// read without a null check.
-					if (Point2.GridDistance(tileInRange.position, origin) <= range)
+					// Empty cells in the window are skipped.
+					if (tileInRange != null && Point2.GridDistance(tileInRange.position, origin) <= range)
 					{
 						tilesInRange.AddTile(tileInRange);
 					}
@@ -152,6 +151,10 @@ namespace RalveZa
 				for (int j = min.y; j <= max.y; j++)
 				{
 					TileModel tileInCircumference = GetTileAt(i, j);
+					if (tileInCircumference == null)
+					{
+						continue;
+					}
 					int distance = Point2.GridDistance(tileInCircumference.position, origin);
 					if (distance == radius)
 					{
