@@ -108,9 +108,9 @@ namespace RalveZa
 					// this could cause some logic to be applied twice if they handle it (ie changing range).
 					// This way we only initially reapply the status effect if it did not modify the vo it passes in.
 					IComponentEffectModel effectEntity = componentEffectFactory.GetEffect(effectModel.effectId);
-					// Reapplies only one-turn effects that did not already write their change into
+					// Reapplies only effects that did not already write their change into
 					// the saved unit data, so such a change is not applied twice.
-					if (!effectEntity.statusEffectChangesSerializedUnitData && effectEntity.duration == 1)
+					if (!effectEntity.statusEffectChangesSerializedUnitData)
 					{
 						effectEntity.ApplyEffect(unitModel, effectModel, true);
 					}
