@@ -123,10 +123,10 @@ namespace RalveZa
 			CreateGameObjectRequest<LootModel> lootRequest = new CreateGameObjectRequest<LootModel>(loot, true, false);
 			lootRequest.initialPosition = gridService.TileToWorld(loot.currentTile.position, MatchGridLayer.Loot);
 			yield return StartCoroutine(lootGameObjectService.CreateNewGameObject(lootRequest));
+			numEntitiesRemaining--;
 
 			LootPickupView lootView = lootRequest.createdGameObject.GetComponent<LootPickupView>();
 			StartCoroutine(lootView.PlayIdleAnimationCoroutine());
-			numEntitiesRemaining--;
 		}
 
 		private IEnumerator CreateBuilding(BuildingModel building, int playerIndex)
@@ -163,6 +163,11 @@ namespace RalveZa
 				yield return StartCoroutine(unitGameObjectService.CreateNewGameObject(unitRequest));
 
 				GameObject unitBaseGO = unitRequest.createdGameObject;
+				if (unitBaseGO == null)
+				{
+					numEntitiesRemaining--;
+					yield break;
+				}
 				UnitMediator unitMediator = unitBaseGO.GetComponent<UnitMediator>();
 				unitMediator.FaceTeamDirection();
 				UnitView unitView = unitBaseGO.GetComponent<UnitView>();
