@@ -118,7 +118,7 @@ namespace RalveZa
 		{
 			lockView.Unlock();
 			GameObjectUtil.DestroyAllChildren(timerAnchor.gameObject);
-			statusLocalizedLabel.gameObject.SetActive(false);
+			statusLocalizedLabel.gameObject.SetActive(true);
 		}
 
 		/// <summary>
