@@ -195,14 +195,16 @@ namespace RalveZa
         }
 
         /// <summary>
-        /// Throws if the attachment category has never been cached, since the key is read without a
-        /// check.
+        /// Output items are added only when the attachment category is already cached; otherwise the
+        /// next fetch of that category supplies them.
         /// </summary>
         public void UpdateInventoryFromFusion(FusionTransactionVO fusionTransaction)
         {
             if (fusionTransaction.input_item_ids != null)
                 RemoveInventoryItemsById(fusionTransaction.input_item_ids);
-            cachedInventory[InventoryCategory.ATTACHMENT].AddRange(fusionTransaction.output_items);
+            List<ItemVO> attachments;
+            if (cachedInventory.TryGetValue(InventoryCategory.ATTACHMENT, out attachments))
+                attachments.AddRange(fusionTransaction.output_items);
         }
 
         /// <summary>
