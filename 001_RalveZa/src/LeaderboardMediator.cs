@@ -160,7 +160,10 @@ namespace RalveZa
 			}
 
 			
-			RefreshScores();
+			if (currentModel != null)
+			{
+				RefreshScores();
+			}
 
         }
 
