@@ -23,6 +23,11 @@ namespace RalveZa
 
 		LeaderboardScoreCellInfo info;
 
+		Color defaultRankColor;
+		Color defaultUserIdColor;
+		Color defaultScoreColor;
+		bool defaultColorsCached;
+
 		/// <summary>
 		/// A null info is ignored and the previous visual state stays.
 		/// </summary>
@@ -99,14 +104,26 @@ namespace RalveZa
 				allianceLogo.mainTexture = null;
 			}
 
+			if (!defaultColorsCached)
+			{
+				defaultRankColor = rankLabel.label.color;
+				defaultUserIdColor = userIdLabel.label.color;
+				defaultScoreColor = scoreLabel.label.color;
+				defaultColorsCached = true;
+			}
+
 			// Check for top 3 color change
 			if (info.rank <= 3)
 			{
+				portraitFrame.gameObject.SetActive(true);
 				ColorTextAndFrame();
 			}
 			else
 			{
 				portraitFrame.gameObject.SetActive(false);
+				rankLabel.label.color = defaultRankColor;
+				userIdLabel.label.color = defaultUserIdColor;
+				scoreLabel.label.color = defaultScoreColor;
 			}
 		}
 
