@@ -65,14 +65,15 @@ namespace RalveZa
 		{
 			Logger.Log("LoadInitialScreenCommand");
 
-			// The listener is added before any branch, so it is active on every path. Only Cleanup
-			// removes it.
+			// The listener is added before any branch. Cleanup removes it, and the landing screen
+			// path removes it directly.
 			presentableStateChangeSignal.AddListener(OnPresentationChanged);
 
 			// Users who are not logged in go to the landing screen, without a request and without
 			// Retain.
 			if (!userModel.loggedIn)
 			{
+				presentableStateChangeSignal.RemoveListener(OnPresentationChanged);
 				LoadLandingScreen();
 				return;
 			}
