@@ -361,8 +361,10 @@ namespace RalveZa
 					{
 						userModel.DeleteTurboSessionToken ();
 						String deviceId = SkuInfoUtil.GetDeviceId ();
-						// The indexer throws if the response has no history for this device id.
-						loginRecords = new Queue<LoginRecordVO> (turboAuthStateMachine.data.responseVO.device_login_history [deviceId]);
+						// With no history for this device id the queue is null, so the attempt ends in LoginFail.
+						loginRecords = turboAuthStateMachine.data.responseVO.device_login_history.ContainsKey (deviceId)
+							? new Queue<LoginRecordVO> (turboAuthStateMachine.data.responseVO.device_login_history [deviceId])
+							: null;
 						AttemptLastSuccessfulLogin ();
 					}
 					else if (responseVO.IsInvalidSession ())
@@ -629,9 +631,9 @@ namespace RalveZa
 			}
 			else
 			{
-				// The callback is null, so after this message the command stays retained with no
-				// success or failure.
-				ShowErrorMessage(NativePopupType.PLATFORM_COLLISION, null);
+				// Declining the platform account shows the collision message and then fails the
+				// login.
+				ShowErrorMessage(NativePopupType.PLATFORM_COLLISION, LoginFail);
 			}
 		}
 
