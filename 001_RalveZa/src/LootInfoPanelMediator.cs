@@ -21,6 +21,15 @@ namespace RalveZa
 			base.OnRegister();
 			view.Clear();
 			view.Hide();
+			tileSelectedSignal.AddListener(OnTileSelected);
+			tileDraggedOntoSignal.AddListener(OnTileSelected);
+		}
+
+		public override void OnRemove()
+		{
+			tileSelectedSignal.RemoveListener(OnTileSelected);
+			tileDraggedOntoSignal.RemoveListener(OnTileSelected);
+			base.OnRemove();
 		}
 
 		/// <summary>
