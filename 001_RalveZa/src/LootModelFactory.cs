@@ -14,8 +14,8 @@ namespace RalveZa {
     }
 
     /// <summary>
-    /// Stands alone rather than deriving from GamePieceModelFactory, and never writes into
-    /// modelMap, so GetModel only finds entries added elsewhere.
+    /// Stands alone rather than deriving from GamePieceModelFactory, and records each created
+    /// model in modelMap so GetModel can find it.
     /// </summary>
     public class LootModelFactory : ILootModelFactory {
 
@@ -45,8 +45,9 @@ namespace RalveZa {
             model.currentTile = tile;
             model.currentTile.loot = model;
 
-            // Loot is recorded in the match state list, not in modelMap.
+            // Loot is recorded in the match state list and in modelMap.
             matchState.loot.Add(model);
+            modelMap[modelUid] = model;
             return model;
         }
 
