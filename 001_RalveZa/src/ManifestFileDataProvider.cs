@@ -51,6 +51,7 @@ namespace RalveZa {
 
 		protected int remoteFilesCount;
 		protected int remoteFilesLocalCount;
+		private string failedStatus;
 		
 		public override void Init(GameDataType gameDataType, Action<bool, string> completeCallback = null) {
 			this.allCompleteCallback = completeCallback;
@@ -71,8 +72,8 @@ namespace RalveZa {
 				base.Init(gameDataType, CheckCompleteStatus);
 			};
 			
-			// Only a synchronous throw is caught here; if the WWW callback throws later, it is
-			// outside this try.
+			// Only a synchronous throw is caught here; a failed asynchronous read reports through
+			// the completion callback itself.
 			try {
 				LoadLocalManifest(prepFilesCompleteCallback);
 			} catch (FileNotFoundException ex) {
@@ -113,7 +114,12 @@ namespace RalveZa {
 				if (www.error != null) {
 					// A missing bundled manifest fails the whole chain, as nothing can be compared
 					// without it.
-					throw new FileNotFoundException(www.error, localManifestPath);
+					Logger.Error(www.error);
+					if (allCompleteCallback != null) {
+						allCompleteCallback(false, www.error);
+						allCompleteCallback = null;
+					}
+					return;
 				}
 
 				localManifestData = www.text;
@@ -287,11 +293,14 @@ namespace RalveZa {
 		
 		protected override void CheckCompleteStatus(bool ok = true, string status = "") {
 			remoteFilesLocalCount++;
+			if (!ok && failedStatus == null) {
+				failedStatus = status;
+			}
 			// Uses >= and clears the callback, so only the first completion reaches the caller and
-			// the ok value is that of the last counted report.
+			// any earlier failed report wins over a later success.
 			if (remoteFilesLocalCount >= remoteFilesCount) {
 				if (allCompleteCallback != null) {
-					allCompleteCallback(ok, status);
+					allCompleteCallback(ok && failedStatus == null, failedStatus ?? status);
 					allCompleteCallback = null;
 				}
 			}
