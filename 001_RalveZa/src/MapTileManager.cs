@@ -79,7 +79,7 @@ namespace RalveZa
                         // An index outside the array gets -1, which the matcher treats as a
                         // neighbour that fits any pattern.
                         int regionValue = Math.Min(Math.Max(index, 0), mpaGrid.Length - 1);
-                        if (index == regionValue)
+                        if (index == regionValue && i % mapWidth + x >= 0 && i % mapWidth + x < mapWidth)
                         {
                             gridRegion[k] = mpaGrid[regionValue];
                         }
