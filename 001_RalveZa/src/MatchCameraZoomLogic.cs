@@ -48,6 +48,7 @@ namespace RalveZa
 		private float timeSinceZoomToStarted;
 
 		private float lastSetZoom;
+		private bool hasSetZoom;
 
 		/// <summary>
 		/// Writes through view.cameraState so the value lands in the view's shared state object.
@@ -83,7 +84,8 @@ namespace RalveZa
 		/// </summary>
 		private void OnDestroy()
 		{
-			PlayerPrefs.SetFloat(PlayerPrefsFloat.MATCH_CAMERA_ZOOM.key, lastSetZoom);
+			if (hasSetZoom)
+				PlayerPrefs.SetFloat(PlayerPrefsFloat.MATCH_CAMERA_ZOOM.key, lastSetZoom);
 		}
 
 		public void ZoomTo(float zoom)
@@ -117,6 +119,7 @@ namespace RalveZa
 			currentZoom = Mathf.Clamp01(currentZoom + pinch * pinchSensitivity);
 
 			lastSetZoom = currentZoom;
+			hasSetZoom = true;
 		}
 
 		public void Apply(CameraStateVO state)
