@@ -70,7 +70,7 @@ namespace RalveZa
 
             if (matchCellInfo == null) return;
 
-            if (matchCellInfo.matchVO.match_type == MatchType.PVP.id)
+            if (matchCellInfo.matchVO.match_type == MatchType.PVP.id && opponent != null)
             {
                 friendService.UpdateProfilePicture(OnPicUpdated, opponent.photo_url, opponent.id, false);
             }
@@ -156,8 +156,8 @@ namespace RalveZa
 
             bool iAmCreator = false;
             // Every player other than the user becomes opponent, and the last one wins. If the
-            // user is the only player, opponent stays null or keeps the value from a previous
-            // match.
+            // user is the only player, opponent stays null.
+            opponent = null;
             foreach (var matchCell in info.matchVO.players)
             {
                 if (matchCell.id != info.userID)
@@ -184,7 +184,7 @@ namespace RalveZa
             var boxCollider = contentSprite.GetComponent<BoxCollider>();
             boxCollider.enabled = true;
 
-            opponentName.SetLabel(opponent.name);
+            opponentName.SetLabel(opponent != null ? opponent.name : string.Empty);
             matchTypeLabel.SetLabel(info.matchVO.match_type);
             turnNumberLabel.localizedText = string.Format("{0}: {1}", Localization.Get("TURN"), info.day);
 
@@ -329,7 +329,7 @@ namespace RalveZa
                         }
                     }
 
-                    // The icon name is not changed here, so it keeps the sprite it last had.
+                    statusSprite.spriteName = WaitingSpriteName;
                     statusSprite.alpha = WAITING_SPRITE_ALPHA;
                 }
 
@@ -340,7 +340,11 @@ namespace RalveZa
                 statusSprite.enabled = isPvp;
 
                 // When the cell is inactive the picture is loaded in OnEnable instead.
-                if (isPvp && gameObject.activeSelf)
+                if (isPvp && opponent == null)
+                {
+                    opponentTexture.mainTexture = null;
+                }
+                else if (isPvp && gameObject.activeSelf)
                 {
                     friendService.UpdateProfilePicture(OnPicUpdated, opponent.photo_url, opponent.id, false);
                 }
