@@ -21,6 +21,7 @@ namespace RalveZa
         private int currentDataCompleteCount;
         private Action<string, bool, string> completeCallback;
         private bool dataIsLoading;
+        private string loadError;
 
         [Inject]
         public IAttachmentDataProvider attachmentData { get; set; }
@@ -171,14 +172,17 @@ namespace RalveZa
         }
 
         /// <summary>
-        /// Failures are logged but still counted, so the final callback always reports success once
-        /// every provider has answered.
+        /// Failures are logged and still counted, and the final callback reports the first failure
+        /// once every provider has answered.
         /// </summary>
         private void CheckCompleteStatus(string dataName, bool ok, string status) {
             if (ok) {
                 Logger.Log("'" + dataName + "' Match Data Complete.", GameLoggerLevel.DATA_PROVIDER);
             } else {
                 Logger.Error("Error loading '" + dataName + "': " + status);
+                if (loadError == null) {
+                    loadError = "Error loading '" + dataName + "': " + status;
+                }
             }
 
             currentDataCompleteCount ++;
@@ -190,10 +194,12 @@ namespace RalveZa
                 pvpMapData.Verify();
                 unitData.Verify();
                 dataIsLoading = false;
+                string error = loadError;
+                loadError = null;
                 Logger.Log("All match data downloaded", GameLoggerLevel.DATA_PROVIDER);
 
                 if (completeCallback != null) {
-                    completeCallback("all-match-data", true, "ok");
+                    completeCallback("all-match-data", error == null, error ?? "ok");
                 }
             }
         }
