@@ -171,12 +171,12 @@ namespace RalveZa {
             var weatherLabel= view.weatherPopup.titleLabel.GetComponent<LocalizedLabel>();
             weatherLabel.SetLabel(weather);
 
-            // Objective ids are matched against collection names here, while SetObjective stores
+            // Objective ids are matched against collection ids here, as SetObjective stores
             // collection ids.
             foreach (var id in view.currentSettings.trigger_ids) {
                 foreach (var collection in triggerDataProvider.GetData()) {
                     if (collection.type == TriggerType.OBJECTIVE.typeId) {
-                        if (collection.name == id) {
+                        if (collection.id == id) {
                             var nameLabel = view.objectivePopup.titleLabel.GetComponent<LocalizedLabel>();
                             var descLabel = view.objectivePopup.descriptionLabel.GetComponent<LocalizedLabel>();
                             nameLabel.SetLabel(collection.name);
