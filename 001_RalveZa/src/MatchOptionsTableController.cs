@@ -149,10 +149,9 @@ namespace RalveZa
 		/// </summary>
 		private string[] weatherOptions = new string[] {"NONE", "SNOW", "RAIN", "RANDOM"};
 		/// <summary>
-		/// Used to find which trigger id is the current objective before it is replaced;
-		/// "objective-paint" is not in this list.
+		/// Used to find which trigger id is the current objective before it is replaced.
 		/// </summary>
-		private string[] objectives = new string[] {"objective-takeover","objective-domination","objective-elimination"};
+		private string[] objectives = new string[] {"objective-takeover","objective-domination","objective-elimination","objective-paint"};
 		private int minFunds = 0;
 		private int maxFunds = 999999;
 		private List<OptionCellBasicView> views = new List<OptionCellBasicView>();
@@ -326,7 +325,7 @@ namespace RalveZa
 
 					if (section == fundsHeader) {
 						int n = -1;
-						if (!Int32.TryParse (textInput.inputField.value, out n)) {
+						if (!Int32.TryParse (value, out n)) {
 							value = view.currentDefaults.funds_initial[0].ToString();
 						} else if (n < minFunds) {
 							value = minFunds.ToString();
