@@ -1049,7 +1049,7 @@ namespace RalveZa
 					MatchStateVO matchState = MatchStateVO.DeserializeState(matchVo.final_snapshot);
 					if (matchState != null)
 					{
-						productReward = matchState.playerStates[rewardIndex].accumulatedResponseReward;
+						productReward = matchState.playerStates[i].accumulatedResponseReward;
 					}
 				}
 				reward[i, 2] = productReward;
