@@ -86,8 +86,9 @@ namespace RalveZa
 
             MatchSettingsVO original = obj as MatchSettingsVO;
 
-            // An empty funds_initial list on either side throws here.
-            if (funds_initial[0] != original.funds_initial[0])
+            // An empty funds_initial list only matches another empty one.
+            if ((funds_initial.Count > 0) != (original.funds_initial.Count > 0)
+                || (funds_initial.Count > 0 && funds_initial[0] != original.funds_initial[0]))
             {
                 return false;
             }
