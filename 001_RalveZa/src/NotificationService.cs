@@ -87,7 +87,7 @@ namespace RalveZa
 							long oldSequence = updatedMatchesNotification[notification.item_id].update_sequence;
 							long newSequence = notification.quantity;
 							// Only a strictly greater sequence replaces the stored one; the
-							// replacement does not mark the match in updatedMatchesSet.
+							// replacement also marks the match in updatedMatchesSet.
 							if (newSequence < oldSequence) { //should never happen
 								Logger.Error ("Notification for match " + notification.data + " is older than existing " + newSequence + " < " + oldSequence + ". Ignoring.");
 							} else if (newSequence == oldSequence) {
@@ -97,6 +97,7 @@ namespace RalveZa
 									match_id = notification.data,
 									update_sequence = notification.quantity
 								};
+								updatedMatchesSet.Add(notification.data);
 							}
 						}
 					} else if (tagIds.Contains(ItemType.MATCH_COMPLETED.id)) {
