@@ -59,8 +59,8 @@ namespace RalveZa
         public int p1Score = 0;
         public int p2Score = 0;
         /// <summary>
-        /// Starts true, so the first toggle collapses; the mediator collapses at match init to
-        /// match this.
+        /// Starts true, so the first toggle collapses; an immediate collapse at match init
+        /// clears it.
         /// </summary>
         private bool isOpen = true;
 
@@ -188,6 +188,7 @@ namespace RalveZa
 		        // PlayReverse expands from there.
 		        heightTweener.cachedWidget.height = (int)heightTweener.to;
 				heightTweener.tweenFactor = 1f;
+				isOpen = false;
 			}
 			else
 			{
