@@ -205,6 +205,7 @@ namespace RalveZa
 						nextCommand.Complete ();
 					} else {
 						Logger.Error ("There is no configuration set!");
+						yield return null;
 					}
 				}
 			}
