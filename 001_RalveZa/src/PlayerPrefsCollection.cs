@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 using Newtonsoft.Json;
 
@@ -144,7 +145,10 @@ namespace RalveZa {
 		/// </summary>
 		public static PlayerPrefsKey<TValueType> getByKey(string key) {
 			PlayerPrefsKey<TValueType> playerPrefsKey = null;
-			if (!keyDict.TryGetValue(key, out playerPrefsKey)) {
+			RuntimeHelpers.RunClassConstructor(typeof(PlayerPrefsString).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(PlayerPrefsInt).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(PlayerPrefsFloat).TypeHandle);
+			if (keyDict == null || !keyDict.TryGetValue(key, out playerPrefsKey)) {
 				Logger.Error(string.Format("Could not find playerPrefsKey with key '{0}'", key));
 			}
 			return playerPrefsKey;
