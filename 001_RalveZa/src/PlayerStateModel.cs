@@ -50,7 +50,7 @@ namespace RalveZa
         public string customStateData { get; set; }
         public List<string> hqDeployedUnits { get; set; }
         /// <summary>
-        /// Never set in the constructor, so ToVO throws until something assigns it.
+        /// Never set in the constructor, so it stays null until something assigns it.
         /// </summary>
         public List<TileModel> paintedTiles { get; set; }
         public List<UnitModel> units { get; private set; }
@@ -192,7 +192,7 @@ namespace RalveZa
             vo.fundsIncome = fundsIncome;
             vo.objectivesBonusPoints = objectivesBonusPoints;
             // Painted tiles are saved by uid and must be looked up again on load.
-            vo.paintedTileIds = paintedTiles.ConvertAll<int>((TileModel t) => t.uid);
+            vo.paintedTileIds = paintedTiles == null ? new List<int>() : paintedTiles.ConvertAll<int>((TileModel t) => t.uid);
             vo.selectedCeoUnitID = selectedCeoUnitID;
             vo.objectiveStates = objectiveStates.ConvertAll<ObjectiveStateVO>((ObjectiveStateModel state) => { return state.ToStateVO(); });
             vo.custom_state_data = customStateData;
