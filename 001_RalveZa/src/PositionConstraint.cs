@@ -13,7 +13,7 @@ namespace RalveZa {
 			}
 			
 			transform.position = target.position;
-			transform.localPosition += localOffset;
+			transform.position = target.TransformPoint(localOffset);
 		}
 
 		public void SetTarget(Transform newTarget) {
