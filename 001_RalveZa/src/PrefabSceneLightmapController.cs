@@ -34,8 +34,16 @@ namespace RalveZa
 			var lightmaps = new List<LightmapData>(LightmapSettings.lightmaps);
 
 			// Maps each already-loaded texture to its position so a shared lightmap reuses its
-			// slot; a duplicate or null texture key would make ToDictionary throw.
-			Dictionary<Texture2D, int> existingLightmaps = lightmaps.ToDictionary(d => d.lightmapFar, d => indexCounter++);
+			// slot; empty slots are skipped and a repeated texture keeps its first position.
+			Dictionary<Texture2D, int> existingLightmaps = new Dictionary<Texture2D, int>();
+			foreach (LightmapData d in lightmaps)
+			{
+				if (d != null && d.lightmapFar != null && !existingLightmaps.ContainsKey(d.lightmapFar))
+				{
+					existingLightmaps[d.lightmapFar] = indexCounter;
+				}
+				indexCounter++;
+			}
 
 			for (int i = 0; i < lightmapData.lightmapsFar.Length; i++)
 			{
@@ -110,6 +118,8 @@ namespace RalveZa
 				lightmaps[index].lightmapFar = null;
 				lightmaps[index].lightmapNear = null;
 			}
+
+			LightmapSettings.lightmaps = lightmaps;
 		}
 		
 		void Update()
