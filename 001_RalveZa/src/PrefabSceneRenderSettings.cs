@@ -25,11 +25,18 @@ namespace RalveZa
 
 		/// <summary>
 		/// Enabling the object overwrites the global fog and ambient settings with the stored
-		/// values.
+		/// values, or captures them from the scene on a freshly added component.
 		/// </summary>
 		void OnEnable()
 		{
-			UpdateSceneFromSettings();
+			if (fogEndDistance == DEFAULT_VALUE_NEW_SCRIPT_DETECTION_HACK)
+			{
+				GetSettingsFromScene();
+			}
+			else
+			{
+				UpdateSceneFromSettings();
+			}
 		}
 		
 		public void GetSettingsFromScene()
