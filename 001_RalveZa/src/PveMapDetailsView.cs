@@ -32,6 +32,7 @@ namespace RalveZa
 
         protected Difficulty currentDifficulty;
         protected string currentNodeId;
+        private int rewardRequestId;
 
         public UILabel completionRatio;
         public UISprite completionSprite;
@@ -277,9 +278,16 @@ namespace RalveZa
             // Rewards arrive through asynchronous product requests, so the list is cleared first
             // and filled as each response comes in.
             multiRewardsView.RemoveAllRewards();
+            int requestId = ++rewardRequestId;
             foreach(string rewardEntry in associatedMission.reward_entry_ids)
             {
-                productService.RequestProductEntry(rewardEntry, string.Empty, new ProductEntryResponseHandler(onProductEntryResponseHandler));
+                productService.RequestProductEntry(rewardEntry, string.Empty, new ProductEntryResponseHandler((response, ok) =>
+                {
+                    if (requestId == rewardRequestId)
+                    {
+                        onProductEntryResponseHandler(response, ok);
+                    }
+                }));
             }
             SetMissionLocks();
         }
