@@ -533,8 +533,9 @@ namespace RalveZa
 
         public void OnBattlesButtonClicked(InputDetectable input)
         {
-            // Battles unloads the match without applying the balance update, unlike the other exit
+            // Battles applies the balance update and unloads the match, like the other exit
             // buttons.
+            this.UpdateBalance();
             this.currentMatchService.UnloadCurrentMatch(false, null);
             goToBattlesMenuSignal.Dispatch();
         }
