@@ -79,7 +79,7 @@ namespace RalveZa
         }
 
         /// <summary>
-        /// The success flag is not checked; the reply's items are read as they are.
+        /// The reply's items are read only when the request succeeded.
         /// </summary>
         private void OnShopEntryRetrieved(GetProductEntryResponseVO productResponse, bool success)
         {
@@ -90,6 +90,7 @@ namespace RalveZa
             // ToDictionary throws if two catalog entries share an id.
             var itemDictionary = catalog.ToDictionary(item => item.id, item => item); // to enable lookup
 
+            if (success)
             foreach (var item in productResponse.items)
             {
                 foreach (ProductRecordVO record in item.product_records)
