@@ -44,6 +44,7 @@ namespace RalveZa
             Dictionary<string, int> sortingTable = new Dictionary<string, int>();
             foreach (ProductEntryVO entryToProduct in productResponse.items)
             {
+                sortingTable[entryToProduct.name] = 1000000000;
                 foreach (ProductRecordVO record in entryToProduct.product_records)
                 {
                     // A record id missing from the catalog sorts its entry after every known pack.
@@ -62,8 +63,8 @@ namespace RalveZa
             }
     
             this.items = productResponse.items;
-            // The lambda indexes sortingTable directly. An entry with no product_records has no
-            // key, so it throws KeyNotFoundException, and so do two entries that share a name.
+            // The lambda indexes sortingTable directly. Every entry name gets a key above, and an
+            // entry with no product_records sorts after every known pack.
             this.items = this.items.OrderBy(o => sortingTable[o.name]).ToList();
 
             // Marks the table for layout so it reads the new item count and cells on its next
@@ -123,7 +124,12 @@ namespace RalveZa
                 minNumInRow = (_tableViewWidth / tableSection.minCellWidth);
             }
             
-            // When both counts are 0 (a width under 500), this divides by zero.
+            // When both counts are 0 (a width under 500), one cell fills the row.
+            if (maxNumInRow == 0 && minNumInRow == 0)
+            {
+                maxNumInRow = 1;
+            }
+            
             if (maxNumInRow == minNumInRow)
             {
                 tableSection.actualCellWidth = _tableViewWidth / maxNumInRow;
