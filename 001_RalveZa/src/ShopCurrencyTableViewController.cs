@@ -54,9 +54,8 @@ namespace RalveZa
             }
     
             this.items = productResponse.items;
-            // Throws KeyNotFoundException for an entry with no records, because it was never added
-            // to sortingTable.
-            this.items = this.items.OrderBy(o => sortingTable[o.name]).ToList();
+            // An entry with no records was never added to sortingTable, so it sorts last.
+            this.items = this.items.OrderBy(o => sortingTable.ContainsKey(o.name) ? sortingTable[o.name] : 1000000000).ToList();
 
             this.tableView.needsLayout = true;        
         }
