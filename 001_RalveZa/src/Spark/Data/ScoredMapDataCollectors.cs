@@ -25,7 +25,7 @@ namespace RalveZa.Spark.Data
                     foreach (AttackComponentModel attack in unit.GetAttackComponents())
                     {
                         attackScore += attack.damage;
-                        scoredMap[tile] += attackScore;
+                        scoredMap[tile] += attack.damage;
                     }
                 }
             }
