@@ -150,6 +150,7 @@ namespace RalveZa.Spark.Impl {
 			// Every pending request is dropped whatever the scope, together with the callbacks
 			// waiting on it.
 			requests.Clear();
+			duplicateKeyReqeusts.Clear();
 
 			storage.Clear(scope);
 
