@@ -132,10 +132,10 @@ namespace RalveZa.Spark.Impl {
 				}
 
 				indexNWeights.Sort((WeightData a, WeightData b) => {
-					return b.weight.CompareTo(a.weight);
+					return a.weight.CompareTo(b.weight);
 				});
 
-				// Splitting uses the clusters highest normalized deltas as cut points.
+				// Splitting uses the clusters lowest normalized deltas, the largest drops, as cut points.
 				indexNWeights = indexNWeights.GetRange(0, clusters);
 
 				indexNWeights.Sort((WeightData a, WeightData b) => {
