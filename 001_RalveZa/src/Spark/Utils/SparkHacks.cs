@@ -77,8 +77,8 @@ namespace RalveZa.Spark.Utils
             string targetUnitId = GetWeakestUnitId(unitId);
             if (targetUnitId != null)
             {
-                // The filter compares against unitId, not targetUnitId.
-                return units.Where(unit => unit.id == unitId && unit.hp > 0).ToList();
+                // The filter compares each unit's class against targetUnitId.
+                return units.Where(unit => unit.unitClass == targetUnitId && unit.hp > 0).ToList();
             }
             return new List<UnitModel>();
         }
@@ -120,6 +120,10 @@ namespace RalveZa.Spark.Utils
             }
 
             UnitModel targetUnit = GetUnitModel(targetUnitId);
+            if (targetUnit == null)
+            {
+                return 0;
+            }
             return GetHighestDamageAgainstUnit(unitId, targetUnit);
         }
         
