@@ -53,9 +53,9 @@ namespace RalveZa {
             for (int i = 0; i < player.units.Count; i++) {
                 var unit = player.units[i];
                 if (unit.statusEffects.Count > 0) {
-                    // Both players pass true, so the opponent's effects are also updated as if it
-                    // were that unit's own turn.
-                    result.effectChanges.Add(UpdateStatusEffects(unit, unit.statusEffects, true));
+                    // Only the player whose turn begins passes true; the opponent's effects are
+                    // updated as outside that unit's own turn.
+                    result.effectChanges.Add(UpdateStatusEffects(unit, unit.statusEffects, player == result.playerState));
                 }
             }
         }
