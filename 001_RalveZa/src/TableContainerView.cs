@@ -155,10 +155,10 @@ public class TableContainerView : View
 			int sectionH = (int)tableDelegate.HeightForSection(this, s);
 			int sectionHeaderH = (int)tableDelegate.HeightForHeaderInSection(this, s);
 
-			// The section spans from -sectionY at the top down to -sectionY - sectionH + headerH.
+			// The section spans from -sectionY at the top down to -sectionY - sectionH.
 			// For example, sectionY 300, height 500 and header 40 give a top of -300 and a bottom
-			// offset of -760.
-			section.sectionWidget.SetAnchor(layoutContainer.gameObject, 0, -sectionY - sectionH + sectionHeaderH, 0, -sectionY);
+			// offset of -800.
+			section.sectionWidget.SetAnchor(layoutContainer.gameObject, 0, -sectionY - sectionH, 0, -sectionY);
 
 			if (section.headerSprite != null) {
 				// A header under 2 units is hidden, but its height is still written below.
@@ -232,7 +232,7 @@ public class TableContainerView : View
 
 			// Anchoring is applied again after the cells are placed, matching the first call, so
 			// the section keeps its computed extent.
-			section.sectionWidget.SetAnchor(layoutContainer.gameObject, 0, -sectionY - sectionH + sectionHeaderH, 0, -sectionY);
+			section.sectionWidget.SetAnchor(layoutContainer.gameObject, 0, -sectionY - sectionH, 0, -sectionY);
 
 			sectionY += sectionH;
 			section.layoutIsNeeded = false;
