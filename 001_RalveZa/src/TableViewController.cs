@@ -244,10 +244,11 @@ namespace RalveZa
             }
 
             // A section keeps any title it already has; only an untitled one takes the title at
-            // this index, which must exist in the title list.
-            if(string.IsNullOrEmpty(sectionView.sectionTitle))
+            // this index, when the title list has one.
+            List<string> sectionTitles = SectionIndexTitles(table);
+            if(string.IsNullOrEmpty(sectionView.sectionTitle) && index < sectionTitles.Count)
             {
-                sectionView.sectionTitle = SectionIndexTitles(table)[index];
+                sectionView.sectionTitle = sectionTitles[index];
             }
             sectionView.sectionIndex = index;
 
