@@ -38,7 +38,7 @@ namespace RalveZa
 		}
 
 		/// <summary>
-		/// Equality compares position only, while GetHashCode below also mixes in uid.
+		/// Equality compares position only, and GetHashCode below uses position only as well.
 		/// </summary>
 		protected bool Equals(TileModel other)
 		{
@@ -47,8 +47,8 @@ namespace RalveZa
 
 		public override int GetHashCode()
 		{
-			int hash = uid;
-			hash = (hash * 397) ^ position.GetHashCode();
+			int hash = position.x.GetHashCode();
+			hash = (hash * 397) ^ position.y.GetHashCode();
 			return hash;
 		}
 
