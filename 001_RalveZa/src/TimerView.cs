@@ -14,9 +14,10 @@ namespace RalveZa
         long myTime;
 
         TimerFrequency timerFrequency;
+        Coroutine timerCoroutine;
 
         /// <summary>
-        /// timeIn is in milliseconds; each call starts a new coroutine without stopping any earlier
+        /// timeIn is in milliseconds; each call stops any earlier timer coroutine and starts a new
         /// one.
         /// </summary>
         public void SetTimer(long timeIn, OnTimerExpiration onTimerExpiration, TimerFrequency timerFrequency = TimerFrequency.Seconds)
@@ -34,7 +35,11 @@ namespace RalveZa
 
             ((UnityEngine.Component)timeLabel).GetComponent<LocalizedLabel>().SetLabel(CreateTimeString(timeIn), new object[0]);
 
-            StartCoroutine(TimerRun());
+            if (timerCoroutine != null)
+            {
+                StopCoroutine(timerCoroutine);
+            }
+            timerCoroutine = StartCoroutine(TimerRun());
         }
 
         public IEnumerator TimerRun()
