@@ -56,18 +56,19 @@ namespace RalveZa.TriggerSystem.Impl.Actions
             // Throws here if Tags is null.
             var createItemRequest = new CreateItemRequestVO( new List<string>( tags.Split( new [] { ',' } ) ), quantity, data, templateId );
 
-            // Success is the only path that clears the wait flag.
+            // Success and failure both clear the wait flag.
             createItemRequest.onSuccess = delegate(ItemResponseVO response)
             {
                 purchaseCompleteSignal.Dispatch( response.items, true );
                 waitingForServerResponse = false;
             };
 
-            // The wait flag stays set after a failure, so the loop below never exits after an
+            // The wait flag is cleared after a failure, so the loop below exits after an
             // error.
             createItemRequest.onFailure = delegate(ItemResponseVO response)
             {
                 messageService.ShowError( "Could not complete network call: " + response.error );
+                waitingForServerResponse = false;
             };
 
             networkService.ExecuteRequest( createItemRequest );
