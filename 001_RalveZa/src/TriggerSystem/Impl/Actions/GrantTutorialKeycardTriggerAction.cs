@@ -54,10 +54,11 @@ namespace RalveZa.TriggerSystem.Impl.Actions
                 waitingForServerResponse = false;
             };
 
-            // Failure leaves waitingForServerResponse true, so the loop below spins forever.
+            // Failure shows the error and clears waitingForServerResponse, so the loop below ends.
             createItemRequest.onFailure = delegate(ItemResponseVO response)
             {
                 messageService.ShowError( "Could not complete network call: " + response.error );
+                waitingForServerResponse = false;
             };
 
             networkService.ExecuteRequest( createItemRequest );
