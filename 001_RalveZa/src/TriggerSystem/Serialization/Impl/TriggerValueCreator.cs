@@ -123,6 +123,9 @@ namespace RalveZa.TriggerSystem.Serialization.Impl
 				if (valueVo.value is int)
 					return CreateValue<IntValue>();
 
+				if (valueVo.value is List<int>)
+					return CreateValue<IntListValue>();
+
 				// additionally, support arrays of const ints
 				if (valueVo.value is JContainer)
 				{
