@@ -267,6 +267,7 @@ namespace RalveZa
 				{
 					this.waitingIndicator.SetActive(false);
 				}
+				this.isWaiting = false;
 				if (state != ButtonState.Transparent)
 				{
 					component.alpha = 1f;
