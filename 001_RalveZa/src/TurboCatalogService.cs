@@ -57,7 +57,7 @@ namespace RalveZa {
 		public string productId {
 			get {
 				if (product_records.Count == 0) {
-					Logger.Error("Could not find product_records for " + this.ToString());
+					Logger.Error("Could not find product_records for [ProductEntryVO: id=" + id + ", name=" + name + "]");
 					return string.Empty;
 				}
 				return product_records[0].id;
