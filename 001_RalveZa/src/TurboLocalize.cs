@@ -64,12 +64,12 @@ namespace RalveZa
                         }
 
                         // set the font
-                        if (localizedLabel.font == null)
+                        if (localizedLabel != null && localizedLabel.font == null)
                         {
                             localizedLabel.font = new Dictionary<string, Font>();
                         }
 
-                        if (!localizedLabel.font.ContainsKey(Localization.language))
+                        if (localizedLabel != null && !localizedLabel.font.ContainsKey(Localization.language))
                         {
                             localizedLabel.font.Add(Localization.language, LocalizedFont());
                         }
