@@ -332,7 +332,10 @@ namespace RalveZa
             m_currentDayText.transform.localPosition = Vector3.zero;
             m_currentDayText.SetLabel(((currentMatchLength+1) - turnData.toDay).ToString());
             
-            m_Player2Texture.mainTexture = null;
+            if (m_Player2Texture != null)
+            {
+                m_Player2Texture.mainTexture = null;
+            }
 
             inputService.ClearCurrentFilter();
             
