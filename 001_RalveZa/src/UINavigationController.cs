@@ -48,8 +48,8 @@ namespace RalveZa
 
         /// <summary>
         /// The dictionary is static and shared by every controller, and Add throws on a duplicate
-        /// name. Initialising a second time, or a second controller, throws unless the dictionary
-        /// is emptied first.
+        /// name. InitWithRootView empties it first, so the latest initialised controller's
+        /// mappings replace earlier ones.
         /// </summary>
         public static readonly Dictionary<string, UIViewControllerMetaData> viewMappingsDictionary = new Dictionary<string, UIViewControllerMetaData>(16);
 
@@ -59,6 +59,7 @@ namespace RalveZa
         /// </summary>
         public void InitWithRootView(Component root)
         {
+            viewMappingsDictionary.Clear();
             RegisterViewMappings();
 
             meta.name = "root";
