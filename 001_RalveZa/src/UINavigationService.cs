@@ -308,7 +308,7 @@ namespace RalveZa
 			}
 
 			var routeParams = new List<string>();
-			for (int i=1; i < split.Length - 1; i++)
+			for (int i=1; i < split.Length; i++)
 			{
 				routeParams.Add (split[i]);
 			}
