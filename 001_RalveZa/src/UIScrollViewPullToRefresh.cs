@@ -68,11 +68,14 @@ namespace RalveZa
         {
             base.Awake();
 
-            // A child UITexture replaces the assigned texture only when one was assigned. With no
-            // texture set, none is looked up.
-            if (pullToRefreshTexture != null)
+            // A child UITexture is looked up only when no texture was assigned. An assigned
+            // texture is kept.
+            if (pullToRefreshTexture == null)
             {
                 pullToRefreshTexture = GetComponentInChildren<UITexture> ();
+            }
+            if (pullToRefreshTexture != null)
+            {
                 pullToRefreshTexture.gameObject.SetActive(false);
             }
         }
