@@ -170,6 +170,7 @@ namespace RalveZa
 
         protected override void InternalStopEffect(string visualId)
         {
+            tileSelectedSignal.RemoveListener(OnTileSelected);
             StartCoroutine(StopEffectLoopCoroutine(visualId));
         }
 
