@@ -35,6 +35,7 @@ namespace RalveZa
         private Vector3         openPosition;
         private Vector3         closePosition;
         private float           dismissTimer;
+        private Coroutine       animRoutine;
         
         /// <summary>
         /// The position set in the editor is taken as the open one; the panel starts one cellHeight
@@ -71,11 +72,11 @@ namespace RalveZa
         {
             if (isOpen) return;
             
-            // Open and Close start PlayAnim from an IEnumerator, which StopCoroutine by name does
-            // not stop, so an earlier slide can keep running alongside the new one.
-            this.StopCoroutine("PlayAnim");
+            // Open and Close keep the running PlayAnim so an earlier slide is stopped before the
+            // new one starts.
+            if (animRoutine != null) this.StopCoroutine(animRoutine);
             isOpen = true;
-            StartCoroutine(PlayAnim(closePosition, openPosition, showHideCurve, false));
+            animRoutine = StartCoroutine(PlayAnim(closePosition, openPosition, showHideCurve, false));
         }
         
         /// <summary>
@@ -93,11 +94,11 @@ namespace RalveZa
 
             setPlayerControlsVisibilitySignal.Dispatch(true);
 
-            this.StopCoroutine("PlayAnim");
+            if (animRoutine != null) this.StopCoroutine(animRoutine);
             isOpen = false;
             
             
-            StartCoroutine(PlayAnim(openPosition, closePosition, showHideCurve, clearOnFinish));
+            animRoutine = StartCoroutine(PlayAnim(openPosition, closePosition, showHideCurve, clearOnFinish));
         }
 
         private IEnumerator PlayAnim(Vector3 startPos, Vector3 endPos, AnimationCurve curve, bool clearOnFinish)
