@@ -67,7 +67,7 @@ namespace RalveZa
                 // starts at 100 * i.
                 int hpPerBar = Mathf.RoundToInt(hpPerPip * MAX_PIPS_PER_BAR);
                 healthBar.hpRangeMin = hpPerBar * i;
-                healthBar.hpRangeMax = healthBar.hpRangeMin + Mathf.Min(hpPerBar * (i + 1), unit.hpMax - healthBar.hpRangeMin);
+                healthBar.hpRangeMax = healthBar.hpRangeMin + Mathf.Min(hpPerBar, unit.hpMax - healthBar.hpRangeMin);
             }
 
             UpdateHealthBar(associatedUnit.hp);
