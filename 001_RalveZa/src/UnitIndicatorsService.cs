@@ -145,6 +145,7 @@ namespace RalveZa
 
             unitIndicator.indicatorContainer.effectiveAttackAnimator.gameObject.SetActive(true);
             unitIndicator.indicatorContainer.effectiveAttackAnimator.Play("awesome", 0, 0f);
+            unitIndicator.indicatorContainer.effectiveAttackAnimator.Update(0f);
             StartCoroutine(WaitUntilDone(unitIndicator.indicatorContainer.effectiveAttackAnimator));
         }
 

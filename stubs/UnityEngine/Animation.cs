@@ -148,6 +148,13 @@ namespace UnityEngine
 			Play(stateName, layer, normalizedTime);
 		}
 
+		/// <summary>Evaluates the animator at once, its state's time moved on by deltaTime, as the frame loop's pass does.</summary>
+		public void Update(float deltaTime)
+		{
+			stateStartTime -= deltaTime;
+			Advance();
+		}
+
 		public void Rebind()
 		{
 			stateName = "";
