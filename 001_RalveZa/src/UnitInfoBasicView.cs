@@ -128,8 +128,11 @@ namespace RalveZa
 				{
 					this.buildingNameLabel.gameObject.SetActive(true);
 				}
-				// Unlike buildingNameLabel, nameLabel is used here without a null check.
-				this.nameLabel.gameObject.SetActive(false);
+				// Like buildingNameLabel, nameLabel is skipped when it is not assigned.
+				if(nameLabel!=null)
+				{
+					this.nameLabel.gameObject.SetActive(false);
+				}
 			}
 			else
 			{
@@ -142,7 +145,10 @@ namespace RalveZa
 				{
 					this.buildingNameLabel.gameObject.SetActive(false);
 				}
-				this.nameLabel.gameObject.SetActive(true);
+				if(nameLabel!=null)
+				{
+					this.nameLabel.gameObject.SetActive(true);
+				}
 			}
             
         }
@@ -475,18 +481,21 @@ namespace RalveZa
             {
                 name = "Ice Block";
             }
-			// On buildings the label used is buildingNameLabel, which is not null-checked here.
+			// On buildings the label used is buildingNameLabel, which is skipped when not assigned.
 			LocalizedLabel unitLabel = nameLabel;
 			if(unitModel.isBuilding)
 			{
 				unitLabel = buildingNameLabel;
 			}
-            unitLabel.SetLabel(name);
+            if(unitLabel != null)
+            {
+                unitLabel.SetLabel(name);
+            }
 			if(destructionPointLabel!=null)
 			{
 				destructionPointLabel.SetLabel(pointValue.ToString());
 			}
-			else
+			else if(unitLabel != null)
 			{
 				// With no separate point label, the points are added to the name's text in
 				// brackets, for example "Scout (3)".
