@@ -62,7 +62,7 @@ namespace RalveZa
 		public void UpdateUnitInfo(UnitModel unitModelInput)
 		{
 			unitModel = unitModelInput;
-			unitNameLabel.text = unitModel.name.ToUpper();
+			unitNameLabel.text = (unitModel.name ?? string.Empty).ToUpper();
 			unitHealthProgressBar.value = (float)unitModel.hp / (float)unitModel.hpMax;
 			unitHealthLabel.GetComponent<LocalizedLabel>().SetLabel(string.Concat(unitModel.hp, "/", unitModel.hpMax));
 			// The nameless check comes after the labels are set, so a unit without a name still
