@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using strange.extensions.mediation.impl;
 using RalveZa;
 using System;
+using System.Linq;
 
 namespace RalveZa
 {
@@ -111,11 +112,14 @@ namespace RalveZa
             statsPage.armorTypeInfo.Init(chassisIcon, unitInfo.Key.unitModel.chassisType);
 
             //Set the attack type
-            var attk = unitInfo.Key.unitModel.GetAttackComponents()[0];
+            var attk = unitInfo.Key.unitModel.GetAttackComponents().FirstOrDefault();
             // Only the first attack component sets the attack type and badges; a unit with no
-            // attacks throws here.
-            var attkIcon = GUIUtils.GetUnitAttackIconTextureName(attk.attack_type);
-            statsPage.attackTypeInfo.Init(attkIcon, attk.attack_type);
+            // attacks skips them.
+            if (attk != null)
+            {
+                var attkIcon = GUIUtils.GetUnitAttackIconTextureName(attk.attack_type);
+                statsPage.attackTypeInfo.Init(attkIcon, attk.attack_type);
+            }
 
             // Badges are cleared first so a previous unit's labels do not carry over.
             rangedAttackInfoBadge.contentLabel.SetLabel(string.Empty);
@@ -123,11 +127,11 @@ namespace RalveZa
             loaderInfoBadge.contentLabel.SetLabel(string.Empty);
 
 
-            if (attk.IsIndirectAttack())
+            if (attk != null && attk.IsIndirectAttack())
             {
                 rangedAttackInfoBadge.contentLabel.SetLabel("UNIT_STAT_RANGED_ATTACK");
             }
-            if (attk.IsAoeAttack())
+            if (attk != null && attk.IsAoeAttack())
             {
                 aoeAttackInfoInfoBadge.contentLabel.SetLabel("UNIT_STAT_AOE");
             }
