@@ -102,10 +102,15 @@ namespace RalveZa
             unitPrefabs.Add(unitVisualId, null);
 
             GameObject unitGO = null;
+            string failedName = null;
             bundleService.LoadBundle<UnitPrefabBundle>(unitVisualId, (name, bundle) => {
                 unitGO = Instantiate(bundle.prefab, Vector3.one * 9000.0f, Quaternion.identity) as GameObject;
                 unitGO.name = name;
             }, (name)=>{
+                if (unitEmptyPrefab == null) {
+                    failedName = name;
+                    return;
+                }
                 unitGO = Instantiate(unitEmptyPrefab, Vector3.one * 9000.0f, Quaternion.identity) as GameObject;
                 unitGO.name = name + "_FailedToLoad";
               
@@ -113,6 +118,12 @@ namespace RalveZa
 
             while(unitGO == null)
             {
+                if (failedName != null && unitEmptyPrefab != null)
+                {
+                    unitGO = Instantiate(unitEmptyPrefab, Vector3.one * 9000.0f, Quaternion.identity) as GameObject;
+                    unitGO.name = failedName + "_FailedToLoad";
+                    break;
+                }
                 yield return null;
             }
 
