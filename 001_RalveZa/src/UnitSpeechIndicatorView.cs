@@ -30,6 +30,7 @@ namespace RalveZa
         {
             if (!gameObject.activeInHierarchy) return;
             
+            if (visible) bubbleWidgetAnimator.gameObject.SetActive(true);
             bubbleWidgetAnimator.SetBool("is_visible", visible);
 
             isVisible = visible;
