@@ -15,6 +15,7 @@ namespace RalveZa
         public Animator animator;
 
         string currentLabelText;
+        string pendingLabelText;
         Coroutine currentSetLabelCoroutine;
 
         bool isVisible = false;
@@ -42,6 +43,7 @@ namespace RalveZa
                 return;
             if (currentSetLabelCoroutine != null)
                 StopCoroutine(currentSetLabelCoroutine);
+            pendingLabelText = label;
             currentSetLabelCoroutine = StartCoroutine(SetStatusEffectLabelCoroutine(label));
         }
 
@@ -57,6 +59,7 @@ namespace RalveZa
             // Set label text then show
             this.label.text = label.ToUpper();
             currentLabelText = label;
+            pendingLabelText = null;
             animator.SetBool("isVisible", true);
 
             isVisible = true;
@@ -70,12 +73,18 @@ namespace RalveZa
         }
 
         /// <summary>
-        /// Only removes the label that is currently shown, so a stale remove for an older effect is
-        /// ignored.
+        /// Only removes the label that is currently shown or about to be shown, so a stale remove
+        /// for an older effect is ignored.
         /// </summary>
         public void RemoveStatusEffectLabel(string label)
         {
-            if (currentLabelText != label)
+            if (currentSetLabelCoroutine != null && pendingLabelText == label)
+            {
+                StopCoroutine(currentSetLabelCoroutine);
+                currentSetLabelCoroutine = null;
+                pendingLabelText = null;
+            }
+            else if (currentLabelText != label)
                 return;
             animator.SetBool("isVisible", false);
             // After this, any new label is shown, even one equal to the old text.
