@@ -55,6 +55,7 @@ namespace RalveZa
                     int xpCollectedRelative; int xpRequiredRelative;
                     entityUpgradeService.GetBuildingXPProgress(hqBeforeUpgrade.vo, out xpCollectedRelative, out xpRequiredRelative);
                     view.Init(hqBeforeUpgrade, xpCollectedRelative, xpRequiredRelative);
+                    view.upgradedAssociatedModel = null;
                 }
 
                 //Clear the reference//
