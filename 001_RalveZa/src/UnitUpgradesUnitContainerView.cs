@@ -41,6 +41,7 @@ namespace RalveZa
         public AnimatedPresentableView skinsPresentable;
         public UIGrid skinsContainerGrid;
         bool skinButtonsPopulated;
+        Coroutine populateSkinsCoroutine;
         public UnitSkinListViewDataSource dataSource;
 
 
@@ -212,6 +213,11 @@ namespace RalveZa
             imageDragScrollView.enabled = false;
             skinsPresentable.HideView(true);
             // Forces the skin buttons to be rebuilt the next time the skins panel opens.
+            if (populateSkinsCoroutine != null)
+            {
+                StopCoroutine(populateSkinsCoroutine);
+                populateSkinsCoroutine = null;
+            }
             skinButtonsPopulated = false;
             foreach(UnitSkinButtonView skinView in skinsContainerGrid.GetComponentsInChildren<UnitSkinButtonView>())
             {
@@ -228,7 +234,7 @@ namespace RalveZa
 
             if (!skinButtonsPopulated)
             {
-                StartCoroutine(PopulateSkinButtonsCoroutine());
+                populateSkinsCoroutine = StartCoroutine(PopulateSkinButtonsCoroutine());
             }
 
             imageDragScrollView.enabled = true;
