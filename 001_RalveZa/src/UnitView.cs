@@ -432,8 +432,8 @@ namespace RalveZa
 
 		/// <summary>
 		/// Swapping controllers resets animator parameters, so the aura and selection flags are
-		/// read before the swap and restored after Rebind. The is_active value is read but not
-		/// restored.
+		/// read before the swap and restored after Rebind. The is_active value is restored as
+		/// well.
 		/// </summary>
 		public void SetFrozenState(bool active)
 		{
@@ -465,6 +465,7 @@ namespace RalveZa
 				part.animator.Rebind();
 				part.animator.SetBool("is_in_aura", is_in_aura);
 				part.animator.SetBool("is_selected", is_selected);
+				part.animator.SetBool("is_active", is_active);
 			}
 		}
 
