@@ -138,9 +138,9 @@ namespace RalveZa
         if (stateInfo.IsName("destroyed") && stateInfo.normalizedTime > 0.95f)
           break;
 
-        // Scales the starting visibility by animation progress, e.g. 0.8 * 0.5 = 0.4 halfway
-        // through.
-        dropShadowMat.SetFloat("_Visibility", dropShadowVisibility * stateInfo.normalizedTime);
+        // Scales the starting visibility by the remaining animation progress, e.g. 0.8 * 0.5 = 0.4
+        // halfway through.
+        dropShadowMat.SetFloat("_Visibility", dropShadowVisibility * (1f - stateInfo.normalizedTime));
         yield return null;
       }
       unitView.dropShadow.gameObject.SetActive(false);
