@@ -449,11 +449,10 @@ namespace RalveZa
 		private void OnGesture (Gesture gesture, AbstractInputState state, int eventMask)
 		{
 			foreach (GestureDetectable gd in registeredGestureDetectables) {
-				// Once one registered object is consumed, the rest of the list is skipped for this
-				// gesture, including objects that come after it and would have passed. Objects
-				// earlier in the list have already received the event by then.
+				// A consumed object is skipped for this gesture, and the rest of the list is still
+				// checked and can receive it.
 				if (ConsumeEvent (gd.gameObject, eventMask)) {
-					return;
+					continue;
 				}
 				InputMessageData data = CreateInputData (gd.gameObject);
 				data.gesture = gesture;
