@@ -27,10 +27,12 @@ namespace RalveZa {
             UnitModel unitModelLoader = result.unit;
 			UnitModel unitModelUnloaded = unitModelFactory.GetModel(unloadedUnitUid);
             TileModel unloadTileTarget = match.map.grid.GetTileByUid(unloadLocationUid);
-            // If the target tile is occupied, nothing is unloaded and only the flag is set; the
-            // unloaded unit's fields are still written to the result.
+            // If the target tile is occupied, nothing is unloaded; only the flag is set and the
+            // result is returned.
             if (unloadTileTarget.unit != null) {
                 result.unloadTileOccupied = true;
+                tileHighlightsView.HideAllHighlights();
+                return result;
             } else {
 			    UnloadComponentModel loadedUnitComponent = unitModelLoader.GetComponent<UnloadComponentModel>();
 			    loadedUnitComponent.UnloadUnit(unitModelUnloaded.uid);

@@ -20,6 +20,10 @@ namespace RalveZa {
         /// </summary>
         protected override IEnumerator Play(UnloadUnitCommandResult result, PlayerCommandVisualMode visualMode) {
             commandResult = result;
+            // Nothing was unloaded onto an occupied tile, so there is nothing to show.
+            if (commandResult.unloadTileOccupied) {
+                yield break;
+            }
             TileModel currentTile = commandResult.unit.currentTile;
             if (visualMode == PlayerCommandVisualMode.Playback) {
                 //check if target tile is in view in case it hasn't been explored yet, and pan to it
