@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 namespace RalveZa {
 	public class UnloadUnitVisualPlayerCommand : MoveOrActUnitVisualCommand<UnloadUnitCommandResult> {
@@ -50,7 +51,7 @@ namespace RalveZa {
             GameObject unloadedUnitGo = request.createdGameObject;
 
             if (doSpecialDeployEffect) {
-                // These listeners are added on every dravavik unload and are never removed.
+                // These listeners are added on every dravavik unload and remove themselves when they run.
                 unloaderUnitView.animationEventSignals.onAttackEffectEmit.AddListener(OnAttackEffect);
                 unloaderUnitView.animationEventSignals.onAttackEffectStop.AddListener(OnDoneUnloading);
 
@@ -96,7 +97,7 @@ namespace RalveZa {
             }
             // Index 0 is the move's aura-off delta when there was a path; the unload's own delta
             // is last.
-            updateAuraVisualsWithDeltaSignal.Dispatch(commandResult.auraVisualDeltas[0]);
+            updateAuraVisualsWithDeltaSignal.Dispatch(commandResult.auraVisualDeltas.Last());
         }
 
 
@@ -105,6 +106,7 @@ namespace RalveZa {
         /// the target tile.
         /// </summary>
         private void OnAttackEffect() {
+            unloaderUnitView.animationEventSignals.onAttackEffectEmit.RemoveListener(OnAttackEffect);
             audioService.PlayFX("Sounds/Battle/flare", unloaderUnitView.modelGameObject.transform, 1f);
             effectView.startLocator = unloaderUnitView.modelGameObject.transform.FindChildRecursive("locator_unload");
 			effectView.finalPosition = gridService.TileToWorld(commandResult.unloadTileTarget.position);
@@ -112,6 +114,7 @@ namespace RalveZa {
         }
 
         private void OnDoneUnloading() {
+            unloaderUnitView.animationEventSignals.onAttackEffectStop.RemoveListener(OnDoneUnloading);
             unloaderUnitView.animator.SetFloat("special_state_weight", 0);
         }
     }
