@@ -165,7 +165,10 @@ namespace RalveZa
 				}
 
 				// After a level-up the bar restarts at zero for the new level.
-				levelProgressSprite.fillAmount = 0;
+				if (levelProgressSprite != null)
+				{
+					levelProgressSprite.fillAmount = 0;
+				}
 			}
 			yield return null;
 		}
