@@ -20,7 +20,12 @@ namespace RalveZa.Utils
                 path = GetPathRoot(path);
                 var gitHead = File.ReadAllText(path + ".git/HEAD");
                 // Takes the text after "/heads/". Any read failure returns "HEAD".
-                var branch = gitHead.Substring(gitHead.IndexOf("/heads/") + 7).Trim('\n', '\t', ' ');
+                var headsIndex = gitHead.IndexOf("/heads/");
+                if (headsIndex < 0)
+                {
+                    return "HEAD";
+                }
+                var branch = gitHead.Substring(headsIndex + 7).Trim('\n', '\t', ' ');
                 return branch;
             }
             catch (Exception)
