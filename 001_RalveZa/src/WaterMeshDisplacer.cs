@@ -78,6 +78,19 @@ namespace RalveZa
 
     void Awake() { }
 
+    void OnDisable()
+    {
+      if (updateBufferWorker != null)
+      {
+        updateBufferWorker.stop = true;
+        updateBufferWorker.updateStartLock.Set();
+        if (updateThread != null)
+          updateThread.Join();
+        updateThread = null;
+        updateBufferWorker = null;
+      }
+    }
+
     // Use this for initialization
     void Start()
     {
@@ -170,13 +183,17 @@ namespace RalveZa
         // Noise settings reach the worker only here, once, so inspector changes after start are
         // not picked up.
         UpdateWorkerParams();
-        updateBufferWorker._vertsDepth = _vertsDepth;
+        float[] uniqueDepth = new float[uniqueVertices.Length];
+        for (int i = 0; i < uniqueVerticesMapping.Length; i++)
+          uniqueDepth[uniqueVerticesMapping[i]] = _vertsDepth[i];
+        updateBufferWorker._vertsDepth = uniqueDepth;
 
         updateBufferWorker._noise = _noise;
         updateBufferWorker.noiseWidth = m_NoiseTex.width;
         updateBufferWorker.noiseHeight = m_NoiseTex.height;
 
         updateThread = new Thread(updateBufferWorker.UpdateThread);
+        updateThread.IsBackground = true;
         try
         {
           updateThread.Start();
@@ -274,7 +291,7 @@ namespace RalveZa
       int v0 = Mathf.FloorToInt(v);
       int v1 = v0 + 1;
       float su = u - (float)u0;
-      float sv = v - (float)v1;
+      float sv = (float)v1 - v;
       // The right and bottom neighbours wrap to 0 so sampling tiles across the texture edge.
       u1 = (u1 >= width) ? 0 : u1;
       v1 = (v1 >= height) ? 0 : v1;
@@ -288,7 +305,7 @@ namespace RalveZa
   }
 
   /// <summary>
-  /// Worker state. It loops forever and is never stopped from here; each pass waits on
+  /// Worker state. It loops until stop is set; each pass waits on
   /// updateStartLock and signals updateDoneLock.
   /// </summary>
   public class WaterMeshDisplacerThread
@@ -310,6 +327,7 @@ namespace RalveZa
     public int noiseHeight;
 
     public float[] _noise;
+    public volatile bool stop;
 
     public Vector3[] origUniqueVertices;
     public Vector3[] dispUniqueVertices;
@@ -325,7 +343,7 @@ namespace RalveZa
 
     public void UpdateThread()
     {
-      while (true)
+      while (!stop)
       {
         updateStartLock.WaitOne();
         UpdateInternal();
