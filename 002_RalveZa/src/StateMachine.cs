@@ -370,9 +370,9 @@ namespace RalveZa
 		{
 			foreach(KeyValuePair<string, IState> kvp in _states){
 				
-				// convert both to same type so that can reference one type, 
-				// ie use int to always be what we want.
-				if((int)Convert.ChangeType(kvp.Value.id, typeof(int)) == (int)Convert.ChangeType(stateId, typeof(int))){
+				// compare the ids as strings so that any id, numeric or not, 
+				// can be looked up.
+				if(kvp.Value.id == stateId){
 					return kvp.Value;
 				}
 			}
