@@ -48,7 +48,7 @@ namespace RalveZa
 				string[] m_valuePair = valuePair.Split('=');
 				if (m_valuePair.Length == 2)
 				{
-					AddParameter(m_valuePair[0], m_valuePair[1]);
+					_parameters.Add(m_valuePair[0], m_valuePair[1]);
 				}
 			}
 		}
@@ -86,7 +86,7 @@ namespace RalveZa
 			WWWForm form = new WWWForm();
 			foreach (KeyValuePair<string, string> pair in _parameters)
 			{
-				form.AddField(pair.Key, pair.Value);
+				form.AddField(pair.Key, Uri.UnescapeDataString(pair.Value));
 			}
 			return form;
 		}
@@ -96,7 +96,7 @@ namespace RalveZa
 			HTTPUrlEncodedForm form = new HTTPUrlEncodedForm();
 			foreach (KeyValuePair<string, string> pair in _parameters)
 			{
-				form.AddField(pair.Key, pair.Value);
+				form.AddField(pair.Key, Uri.UnescapeDataString(pair.Value));
 			}
 			return form;
 		}
