@@ -30,7 +30,7 @@ namespace RalveZa
 			string[] urlSplit = url.Split(new char[1] { '?' }, 2);
 			url = urlSplit[0];
 			url += url.LastIndexOf('/') != url.Length - 1 ? "/" : string.Empty;
-			path = path.IndexOf('/') == 0 ? path.Slice(1, path.Length - 1) : path;
+			path = path.IndexOf('/') == 0 ? path.Substring(1) : path;
 			string queryString = urlSplit.Length == 2 ? "?" + urlSplit[1] : string.Empty;
 			return url + path + queryString;
 		}
