@@ -172,8 +172,8 @@ namespace RalveZa.TriggerSystem.Impl
                     // A failed check drops the temporary values so the next round starts empty.
                     dataBank.CleanData(false);
                 }
-                // ExecuteAllActions also calls ResetEvents at its end, so a successful round
-                // re-arms the events twice.
+                // ExecuteAllActions may also call ResetEvents at its end, so a successful round
+                // can re-arm the events twice.
                 ResetEvents();
             }
         }
@@ -232,8 +232,14 @@ namespace RalveZa.TriggerSystem.Impl
                 yield return StartCoroutine(curAction.Execute());
             }
 
-            dataBank.CleanData(false);
-            ResetEvents();
+            if (eventsFired == 0)
+            {
+                dataBank.CleanData(false);
+                if (currentState == TriggerState.Active)
+                {
+                    ResetEvents();
+                }
+            }
 
             Logger.Log("[" + triggerName + "] Phase 3 (Actions) complete.", TriggerLoggerLevel.TriggerSystem);
         }
