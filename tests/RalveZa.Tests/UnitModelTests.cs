@@ -32,5 +32,43 @@ namespace RalveZa.Tests
 			Assert.Equal(0, unit.hp);
 			Assert.False(unit.IsAlive());
 		}
+
+		class LocalUids : UnitModelFactory
+		{
+			int uid = 6;
+			protected override int currentUid { get { return uid; } set { uid = value; } }
+		}
+
+		class NoAuras : IAuraService
+		{
+			public AuraVisualDelta UpdateOwnedUnitAuras(PlayerStateModel playerState) { return null; }
+			public AuraVisualDelta KillUnit(UnitModel unit) { return null; }
+			public AuraVisualDelta UnitMoved(UnitModel movingUnit, TileModel oldLocation) { return null; }
+			public AuraVisualDelta SetAuraActive(UnitModel emittingUnit, bool isActive) { return null; }
+			public AuraVisualDelta UpdateNewlyCreatedUnit(UnitModel unit) { return null; }
+			public System.Collections.Generic.List<EmittingUnitAuraTuple> GetCurrentlyActiveAuras(UnitModel targetUnit = null) { return null; }
+			public System.Collections.Generic.List<EmittingUnitAuraTuple> GetAurasEffectingTile(TileModel targetTile, UnitModel targetUnit = null) { return null; }
+			public TileModelCollection GetTilesAffectedByAura(Point2 position, AuraComponentModel auraModel) { return null; }
+			public void UpdateDummyAuraEffects(TileModel originalTile, TileModel projectedTile, UnitModel unit, DummyUnitModel dummyModel) { }
+			public int GetAttackBonus(UnitModel unit, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return 0; }
+			public int GetArmorBonus(UnitModel unit, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return 0; }
+			public int GetMovementBonus(UnitModel unit, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return 0; }
+			public System.Collections.Generic.List<UnitStatusEffectModel> GetStatusEffects(UnitModel unit, string type, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return null; }
+		}
+
+		[Fact]
+		public void UndoingAFreeCeoDeployGivesNoFundsBack()
+		{
+			PlayerStateModel player = new PlayerStateModel("p1", new PlayerStateVO { funds = 300, hqDeployedUnits = new System.Collections.Generic.List<string>(), stats = new MatchPlayerStatsVO(), objectiveStates = new System.Collections.Generic.List<ObjectiveStateVO>() }, null);
+			UnitModel ceo = new UnitModel(new UnitVO { uid = 5, id = UnitClassId.DRAVAVIK_PREFIX + "1", hp_max = 10, deploy_cost = 200 });
+			ceo.owner = player;
+			player.units.Add(ceo);
+
+			BaseCreateUnitPlayerCommand deploy = new BaseCreateUnitPlayerCommand { unitModelFactory = new LocalUids(), auraService = new NoAuras() };
+			deploy.commandResult = new CreateUnitCommandResult { unitCreated = ceo, affectedPlayerState = player };
+			deploy.Undo(null);
+
+			Assert.Equal(300, player.funds);
+		}
 	}
 }
