@@ -86,11 +86,11 @@ namespace RalveZa
 
         public int CalculateCurrencyReward(MatchVO match)
         {
-            float minEarnings = float.Parse(matchResultData["currency_turn_random_min"]);
-            float maxEarnings = float.Parse(matchResultData["currency_turn_random_max"]);
+            float minEarnings = float.Parse(matchResultData["currency_turn_random_min"], System.Globalization.CultureInfo.InvariantCulture);
+            float maxEarnings = float.Parse(matchResultData["currency_turn_random_max"], System.Globalization.CultureInfo.InvariantCulture);
             int perTurnGrowth = int.Parse(matchResultData["currency_turn_enable_turns"]);
             int perLevelGrowth = int.Parse(matchResultData["currency_turn_enable_levels"]);
-            float multiplier = float.Parse(matchResultData["currency_turn_multiplier"]);
+            float multiplier = float.Parse(matchResultData["currency_turn_multiplier"], System.Globalization.CultureInfo.InvariantCulture);
 
             float rawReward = (UnityEngine.Random.Range(minEarnings, maxEarnings) * ( 1 + (perLevelGrowth * ((int)userModel.level - 1)))) * (1 + perTurnGrowth * (match.turns - 1)) * multiplier;
 
