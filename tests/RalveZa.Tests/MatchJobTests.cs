@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
@@ -214,6 +215,29 @@ namespace RalveZa.Tests
 				GameSession.Click("TileSelection");
 				GameSession.Click("PauseButton");
 				GameSession.RunUntil(() => UnityEngine.Object.FindObjectOfType<PauseMenuView>().isOpen);
+			}
+		}
+
+		/// <summary>
+		/// A finished PvP match's itemized rewards, one row per seat as the server pays them: each row's response
+		/// reward is its own seat's, also for a player in the second seat.
+		/// </summary>
+		[Fact]
+		public void EachSeatsRewardCarriesItsOwnResponseReward()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				MatchStateVO state = new MatchStateVO();
+				state.playerStates.Add(new PlayerStateVO { accumulatedResponseReward = 30 });
+				state.playerStates.Add(new PlayerStateVO { accumulatedResponseReward = 7 });
+				MatchVO match = new MatchVO { match_type = "pvp", state = "completed-victory", final_snapshot = state.GetSerializedState(),
+					players = new List<PlayerVO> { new PlayerVO { id = "opponent" }, new PlayerVO { id = game.userId } } };
+
+				int[,] reward = game.Get<IMatchService>().CalculateItemizedMatchCurrencyReward(match, "opponent", false);
+
+				Assert.Equal(new[] { 30, 7 }, new[] { reward[0, 2], reward[1, 2] });
 			}
 		}
 
