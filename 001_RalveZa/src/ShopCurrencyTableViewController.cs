@@ -84,7 +84,7 @@ namespace RalveZa
         
         /// <summary>
         /// Same width logic as the boost controller. For example, a width of 1100 gives 2 cells at
-        /// 550. Widths under 500 divide by zero.
+        /// 550. Widths under 500 give one cell a row.
         /// </summary>
         public override int NumberOfItemsInRowInSection (TableContainerView table, int section)
         {
@@ -108,6 +108,12 @@ namespace RalveZa
             if (tableSection.minCellWidth != -1)
             {
                 minNumInRow = (_tableViewWidth / tableSection.minCellWidth);
+            }
+            
+            // When both counts are 0 (a width under 500), one cell fills the row.
+            if (maxNumInRow == 0 && minNumInRow == 0)
+            {
+                maxNumInRow = 1;
             }
             
             if (maxNumInRow == minNumInRow)
