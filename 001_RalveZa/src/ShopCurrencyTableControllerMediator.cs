@@ -78,6 +78,11 @@ namespace RalveZa
         
         private void OnCurrencyShopEntryRetrieved(GetProductEntryResponseVO productResponse, bool success)
         {
+            if (!success)
+            {
+                return;
+            }
+
             CatalogVO<ProductVO> catalog = this.productCatalogData.GetData();
 
             Dictionary<string, int> sortingTable = new Dictionary<string, int>();
