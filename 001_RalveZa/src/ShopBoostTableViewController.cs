@@ -32,11 +32,15 @@ namespace RalveZa
         }
 
         /// <summary>
-        /// The success flag is not checked here, so productResponse.items must be non-null even
-        /// when the request fails.
+        /// A failed request leaves the list as it was.
         /// </summary>
         private void OnShopEntryRetrieved(GetProductEntryResponseVO productResponse, bool success)
         {
+            if (!success)
+            {
+                return;
+            }
+
             CatalogVO<ProductVO> catalog = this.productCatalogData.GetData();
 
             // Maps entry name to the catalog pack_quantity of its records. When an entry has
