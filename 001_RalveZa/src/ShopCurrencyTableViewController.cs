@@ -28,11 +28,16 @@ namespace RalveZa
         }
 
         /// <summary>
-        /// Same as in the boost controller: the success flag is ignored, the last record's
-        /// pack_quantity decides the order, and an unknown id sorts last.
+        /// Same as in the boost controller: a failed request leaves the list as it was, the last
+        /// record's pack_quantity decides the order, and an unknown id sorts last.
         /// </summary>
         private void OnShopEntryRetrieved(GetProductEntryResponseVO productResponse, bool success)
         {
+            if (!success)
+            {
+                return;
+            }
+
             CatalogVO<ProductVO> catalog = this.productCatalogData.GetData();
 
             Dictionary<string, int> sortingTable = new Dictionary<string, int>();
