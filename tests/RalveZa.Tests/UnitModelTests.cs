@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 namespace RalveZa.Tests
@@ -46,20 +47,20 @@ namespace RalveZa.Tests
 			public AuraVisualDelta UnitMoved(UnitModel movingUnit, TileModel oldLocation) { return null; }
 			public AuraVisualDelta SetAuraActive(UnitModel emittingUnit, bool isActive) { return null; }
 			public AuraVisualDelta UpdateNewlyCreatedUnit(UnitModel unit) { return null; }
-			public System.Collections.Generic.List<EmittingUnitAuraTuple> GetCurrentlyActiveAuras(UnitModel targetUnit = null) { return null; }
-			public System.Collections.Generic.List<EmittingUnitAuraTuple> GetAurasEffectingTile(TileModel targetTile, UnitModel targetUnit = null) { return null; }
+			public List<EmittingUnitAuraTuple> GetCurrentlyActiveAuras(UnitModel targetUnit = null) { return null; }
+			public List<EmittingUnitAuraTuple> GetAurasEffectingTile(TileModel targetTile, UnitModel targetUnit = null) { return null; }
 			public TileModelCollection GetTilesAffectedByAura(Point2 position, AuraComponentModel auraModel) { return null; }
 			public void UpdateDummyAuraEffects(TileModel originalTile, TileModel projectedTile, UnitModel unit, DummyUnitModel dummyModel) { }
 			public int GetAttackBonus(UnitModel unit, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return 0; }
 			public int GetArmorBonus(UnitModel unit, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return 0; }
 			public int GetMovementBonus(UnitModel unit, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return 0; }
-			public System.Collections.Generic.List<UnitStatusEffectModel> GetStatusEffects(UnitModel unit, string type, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return null; }
+			public List<UnitStatusEffectModel> GetStatusEffects(UnitModel unit, string type, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return null; }
 		}
 
 		[Fact]
 		public void UndoingAFreeCeoDeployGivesNoFundsBack()
 		{
-			PlayerStateModel player = new PlayerStateModel("p1", new PlayerStateVO { funds = 300, hqDeployedUnits = new System.Collections.Generic.List<string>(), stats = new MatchPlayerStatsVO(), objectiveStates = new System.Collections.Generic.List<ObjectiveStateVO>() }, null);
+			PlayerStateModel player = new PlayerStateModel("p1", new PlayerStateVO { funds = 300, hqDeployedUnits = new List<string>(), stats = new MatchPlayerStatsVO(), objectiveStates = new List<ObjectiveStateVO>() }, null);
 			UnitModel ceo = new UnitModel(new UnitVO { uid = 5, id = UnitClassId.DRAVAVIK_PREFIX + "1", hp_max = 10, deploy_cost = 200 });
 			ceo.owner = player;
 			player.units.Add(ceo);
@@ -69,6 +70,40 @@ namespace RalveZa.Tests
 			deploy.Undo(null);
 
 			Assert.Equal(300, player.funds);
+		}
+
+		class OneEffect : IComponentEffectFactory
+		{
+			public IComponentEffectModel effect;
+			public void UpdateCache() { }
+			public IComponentEffectModel GetEffect(string effectId) { return effect; }
+			public IComponentEffectModel GetEffectType(string effectType) { return effect; }
+		}
+
+		[Fact]
+		public void ABurnTicksOnlyAtTheStartOfItsOwnersTurn()
+		{
+			MatchModel match = new MatchModel(new MatchVO { match_id = "m", state = "inprogress", match_type = "pve", players = new List<PlayerVO>(), match_settings = "{ 'funds_income': [ 0, 0 ] }" }, new MapVO { size = new Point2(2, 1) });
+			PlayerStateModel first = new PlayerStateModel("first", new PlayerStateVO(), null);
+			PlayerStateModel second = new PlayerStateModel("second", new PlayerStateVO(), null);
+			match.state.playerStates.Add(first);
+			match.state.playerStates.Add(second);
+			UnitModel burning = new UnitModel(new UnitVO { uid = 1, id = "grunt_1", hp_max = 10 });
+			second.units.Add(burning);
+			DamageOverTimeComponentEffectModel burn = new DamageOverTimeComponentEffectModel();
+			burn.Init(new DamageOverTimeComponentEffectVO { id = "burn", type = "dot", duration = 5, damage_burn = 2 });
+			burn.AddNewEffect(burning, 3);
+			StartNewTurnPlayerCommand startTurn = new StartNewTurnPlayerCommand { componentEffectFactory = new OneEffect { effect = burn },
+				initializePlayerStateVisionSignal = new InitializePlayerStateVisionSignal(), auraService = new AuraService() };
+
+			// The first player's turn starts: the second player's unit does not burn.
+			match.state.currentTurn = 1;
+			startTurn.Execute(match);
+			Assert.Equal(10, burning.hp);
+
+			match.state.playerStates.NextPlayerState(true);
+			startTurn.Execute(match);
+			Assert.Equal(8, burning.hp);
 		}
 	}
 }
