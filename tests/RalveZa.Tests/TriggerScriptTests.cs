@@ -95,6 +95,40 @@ namespace RalveZa.Tests
 			triggerService.RemoveTriggerGroup("GLOBAL_TRIGGERS");
 		}
 
+		/// <summary>A trigger whose group is turned off while its actions run is not re-armed when they end.</summary>
+		[Fact]
+		public void ATriggerTurnedOffWhileItsActionsRunStaysOff()
+		{
+			EngineLoop.Reset();
+			CrossContextInjectionBinder binder = CreateBinder();
+			const string script = @"{ 'id': 'wait', 'type': 'global', 'triggers': [ { 'name': 'wait_on_press',
+				'triggerEvents': [ { 'event': 'TriggerPressed', 'params': [ { 'value': 'wait' } ] } ],
+				'triggerConditions': [], 'triggerActions': [ { 'action': 'WaitXSeconds', 'params': [ { 'value': 1 } ] } ] } ] }";
+			var loader = new TriggerDataLoader
+			{
+				injectionBinder = binder,
+				triggerValueCreator = binder.GetInstance<ITriggerValueCreator>(),
+				eventCreator = binder.GetInstance<ITriggerEventCreator>(),
+				actionCreator = binder.GetInstance<ITriggerActionCreator>(),
+				triggerCollectionData = new ScriptData { json = script }
+			};
+			loader.Init(new GameObject("triggerContainer"), new GameObject("actionsContainer"),
+				new List<TriggerScriptInfo> { new TriggerScriptInfo("wait") });
+			ITriggerService triggerService = new TriggerService();
+			triggerService.Init();
+			triggerService.AddTriggerGroup("GLOBAL_TRIGGERS", new TriggerGroup("GLOBAL_TRIGGERS", loader));
+			triggerService.ActivateTriggers("GLOBAL_TRIGGERS");
+			UITriggerPressedSignal pressed = binder.GetInstance<UITriggerPressedSignal>();
+
+			pressed.Dispatch("wait");
+			triggerService.DeactivateTriggers("GLOBAL_TRIGGERS");
+			EngineLoop.RunFrames(60);
+
+			// The press reaches no trigger now, so it does not throw.
+			pressed.Dispatch("wait");
+			triggerService.RemoveTriggerGroup("GLOBAL_TRIGGERS");
+		}
+
 		[Theory]
 		// Equality: numbers compare as floats, strings exactly.
 		[InlineData("{ 'func': 'EqualNumber', 'params': [ { 'value': 3 }, { 'value': 3.0 } ] }", true)]
