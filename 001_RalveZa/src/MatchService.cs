@@ -1001,24 +1001,17 @@ namespace RalveZa
 		public int[,] CalculateItemizedMatchCurrencyReward(MatchVO matchVo, string winnerId, bool isSurrender)
 		{
 			int[,] reward = new int[2, 5] {
-				{0, 0, 0, 0, 0}, // user 1 (local user)
-				{0, 0, 0, 0, 0}  // user 2 (other user)
+				{0, 0, 0, 0, 0}, // the first seat
+				{0, 0, 0, 0, 0}  // the second seat
 				};
 
-			bool validRewardとwinnerId = true;
-			int rewardIndex = 0;
-
-			if (matchVo.players[0].id != userModel.id)
-			{
-				rewardIndex = 1;
-			}
-
+			bool firstSeatWon = true;
 			if (matchVo.players[0].id != winnerId)
 			{
-				validRewardとwinnerId = false;
+				firstSeatWon = false;
 			}
 
-			if(validRewardとwinnerId)
+			if(firstSeatWon)
 			{
 				reward[0, 1] = Int32.Parse(matchResultData["soft_victory"]);
 				reward[1, 1] = Int32.Parse(matchResultData["soft_defeat"]);
@@ -1084,7 +1077,7 @@ namespace RalveZa
 				//Handle surrender
 				if(isSurrender)
 				{
-					if ((validRewardとwinnerId == true && i == 1) || (validRewardとwinnerId == false && i == 0))
+					if ((firstSeatWon == true && i == 1) || (firstSeatWon == false && i == 0))
 					{
 						for (int j = 0; j <= 4; j++)
 						{
