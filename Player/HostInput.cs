@@ -1,4 +1,4 @@
-// The host's input: typed lines, as a player's fingers and keys would give them (shared/PLAN.md, Input).
+// The host's input: typed lines, as a player's fingers and keys would give them.
 //   click NAME [N]    a tap on the active object of that name or path that a click reaches (it has an enabled collider);
 //                     with N, the Nth of those that `look` lists
 //   drag NAME DX DY   a finger put down on that object (as click finds it), moved DX, DY screen pixels (x right, y up) over
