@@ -21,10 +21,8 @@ namespace RalveZa.Spark.Data
             {
                 foreach (TileModel tile in unit.activeRange.attackableTiles)
                 {
-                    int attackScore = 0;
                     foreach (AttackComponentModel attack in unit.GetAttackComponents())
                     {
-                        attackScore += attack.damage;
                         scoredMap[tile] += attack.damage;
                     }
                 }
