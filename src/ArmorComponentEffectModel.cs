@@ -3,8 +3,8 @@ using RalveZa;
 
 namespace RalveZa {
 	/// <summary>
-	/// Every apply adds the armor again, while a removal subtracts it only once. The net change
-	/// therefore depends on how often InitEffect and ApplyEffect have been called.
+	/// InitEffect adds the armor and a removal subtracts it once; ApplyEffect adds it to a unit
+	/// rebuilt from a saved state, and a turn's update adds nothing more.
 	/// </summary>
 	[ComponentEffect("armor")]
 	public class ArmorComponentEffectModel : ComponentEffectModel<object> {
@@ -31,6 +31,9 @@ namespace RalveZa {
 
 		public override void ApplyEffect (UnitModel targetUnit, UnitStatusEffectModel statusEffect, bool isTargetUnitsCurrentTurn) {
 			ApplyArmorBuff(targetUnit);
+		}
+
+		protected override void ApplyEffectOnUpdate (UnitModel targetUnit, UnitStatusEffectModel statusEffect, bool isTargetUnitsCurrentTurn) {
 		}
 
 		protected override void RemoveEffect (UnitModel targetUnit, object extraData) {

@@ -28,11 +28,14 @@ namespace RalveZa {
 		}
 
 		/// <summary>
-		/// Each apply adds the bonus again on top of any earlier apply, and it is undone by a
-		/// single negative call of the same size.
+		/// Adds the bonus to a unit rebuilt from a saved state; a turn's update adds nothing more,
+		/// so a single negative call of the same size undoes it.
 		/// </summary>
 		public override void ApplyEffect (UnitModel targetUnit, UnitStatusEffectModel statusEffect, bool isTargetUnitsCurrentTurn) {
 			ApplyAttackBuff(targetUnit);
+		}
+
+		protected override void ApplyEffectOnUpdate (UnitModel targetUnit, UnitStatusEffectModel statusEffect, bool isTargetUnitsCurrentTurn) {
 		}
 
 		protected override void RemoveEffect (UnitModel targetUnit, object extraData) {

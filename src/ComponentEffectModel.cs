@@ -92,8 +92,17 @@ namespace RalveZa
 				return true;
 			}
 
-			ApplyEffect(targetUnit, statusEffect, isTargetUnitsCurrentTurn);
+			ApplyEffectOnUpdate(targetUnit, statusEffect, isTargetUnitsCurrentTurn);
 			return false;
+		}
+
+		/// <summary>
+		/// What a turn's update applies: the effect again, unless a subclass keeps its change from
+		/// InitEffect until removal.
+		/// </summary>
+		protected virtual void ApplyEffectOnUpdate(UnitModel targetUnit, UnitStatusEffectModel statusEffect, bool isTargetUnitsCurrentTurn)
+		{
+			ApplyEffect(targetUnit, statusEffect, isTargetUnitsCurrentTurn);
 		}
 
 		/// <summary>

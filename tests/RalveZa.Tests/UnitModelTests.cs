@@ -6,7 +6,7 @@ namespace RalveZa.Tests
 	public class UnitModelTests
 	{
 		[Fact]
-		public void HealStopsAtMaxAStunWearsOffAfterItsTurnsAndDamageKillsAtZero()
+		public void HealStopsAtMaxAStunAndAnArmorBreakWearOffAfterTheirTurnsAndDamageKillsAtZero()
 		{
 			UnitModel unit = new UnitModel(new UnitVO { uid = 7, id = "grunt_1", hp_max = 10, move_points = 3, armor = 1 });
 
@@ -28,6 +28,15 @@ namespace RalveZa.Tests
 			Assert.True(stun.UpdateEffect(unit, status, true));
 			Assert.Empty(unit.statusEffects);
 			Assert.Equal(3, unit.movePoints);
+
+			// The data's two-turn armor break takes its armor once, however many turns start.
+			ArmorComponentEffectModel armorBreak = new ArmorComponentEffectModel();
+			armorBreak.Init(new ArmorComponentEffectVO { id = "eff_armor_break", type = "armor", duration = 2, armor = -1 });
+			status = armorBreak.AddNewEffect(unit, 3);
+			armorBreak.UpdateEffect(unit, status, false);
+			Assert.Equal(0, unit.armor);
+			armorBreak.UpdateEffect(unit, status, true);
+			Assert.Equal(1, unit.armor);
 
 			unit.ApplyDamage(25);
 			Assert.Equal(0, unit.hp);
