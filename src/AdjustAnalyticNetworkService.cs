@@ -5,19 +5,19 @@ using com.adjust.sdk;
 namespace RalveZa
 {
 	/// <summary>
-	/// Forwards analytics records to Adjust. Session records send an extra event under crookedId
+	/// Forwards analytics records to Adjust. Session records send an extra event under sessionEventToken
 	/// first.
 	/// </summary>
 	public class AdjustAnalyticNetworkService : MonoBehaviour, IAnalysticNetworkService
 	{
-		private string crookedId = string.Empty;
+		private string sessionEventToken = string.Empty;
 		
 		void OnEnable()
 		{
 			// The callback is registered against this GameObject's name, so the object must be
 			// enabled before any response arrives.
 			Adjust.setResponseDelegate(AdjustCallback, gameObject.name);
-			crookedId = "ADJUST_SESSION_EVENT_TOKEN";
+			sessionEventToken = "ADJUST_SESSION_EVENT_TOKEN";
 		}
 
 		private void AdjustCallback(ResponseData responseData)
@@ -38,7 +38,7 @@ namespace RalveZa
 			{
 				var newData = new Dictionary<string, string>();
 				newData.Add("client_device_id", SkuInfoUtil.GetDeviceId());
-		    	Adjust.trackEvent(crookedId, newData);
+		    	Adjust.trackEvent(sessionEventToken, newData);
 		    	Adjust.trackEvent(analyticsRecord.record_id, analyticsRecord.record_data);
 	        }
 	        else

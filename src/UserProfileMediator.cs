@@ -196,13 +196,13 @@ namespace RalveZa {
 		/// </summary>
 		void OnProductReceived(GetProductEntryResponseVO productResponse, bool success, string level)
 		{
-			var scrappyTank = new List<ProductEntryVO>();
+			var rewardProducts = new List<ProductEntryVO>();
 			if(productResponse != null && productResponse.items != null && success)
 			{
-				scrappyTank = productResponse.items;
+				rewardProducts = productResponse.items;
 			}
 
-            StartCoroutine(RepopulateRewards(scrappyTank, level));
+            StartCoroutine(RepopulateRewards(rewardProducts, level));
 		}
 
 		/// <summary>
