@@ -49,23 +49,6 @@ namespace RalveZa.Tests
 			protected override int currentUid { get { return uid; } set { uid = value; } }
 		}
 
-		class NoAuras : IAuraService
-		{
-			public AuraVisualDelta UpdateOwnedUnitAuras(PlayerStateModel playerState) { return null; }
-			public AuraVisualDelta KillUnit(UnitModel unit) { return null; }
-			public AuraVisualDelta UnitMoved(UnitModel movingUnit, TileModel oldLocation) { return null; }
-			public AuraVisualDelta SetAuraActive(UnitModel emittingUnit, bool isActive) { return null; }
-			public AuraVisualDelta UpdateNewlyCreatedUnit(UnitModel unit) { return null; }
-			public List<EmittingUnitAuraTuple> GetCurrentlyActiveAuras(UnitModel targetUnit = null) { return null; }
-			public List<EmittingUnitAuraTuple> GetAurasEffectingTile(TileModel targetTile, UnitModel targetUnit = null) { return null; }
-			public TileModelCollection GetTilesAffectedByAura(Point2 position, AuraComponentModel auraModel) { return null; }
-			public void UpdateDummyAuraEffects(TileModel originalTile, TileModel projectedTile, UnitModel unit, DummyUnitModel dummyModel) { }
-			public int GetAttackBonus(UnitModel unit, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return 0; }
-			public int GetArmorBonus(UnitModel unit, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return 0; }
-			public int GetMovementBonus(UnitModel unit, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return 0; }
-			public List<UnitStatusEffectModel> GetStatusEffects(UnitModel unit, string type, out AuraIndicatorStatus aura) { aura = default(AuraIndicatorStatus); return null; }
-		}
-
 		[Fact]
 		public void UndoingAFreeCeoDeployGivesNoFundsBack()
 		{
@@ -74,7 +57,7 @@ namespace RalveZa.Tests
 			ceo.owner = player;
 			player.units.Add(ceo);
 
-			BaseCreateUnitPlayerCommand deploy = new BaseCreateUnitPlayerCommand { unitModelFactory = new LocalUids(), auraService = new NoAuras() };
+			BaseCreateUnitPlayerCommand deploy = new BaseCreateUnitPlayerCommand { unitModelFactory = new LocalUids(), auraService = new AuraService() };
 			deploy.commandResult = new CreateUnitCommandResult { unitCreated = ceo, affectedPlayerState = player };
 			deploy.Undo(null);
 
