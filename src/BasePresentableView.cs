@@ -86,9 +86,7 @@ namespace RalveZa
 			EnsureCoroutinesAreNotRunning (presentCoroutine, hideCoroutine, disableCoroutine);
 			// The wrapper clears presentCoroutine before the caller's callback, so a callback that
 			// presents again starts fresh.
-			bool presentDone = false;
-			Coroutine startedPresent = StartCoroutine (InternalPresentViewCoroutine (animate, () => { presentDone = true; presentCoroutine = null; if (onComplete != null) { onComplete(); } }));
-			if (!presentDone) { presentCoroutine = startedPresent; }
+			StartTracked (done => InternalPresentViewCoroutine (animate, done), started => presentCoroutine = started, onComplete);
 		}
 
 		public void HideView (bool animate = true, Action onComplete = null)
@@ -115,9 +113,7 @@ namespace RalveZa
 			}
 
 			EnsureCoroutinesAreNotRunning (presentCoroutine, hideCoroutine, disableCoroutine);
-			bool hideDone = false;
-			Coroutine startedHide = StartCoroutine (InternalHideViewCoroutine (animate, () => { hideDone = true; hideCoroutine = null; if (onComplete != null) { onComplete(); } }));
-			if (!hideDone) { hideCoroutine = startedHide; }
+			StartTracked (done => InternalHideViewCoroutine (animate, done), started => hideCoroutine = started, onComplete);
 		}
 
 		public void DisableView ()
@@ -158,9 +154,7 @@ namespace RalveZa
 			gameObject.SetActive(true);
 			// presentCoroutine is left out here because it was just checked to be null.
 			EnsureCoroutinesAreNotRunning (hideCoroutine, disableCoroutine);
-			bool presentDone = false;
-			Coroutine startedPresent = StartCoroutine (InternalPresentViewCoroutine (animate, () => { presentDone = true; presentCoroutine = null; if (onComplete != null) { onComplete(); } }));
-			if (!presentDone) { presentCoroutine = startedPresent; }
+			StartTracked (done => InternalPresentViewCoroutine (animate, done), started => presentCoroutine = started, onComplete);
 			yield return presentCoroutine;
 		}
 
@@ -187,9 +181,7 @@ namespace RalveZa
 			}
 
 			EnsureCoroutinesAreNotRunning (presentCoroutine, disableCoroutine);
-			bool hideDone = false;
-			Coroutine startedHide = StartCoroutine (InternalHideViewCoroutine (animate, () => { hideDone = true; hideCoroutine = null; if (onComplete != null) { onComplete(); } }));
-			if (!hideDone) { hideCoroutine = startedHide; }
+			StartTracked (done => InternalHideViewCoroutine (animate, done), started => hideCoroutine = started, onComplete);
 			yield return hideCoroutine;
 		}
 
@@ -259,6 +251,17 @@ namespace RalveZa
 			yield break;
 		}
 		
+		/// <summary>
+		/// Starts a present or hide routine and keeps it in its field until the routine ends; one that
+		/// ends within StartCoroutine leaves the field as its callback left it.
+		/// </summary>
+		void StartTracked (Func<Action, IEnumerator> routine, Action<Coroutine> setField, Action onComplete)
+		{
+			bool done = false;
+			Coroutine started = StartCoroutine (routine (() => { done = true; setField(null); if (onComplete != null) { onComplete(); } }));
+			if (!done) { setField(started); }
+		}
+
 		void EnsureCoroutinesAreNotRunning (params Coroutine[] coroutines)
 		{
 
