@@ -34,14 +34,15 @@ public static class ColorExtensions
 	}
 	
 	/// <summary>
-	/// Color is a struct passed by value, so these assignments change only a local copy and the
-	/// caller's colour is not affected.
+	/// Color is a struct passed by value, so the levelled colour is returned and the caller's
+	/// colour is not affected.
 	/// </summary>
-	public static void ColorLevels(this Color c, float inBlack, float inGamma, float inWhite, float outBlack, float outWhite)
+	public static Color ColorLevels(this Color c, float inBlack, float inGamma, float inWhite, float outBlack, float outWhite)
 	{
 		c.r = ColorLevels(c.r, inBlack, inGamma, inWhite, outBlack, outWhite);
 		c.g = ColorLevels(c.g, inBlack, inGamma, inWhite, outBlack, outWhite);
 		c.b = ColorLevels(c.b, inBlack, inGamma, inWhite, outBlack, outWhite);
+		return c;
 	}
 	
 	/// <summary>

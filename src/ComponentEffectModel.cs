@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using strange.extensions.injector;
 
 namespace RalveZa
 {
@@ -25,6 +26,9 @@ namespace RalveZa
 		public StatusEffectPolarity effectPolarity { get; private set; }
         public bool statusEffectChangesSerializedUnitData { get; protected set; }
 		public string stackType { get; private set; }
+
+		[Inject]
+		public IComponentEffectFactory componentEffectFactory { get; set; }
 
 		public virtual void Init(ComponentEffectVO vo)
 		{
@@ -55,8 +59,10 @@ namespace RalveZa
 
                 if (existingEffectWithType != null)
                 {
-                    // There's already another instance of this "stackable" status effect on the target unit, so remove it first.
-                    RemoveEffect(targetUnit, existingEffectWithType);
+                    // There's already another instance of this "stackable" status effect on the target unit, so remove it first,
+                    // through its own effect's model when it is another effect.
+                    IComponentEffectModel existingEffectModel = existingEffectWithType.effectId == effectId ? this : componentEffectFactory.GetEffect(existingEffectWithType.effectId);
+                    existingEffectModel.RemoveEffect(targetUnit, existingEffectWithType);
                 }
             }
             

@@ -78,13 +78,15 @@ namespace RalveZa
 		private void OnQuestClicked(DailyQuestCellView cellView, DailyQuestCellInfo info){
 			// Only completed quests respond. Taps on other states are ignored.
 			if (info.questState == DailyQuestState.QuestStateCompleted) {
-				// The callback ignores the success flag, so a failed redeem still updates the
-				// balance, plays the trail and marks the cell redeemed.
+				// Only a successful redeem updates the balance, plays the trail and marks the cell
+				// redeemed; the service shows a failure itself.
 				questService.RedeemQuest (info.questVO.item_id, (List<ItemVO> balance, QuestVO redeemedQuest, bool success) => {
-					trailsService.SetUpdateBalance(balance);
-					trailsService.PlayProfileTrail(cellView.rewardTexture.gameObject, (info.rewardCurrencyType == CurrencyType.CURRENCY_SOFT) ? TrailType.SoftCurrency : TrailType.HardCurrency);
-					info.questState = DailyQuestState.QuestStateRedeemed;
-					cellView.SetVisualState(info.questState);
+					if (success) {
+						trailsService.SetUpdateBalance(balance);
+						trailsService.PlayProfileTrail(cellView.rewardTexture.gameObject, (info.rewardCurrencyType == CurrencyType.CURRENCY_SOFT) ? TrailType.SoftCurrency : TrailType.HardCurrency);
+						info.questState = DailyQuestState.QuestStateRedeemed;
+						cellView.SetVisualState(info.questState);
+					}
 				});
 			}
 		}

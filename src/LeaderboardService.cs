@@ -109,7 +109,7 @@ namespace RalveZa
                 if (responseVO.scores == null)
                     return;
 
-                LeaderboardModel responseModel = new LeaderboardModel(responseVO.scores, userModel.id, responseVO.offset_index, responseVO.scores.Count, leaderboardType);
+                LeaderboardModel responseModel = new LeaderboardModel(responseVO.scores, userModel.id, responseVO.offset_index, responseVO.total_size, leaderboardType);
                 if (additionalItems)
                 {
                     LeaderboardModel originalModel = leaderboards[leaderboardType];

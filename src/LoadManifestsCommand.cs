@@ -88,6 +88,13 @@ namespace RalveZa
 				Release();
 			};
 
+			itemRequestVO.onFailure = response =>
+			{
+				// just continue with default url and directory information, as with empty manifest items...
+				Logger.Error("Manifest request failed.");
+				Release();
+			};
+
 			networkService.ExecuteRequest(itemRequestVO);
 
 			Retain();

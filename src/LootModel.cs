@@ -29,7 +29,7 @@ namespace RalveZa
 		public LootStateVO ToStateVO()
 		{
 			// Throws if the loot has not been placed on a tile.
-			return new LootStateVO(){ id = vo.id, x = currentTile.position.x, y = currentTile.position.y, hp = captureHPCurrent };
+			return new LootStateVO(){ uid = uid, id = vo.id, x = currentTile.position.x, y = currentTile.position.y, hp = captureHPCurrent };
 		}
 	}
 }

@@ -50,8 +50,8 @@ namespace RalveZa
 		public MatchSettingsVO ToVO()
 		{
 			// Editable fields come from this model, while the rest come from the original vo.
-			// loot_groups gets a new list, but units_initial and unit_class_ids_allowed are passed
-			// through as they are.
+			// loot_groups and playerMatchSettings get a new list, but units_initial,
+			// unit_class_ids_allowed and pve_reward are passed through as they are.
 			return new MatchSettingsVO
 			{
 				id = vo.id,
@@ -66,8 +66,11 @@ namespace RalveZa
 				loot_groups = new List<LootGroupVO>(vo.loot_groups),
 				units_initial = vo.units_initial,
 				unit_class_ids_allowed = vo.unit_class_ids_allowed,
+				playerMatchSettings = new List<PlayerMatchSettingsVO>(vo.playerMatchSettings),
 				points_scoring = pointsScoring,
-				unit_loot_drop = unitLootDrop
+				unit_loot_drop = unitLootDrop,
+				points_hto = vo.points_hto,
+				pve_reward = vo.pve_reward
 			};
 		}
 	}

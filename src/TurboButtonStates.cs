@@ -209,15 +209,18 @@ namespace RalveZa
 						this.lockView.SetTooltipText(this.unlockLevel);
 					}
 				}
-				// Expects the lock overlay to exist here, either built above or left from an
-				// earlier Locked call.
-				lockView.SetTooltipText(unlockLevel);
+				// The lock overlay exists here only when built above or left from an earlier
+				// Locked call; a button with no overlay configured is locked without one.
+				if (lockView != null)
+				{
+					lockView.SetTooltipText(unlockLevel);
+				}
                 Collider component5 = base.GetComponent<Collider>();
 				if (component5 != null)
 				{
 					component5.enabled = false;
 				}
-				Collider component6 = this.lockView.GetComponent<Collider>();
+				Collider component6 = this.lockView != null ? this.lockView.GetComponent<Collider>() : null;
 				if (component6 != null)
 				{
 					component6.enabled = true;

@@ -301,14 +301,14 @@ namespace RalveZa
 					ComponentedUnitModel unitModel = unitModels[j];
 
 					if(unitModel.upgrade_level == 0 && unitModel.unitClass == unitClassId){
-						// Adds the same model once per visual, and it ends with selectedSkinId set
-						// to the last visual.
+						// Adds a model of the unit once per visual, each with that visual's selectedSkinId.
 						foreach (var skin in unitModel.vo.visual_ids) {
-							unitModel.selectedSkinId = skin.Key;
+							ComponentedUnitModel skinModel = unitFactory.CreateComponentedUnit(unitModel.vo);
+							skinModel.selectedSkinId = skin.Key;
 							if(!unitDictionary.ContainsKey(unitClassId))
 								unitDictionary.Add(unitClassId, new List<ComponentedUnitModel>());
 							
-							unitDictionary[unitClassId].Add(unitModel);
+							unitDictionary[unitClassId].Add(skinModel);
 						}
 					}
 				}

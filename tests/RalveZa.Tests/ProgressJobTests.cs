@@ -40,6 +40,33 @@ namespace RalveZa.Tests
 		}
 
 		/// <summary>
+		/// A fulfilled daily quest redeemed elsewhere before the tap: the server refuses the redeem, the error is shown and
+		/// the quest's cell keeps its redeem input, as the quest is not redeemed by this tap.
+		/// </summary>
+		[Fact]
+		public void ADailyQuestRedeemRefusedByTheServerLeavesItsCellUnredeemed()
+		{
+			using (GameSession game = new GameSession())
+			{
+				game.Start();
+				game.OpenHQ();
+				GameSession.Click("dailyQuestsButton");
+				GameSession.Click("dailyLoginRewardButton");
+				GameSession.Click("prize2");
+				GameSession.RunUntil(() => game.ServerBalance("currency_soft") == ServerStore.STARTING_SOFT + 50);
+				GameSession.Click("dismiss");
+				GameSession.Click("dailyQuestsButton");
+				string itemId = game.ServerItems("quest_type_daily").Single(item => item["template_id"].ToString() == "quest_daily_login")["item_id"].ToString();
+				game.Request("quest", "\"session_token\":\"" + game.sessionToken + "\",\"item_id\":\"" + itemId + "\",\"actions\":{\"redeem\":\"1\"}");
+				GameSession.Click("redeem");
+
+				GameSession.RunUntil(() => UnityEngine.Object.FindObjectOfType<MessageView>() != null);
+				Assert.Contains("is already completed", UnityEngine.Object.FindObjectOfType<MessageView>().messageLabel.localizedText);
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType<DailyQuestCellView>(), cell => cell.questStateCompletedContent.activeSelf);
+			}
+		}
+
+		/// <summary>
 		/// The daily login reward: the current login quest is the one ready to redeem; before its goals are met the
 		/// server refuses the redemption, the caller hears the failure and nothing is granted.
 		/// </summary>

@@ -38,6 +38,14 @@ namespace RalveZa.Tests
 			armorBreak.UpdateEffect(unit, status, true);
 			Assert.Equal(1, unit.armor);
 
+			// A stronger break of the same stack type replaces a standing one, giving back what that one took.
+			armorBreak.Init(new ArmorComponentEffectVO { id = "eff_armor_break", type = "armor", duration = 2, armor = -1, stack_type = "armor_break" });
+			armorBreak.AddNewEffect(unit, 3);
+			ArmorComponentEffectModel strongerBreak = new ArmorComponentEffectModel { componentEffectFactory = new OneEffect { effect = armorBreak } };
+			strongerBreak.Init(new ArmorComponentEffectVO { id = "eff_armor_break_strong", type = "armor", duration = 2, armor = -2, stack_type = "armor_break" });
+			strongerBreak.AddNewEffect(unit, 3);
+			Assert.Equal(-1, unit.armor);
+
 			unit.ApplyDamage(25);
 			Assert.Equal(0, unit.hp);
 			Assert.False(unit.IsAlive());
