@@ -20,21 +20,13 @@ namespace RalveZa.Tests
 		{
 			using (GameSession game = new GameSession())
 			{
-				game.Start();
-				game.OpenHQ();
-				GameSession.Click("dailyQuestsButton");
-				GameSession.Click("dailyLoginRewardButton");
-				GameSession.Click("prize2");
-				GameSession.RunUntil(() => game.ServerBalance("currency_soft") == ServerStore.STARTING_SOFT + 50);
-				GameSession.Click("dismiss");
-				GameSession.Click("dailyQuestsButton");
+				string itemId = FulfilTheLoginDailyQuest(game);
 				GameSession.Click("redeem");
 
 				IQuestService quests = game.Get<IQuestService>();
 				GameSession.RunUntil(() => quests.DailyQuests().Count == 1);
 				Assert.Equal("quest_daily_win", quests.DailyQuests()[0].id);
 				Assert.Equal(ServerStore.STARTING_HARD + 20, game.ServerBalance("currency_hard"));
-				string itemId = game.ServerItems("quest_type_daily").Single(item => item["template_id"].ToString() == "quest_daily_login")["item_id"].ToString();
 				Assert.Equal(QuestConstants.QUEST_STATE_COMPLETED, JsonConvert.DeserializeObject<QuestVO>(game.ServerItem(itemId)["data"].ToString()).state);
 			}
 		}
@@ -48,15 +40,7 @@ namespace RalveZa.Tests
 		{
 			using (GameSession game = new GameSession())
 			{
-				game.Start();
-				game.OpenHQ();
-				GameSession.Click("dailyQuestsButton");
-				GameSession.Click("dailyLoginRewardButton");
-				GameSession.Click("prize2");
-				GameSession.RunUntil(() => game.ServerBalance("currency_soft") == ServerStore.STARTING_SOFT + 50);
-				GameSession.Click("dismiss");
-				GameSession.Click("dailyQuestsButton");
-				string itemId = game.ServerItems("quest_type_daily").Single(item => item["template_id"].ToString() == "quest_daily_login")["item_id"].ToString();
+				string itemId = FulfilTheLoginDailyQuest(game);
 				game.Request("quest", "\"session_token\":\"" + game.sessionToken + "\",\"item_id\":\"" + itemId + "\",\"actions\":{\"redeem\":\"1\"}");
 				GameSession.Click("redeem");
 
@@ -186,6 +170,23 @@ namespace RalveZa.Tests
 				GameSession.Click("ok");
 				GameSession.RunUntil(() => navigation.TopViewMeta().name == "headquarters");
 			}
+		}
+
+		/// <summary>
+		/// From a new start, HQ's daily quests screen, its login reward's prize2 tapped (its 50 soft reach the server),
+		/// and the daily quests screen opened again; returns the login daily quest's item id.
+		/// </summary>
+		static string FulfilTheLoginDailyQuest(GameSession game)
+		{
+			game.Start();
+			game.OpenHQ();
+			GameSession.Click("dailyQuestsButton");
+			GameSession.Click("dailyLoginRewardButton");
+			GameSession.Click("prize2");
+			GameSession.RunUntil(() => game.ServerBalance("currency_soft") == ServerStore.STARTING_SOFT + 50);
+			GameSession.Click("dismiss");
+			GameSession.Click("dailyQuestsButton");
+			return game.ServerItems("quest_type_daily").Single(item => item["template_id"].ToString() == "quest_daily_login")["item_id"].ToString();
 		}
 
 		static string SeedQuest(GameSession game, string tag, string data)
